@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class EarlyInitialization : MonoBehaviour
+{
+	private void Start ()
+	{
+	}
+}

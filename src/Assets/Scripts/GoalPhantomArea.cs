@@ -1,0 +1,20 @@
+using UnityEngine;
+using Base;
+
+public class GoalPhantomArea : SingletonBehaviour<GoalPhantomArea>
+{
+    public void OnMyTriggerEnter (Collider other, RaycastHit hit)
+    {
+        if (Vector3.Dot (BallPhysics.Instance.Velocity, transform.forward) < 0f)
+            return;
+
+        if (GameManager.Instance.HitGoalMissedPrecisionAreaAlreadyForThisStage)
+            return;
+
+        if (GameManager.Instance.EnteredToGoalAlreadyForThisStage || GameManager.Instance.MissedAlreadyForThisStage)
+            return;
+
+        BallPhysics.Instance.EnteredTheGoal (hit.point);
+        GameManager.Instance.EnteredToGoalAlreadyForThisStage = true;
+    }
+}

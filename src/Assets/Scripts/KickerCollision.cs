@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class KickerCollision : Base.SingletonBehaviour<KickerCollision>
+{
+    public Vector3 colliderNormal;
+
+    public void OnMyTriggerEnter (Collider other, RaycastHit hit)
+    {
+        float dot1 = Vector3.Dot (BallPhysics.Instance.Velocity, colliderNormal);
+
+        if (dot1 > 0f)
+            return;
+
+        Debug.LogWarning ("OnMyTriggerEnter");
+        DeflectBall (other, colliderNormal*-1f);
+    }
+
+    public void DeflectBall (Collider other, Vector3 normal)
+    {
+        Vector3 velocity = BallPhysics.Instance.Velocity;
+        velocity += new Vector3 (velocity.x * normal.x, velocity.y * normal.y, velocity.z * normal.z)*2f;
+        velocity *= 0.1f;
+        BallPhysics.Instance.Velocity = velocity;
+    }
+
+
+}

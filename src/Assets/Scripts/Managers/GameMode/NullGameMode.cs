@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class NullGameMode : GameMode
+{
+	public NullGameMode()
+	{
+	}
+}

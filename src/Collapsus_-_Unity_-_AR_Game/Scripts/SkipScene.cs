@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class SkipScene : MonoBehaviour
+{	
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

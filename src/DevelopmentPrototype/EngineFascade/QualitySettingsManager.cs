@@ -1,0 +1,8 @@
+using UnityEngine;
+ 
+public class QualitySettingsManager : MonoBehaviour
+{
+    protected void Start ()
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+public class LevelsParseException : Exception
+{
+    public LevelsParseException(String message)
+        : base(message)
+    {
+    }
+}
