@@ -876,6 +876,10 @@ public class GameMenuPanels : SingletonBehaviour<GameMenuPanels>
 		{
 			this.PlayPassAndPlayBeatTheKeeper(null);
 		}
+		if (PressedDynamicButton(ref multiplayTypeGameCenterTrunBasedButtonRect, ref multiplayTypeGameCenterTrunBasedButtonContent) && this.PlayGameCenterTurnBasedBeatTheKeeper != null)
+		{
+			this.PlayGameCenterTurnBasedBeatTheKeeper(null);
+		}
 	}
 
 	private void DrawMultiplayRightGroup(float deltaRealTime)
@@ -1288,7 +1292,7 @@ public class GameMenuPanels : SingletonBehaviour<GameMenuPanels>
 					this.PlayHowToPlay(null);
 				}
 			}
-			else if (SingletonBehaviour<GameManager>.Instance.CurrentGameType == GameManager.GameType.FREE_KICK_MODE)
+			else if (SingletonBehaviour<GameManager>.Instance.CurrentGameType == GameManager.GameType.FREEKICK)
 			{
 				if (this.PlayFreekick != null)
 				{

@@ -818,7 +818,7 @@ public class InGamePanels : Base.SingletonBehaviour<InGamePanels>
 			GameManager.Instance.IsInMenuMode = true;
 		}
 		
-		if(GameManager.Instance.CurrentGameType == TypeOfGame.TargetGame)
+		if(GameManager.Instance.CurrentGameType == GameManager.GameType.THE_TARGET_MODE)
 		{
 			if(GUI.Button(inGameReplayRect, GUIContent.none, this.inGameReplayStyle))
 			{

@@ -1,0 +1,7 @@
+// Stand-in for Unity's KeyCode (not the real engine).
+namespace UnityEngine {
+	public enum KeyCode {
+		None = 0,
+		Escape = 27
+	}
+}

@@ -1,0 +1,8 @@
+// Stand-in for Unity's ScaleMode (not the real engine).
+namespace UnityEngine {
+	public enum ScaleMode {
+		StretchToFill,
+		ScaleAndCrop,
+		ScaleToFit
+	}
+}
