@@ -42,10 +42,8 @@ namespace UnityEngine {
 				string[] parts = line.Split('\t', 3);
 				if (parts[1] == "int")
 					loaded[parts[0]] = int.Parse(parts[2], CultureInfo.InvariantCulture);
-				else if (parts[1] == "float")
-					loaded[parts[0]] = float.Parse(parts[2], CultureInfo.InvariantCulture);
 				else
-					loaded[parts[0]] = parts[2];
+					loaded[parts[0]] = float.Parse(parts[2], CultureInfo.InvariantCulture);
 			}
 			return loaded;
 		}
@@ -53,7 +51,7 @@ namespace UnityEngine {
 		public static void Save() {
 			StringBuilder text = new StringBuilder();
 			foreach (KeyValuePair<string, object> pair in Values) {
-				string type = pair.Value is int ? "int" : (pair.Value is float ? "float" : "string");
+				string type = pair.Value is int ? "int" : "float";
 				text.Append(pair.Key).Append('\t').Append(type).Append('\t').Append(Convert.ToString(pair.Value, CultureInfo.InvariantCulture)).Append('\n');
 			}
 			Directory.CreateDirectory(folder);
@@ -66,10 +64,6 @@ namespace UnityEngine {
 				File.Delete(FilePath);
 		}
 
-		public static bool HasKey(string key) {
-			return Values.ContainsKey(key);
-		}
-
 		public static int GetInt(string key, int defaultValue = 0) {
 			object value;
 			return Values.TryGetValue(key, out value) && value is int ? (int)value : defaultValue;
@@ -80,20 +74,11 @@ namespace UnityEngine {
 			return Values.TryGetValue(key, out value) && value is float ? (float)value : defaultValue;
 		}
 
-		public static string GetString(string key, string defaultValue = "") {
-			object value;
-			return Values.TryGetValue(key, out value) && value is string ? (string)value : defaultValue;
-		}
-
 		public static void SetInt(string key, int value) {
 			Values[key] = value;
 		}
 
 		public static void SetFloat(string key, float value) {
-			Values[key] = value;
-		}
-
-		public static void SetString(string key, string value) {
 			Values[key] = value;
 		}
 	}
