@@ -54,12 +54,12 @@ public static partial class SceneBuilder
 
 	#region Prefabs
 
-	// A defender of the wall, standing on the ground, facing along its right (the generator turns it to face the kicker).
+	// A defender of the wall, standing on the ground, facing along its right (the generator turns it to face the kicker); shoulder to shoulder with its neighbours.
 	static GameObject BuildDefensePrefab()
 	{
 		GameObject go = Create("Defense", null);
 		go.transform.localRotation = Quaternion.Euler(0f, 90f, 0f);
-		AddBox(go, new Vector3(0f, 0.9f, 0f), new Vector3(0.6f, 1.8f, 0.3f));
+		AddBox(go, new Vector3(0f, 0.9f, 0f), new Vector3(0.8f, 1.8f, 0.3f));
 		AddRenderer(go, Material("Defense", Color.red));
 		go.AddComponent<Animation>();
 		PlayDefenseAnimations playDefenseAnimations = go.AddComponent<PlayDefenseAnimations>();

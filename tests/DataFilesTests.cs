@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class DataFilesTests
+{
+	[Fact]
+	public void TheShippedFilesLoadAtTheStart()
+	{
+		Play.NewScene();
+
+		FieldInfo anyException = typeof(GameManager).GetField("anyException", BindingFlags.Instance | BindingFlags.NonPublic);
+		Assert.Null(anyException.GetValue(GameManager.Instance));
+		Assert.DoesNotContain(GUI.DrawnElements, e => e.StyleName == "ExceptionLabel");
+	}
+
+	[Fact]
+	public void HowToPlayHasAMessageForEachOfItsStages()
+	{
+		GameDriver driver = Play.NewScene();
+		driver.Click("How to Play");
+
+		List<string> messages = new List<string>();
+		for (int stage = 0; stage < 5; stage++)
+		{
+			GameManager.Instance.GenerateLevel(stage);
+			driver.RunFrame();
+			messages.Add(GUI.DrawnElements.Single(e => e.StyleName == "MessageLabelStyle").Text);
+		}
+
+		Assert.Equal(GameManager.GameType.HOW_TO_PLAY, GameManager.Instance.CurrentGameType);
+		Assert.DoesNotContain(messages, string.IsNullOrWhiteSpace);
+		Assert.Equal(5, messages.Distinct().Count());
+	}
+}
