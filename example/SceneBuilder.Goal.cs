@@ -123,7 +123,7 @@ public static partial class SceneBuilder
 		// The middle first: the first collider the ray crosses names the zone.
 		DeciderCollider(GoalKeeperCollide.MIDDLE_LOW_COLLIDER_NAME, deciders.transform, 0.45f, 1f, 0.9f);
 		DeciderCollider(GoalKeeperCollide.MIDDLE_MID_COLLIDER_NAME, deciders.transform, 1.3f, 1f, 0.8f);
-		DeciderCollider(GoalKeeperCollide.MIDDLE_TOP_COLLIDER_NAME, deciders.transform, 2.05f, 1f, 0.7f);
+		DeciderCollider(GoalKeeperCollide.MIDDLE_TOP_COLLIDER_NAME, deciders.transform, 1.95f, 1f, 0.5f);
 		DeciderCollider(GoalKeeperCollide.LOW_SIDE_COLLIDER_NAME, deciders.transform, 0.45f, 4f, 0.9f);
 		DeciderCollider(GoalKeeperCollide.MID_SIDE_COLLIDER_NAME, deciders.transform, 1.3f, 4.4f, 0.8f);
 		DeciderCollider(GoalKeeperCollide.HIGH_SIDE_COLLIDER_NAME, deciders.transform, 1.95f, 4f, 0.5f);
