@@ -67,10 +67,7 @@ public class MenuTests
 	[Fact]
 	public void APausedGameStandsStillUntilItIsResumed()
 	{
-		GameDriver driver = Play.NewScene();
-		driver.Click("Play");
-		driver.Click("Target");
-		driver.Click("InstructionsSkipLeft");
+		GameDriver driver = KickSetup.StartFromThePlayMenu("Target");
 
 		driver.Click("InGamePause");
 		Assert.Equal(GameMenuPanels.MenuMode.PauseGame, GameMenuPanels.Instance.CurrentMenu);
