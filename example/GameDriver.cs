@@ -38,8 +38,8 @@ public class GameDriver
 	{
 		Screen.width = SCREEN_WIDTH;
 		Screen.height = SCREEN_HEIGHT;
-		SceneBuilder.Build(freeMode);
 		Time.fixedDeltaTime = FIXED_TIME_STEP;
+		SceneBuilder.Build(freeMode);
 
 		GameDriver driver = new GameDriver();
 		driver.Wait(START_TIME);
@@ -71,8 +71,6 @@ public class GameDriver
 		float[] numbers;
 		switch (command)
 		{
-			case "":
-				return string.Empty;
 			case "show":
 				return Show();
 			case "click":

@@ -182,13 +182,13 @@ public static partial class SceneBuilder
 			GameObject billboard = Create("Billboard" + i, billboards.transform, new Vector3((i - 1) * 20f, GROUND_Y + 0.5f, GOAL_Z + 5f));
 			billboard.transform.localRotation = Quaternion.Euler(-90f, 0f, 0f);
 			AddBox(billboard, Vector3.zero, new Vector3(20f, 0.2f, 1f));
-			AddRenderer(billboard, Material("Billboard" + i, Color.white, Texture("Ads" + i, 512, 384)));
+			AddRenderer(billboard, Material("Billboard" + i, Color.white));
 			billboard.AddComponent<AnimatedAds>();
 		}
 
 		GameObject spectators = Create("Spectators", null, new Vector3(0f, -1f, 98f));
 		spectators.transform.localScale = new Vector3(110f, 1f, 20f);
-		AddRenderer(spectators, Material("Spectators", Color.white, Texture("Spectators", 1024, 1024)));
+		AddRenderer(spectators, Material("Spectators", Color.white));
 		spectators.AddComponent<SpectatorsBehaviours>();
 	}
 

@@ -145,8 +145,8 @@ public static partial class SceneBuilder
 		inGamePanels.time15Texture = Texture("Time15", 160, 64);
 		inGamePanels.bonusAnimation = Curve(0f, 0f, 0.6f, 1.3f, 1f, 1f);
 		inGamePanels.pointDisplayerPrefab = BuildPointDisplayerPrefab();
-		inGamePanels.flashPrefab = BuildFlashPrefab();
-		inGamePanels.goalOrMissIndicatorPrefab = BuildGoalOrMissIndicatorPrefab();
+		inGamePanels.flashPrefab = BuildGrowPrefab("Flash", 0.8f, Color.white, Curve(0f, 0.2f, 0.5f, 1f, 1f, 1.4f), Curve(0f, 1f, 0.5f, 1f, 1f, 0f), 0.3f);
+		inGamePanels.goalOrMissIndicatorPrefab = BuildGrowPrefab("GoalOrMissIndicator", 0.5f, Color.green, Curve(0f, 0.5f, 0.3f, 1.2f, 1f, 1f), Curve(0f, 1f, 0.6f, 1f, 1f, 0f), 1f);
 		inGamePanels.missIndicatorMaterial = Material("MissIndicator", Color.red);
 
 		gameMenuPanels.mainMenuPanel = Texture("MainMenuPanel", 1100, 800);
@@ -249,34 +249,22 @@ public static partial class SceneBuilder
 	{
 		GameObject go = Create("PointDisplayer", null);
 		go.transform.localScale = new Vector3(0.1f, 1f, 0.05f);
-		AddRenderer(go, Material("PointDisplayer", Color.white, null));
+		AddRenderer(go, Material("PointDisplayer", Color.white));
 		go.AddComponent<PointDisplayAnimation>();
 		Engine.MakePrefab(go);
 		return go;
 	}
 
-	static GameObject BuildFlashPrefab()
+	// A placeholder that grows and fades out (GrowAnimation) over animationTime.
+	static GameObject BuildGrowPrefab(string name, float scale, Color color, AnimationCurve animationCurve, AnimationCurve alphaCurve, float animationTime)
 	{
-		GameObject go = Create("Flash", null);
-		go.transform.localScale = Vector3.one * 0.8f;
-		AddRenderer(go, Material("Flash", Color.white));
+		GameObject go = Create(name, null);
+		go.transform.localScale = Vector3.one * scale;
+		AddRenderer(go, Material(name, color));
 		GrowAnimation grow = go.AddComponent<GrowAnimation>();
-		grow.animationCurve = Curve(0f, 0.2f, 0.5f, 1f, 1f, 1.4f);
-		grow.alphaCurve = Curve(0f, 1f, 0.5f, 1f, 1f, 0f);
-		grow.ANIMATION_TIME = 0.3f;
-		Engine.MakePrefab(go);
-		return go;
-	}
-
-	static GameObject BuildGoalOrMissIndicatorPrefab()
-	{
-		GameObject go = Create("GoalOrMissIndicator", null);
-		go.transform.localScale = Vector3.one * 0.5f;
-		AddRenderer(go, Material("GoalIndicator", Color.green));
-		GrowAnimation grow = go.AddComponent<GrowAnimation>();
-		grow.animationCurve = Curve(0f, 0.5f, 0.3f, 1.2f, 1f, 1f);
-		grow.alphaCurve = Curve(0f, 1f, 0.6f, 1f, 1f, 0f);
-		grow.ANIMATION_TIME = 1f;
+		grow.animationCurve = animationCurve;
+		grow.alphaCurve = alphaCurve;
+		grow.ANIMATION_TIME = animationTime;
 		Engine.MakePrefab(go);
 		return go;
 	}

@@ -35,8 +35,7 @@ public static partial class SceneBuilder
 
 		GameObject ball = Create("Ball", null, new Vector3(0f, BallKickGroupPoint.BALL_RESTING_HEIGHT, GOAL_Z - 20f));
 		ball.AddComponent<SphereCollider>().radius = BALL_RADIUS;
-		// The texture holds the three balls (single player, blue, red) one above the other.
-		AddRenderer(ball, Material("Ball", Color.white, Texture("Ball", 256, 768)));
+		AddRenderer(ball, Material("Ball", Color.white));
 		AddRenderer<TrailRenderer>(ball, Material("BallTrail", Color.white));
 		Rigidbody body = ball.AddComponent<Rigidbody>();
 		body.isKinematic = true;

@@ -8,15 +8,15 @@ public static partial class SceneBuilder
 {
 	#region Geometry
 
-	// The goal mouth (see GoalArea): the kicker shoots towards +z.
-	const float GOAL_Z = 52.3953f;
-	const float GROUND_Y = -5.9458556f;
-	const float CROSSBAR_Y = -3.5f;
-	const float POST_X = 3.684764f;
+	// The goal mouth, as GoalArea holds it: the kicker shoots towards +z.
+	static readonly float GOAL_Z = GoalArea.Instance.leftBottom.z;
+	static readonly float GROUND_Y = GoalArea.Instance.leftBottom.y;
+	static readonly float CROSSBAR_Y = GoalArea.Instance.leftTop.y;
+	static readonly float POST_X = GoalArea.Instance.rightBottom.x;
 	const float BAR_THICKNESS = 0.12f;
 	const float NET_DEPTH = 2f;
 	// The goal is counted a little behind the goal line, after the targets and cards hung in the goal.
-	const float GOAL_PHANTOM_AREA_Z = GOAL_Z + 0.5f;
+	static readonly float GOAL_PHANTOM_AREA_Z = GOAL_Z + 0.5f;
 	const float BALL_RADIUS = 0.11f;
 
 	#endregion
@@ -96,18 +96,12 @@ public static partial class SceneBuilder
 		return texture;
 	}
 
-	static Material Material(string name, Color color, Texture2D texture)
+	static Material Material(string name, Color color)
 	{
 		Material material = new Material("Diffuse");
 		material.name = name;
 		material.color = color;
-		material.mainTexture = texture;
 		return material;
-	}
-
-	static Material Material(string name, Color color)
-	{
-		return Material(name, color, Texture(name, 128, 128));
 	}
 
 	static AnimationClip Clip(string name, float length)

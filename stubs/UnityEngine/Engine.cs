@@ -44,7 +44,6 @@ namespace UnityEngine
 			Time.deltaTime = 0f;
 			Time.timeScale = 1f;
 			Time.realtimeSinceStartup = 0f;
-			Time.fixedDeltaTime = 0.01f;
 			Input.Reset();
 			GUI.Reset();
 

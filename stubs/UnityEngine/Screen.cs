@@ -1,8 +1,8 @@
 // Stand-in for Unity's Screen (not the real engine): the host sets the size.
 namespace UnityEngine {
 	public static class Screen {
-		public static int width { get; set; } = 1024;
-		public static int height { get; set; } = 600;
+		public static int width { get; set; }
+		public static int height { get; set; }
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 	}
 

@@ -4,7 +4,7 @@ namespace UnityEngine
 	public sealed class Time
 	{
 		public static float deltaTime { get; internal set; }
-		public static float fixedDeltaTime { get; set; } = 0.01f;
+		public static float fixedDeltaTime { get; set; }
 		public static float timeScale { get; set; } = 1f;
 		public static float time { get; internal set; }
 		public static float realtimeSinceStartup { get; internal set; }

@@ -15,7 +15,6 @@ public class BallPhysics : SingletonBehaviour<BallPhysics> {
 	public const float DOWN_ACCELERATION_TIME_LIMIT = 2.2f;
 	public const float SHOT_DURATION = 3f;
 
-	public const float BOUNCE_HEIGHT = -5.83163f;
 	public const float BOUNCE_COEFFICIENT = -0.7f;
 	public const float MIN_BOUNCE_VELOCITY = 1.5f;
 
@@ -133,7 +132,7 @@ public class BallPhysics : SingletonBehaviour<BallPhysics> {
 			Vector3 gravity = Physics.gravity;
 
 			velocity += gravity * BallPathPrecalculator.TIME_STEP;
-			if (velocity.y != 0 && position.y < BOUNCE_HEIGHT && Vector3.Dot(Vector3.down, velocity) > 0) {
+			if (velocity.y != 0 && position.y < BallKickGroupPoint.BALL_RESTING_HEIGHT && Vector3.Dot(Vector3.down, velocity) > 0) {
 				velocity.y *= BOUNCE_COEFFICIENT;
 				if (velocity.y < MIN_BOUNCE_VELOCITY) {
 					velocity.y = 0;
