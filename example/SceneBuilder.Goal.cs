@@ -6,16 +6,15 @@ public static partial class SceneBuilder
 
 	static void BuildGoal(GameManager gameManager, BallPhysics ballPhysics)
 	{
-		float goalWidth = 2f * POST_X;
 		float goalHeight = CROSSBAR_Y - GROUND_Y;
 		float goalMiddleY = (GROUND_Y + CROSSBAR_Y) * 0.5f;
 		float outerX = POST_X + BAR_THICKNESS;
 		float outerY = CROSSBAR_Y + BAR_THICKNESS;
 		GameObject goal = Create("Goal", null);
 
-		// The goal mouth, facing away from the kicker.
+		// Across the net from side to side and up to the top net, facing away from the kicker: every ball that crosses the goal line between the posts meets it.
 		GameObject goalPhantomArea = Create("GoalPhantomArea", goal.transform, new Vector3(0f, goalMiddleY, GOAL_PHANTOM_AREA_Z));
-		AddBox(goalPhantomArea, Vector3.zero, new Vector3(goalWidth, goalHeight, 0.02f));
+		AddBox(goalPhantomArea, Vector3.zero, new Vector3(2f * outerX, goalHeight, 0.02f));
 		goalPhantomArea.AddComponent<GoalPhantomArea>();
 
 		// Round the frame, on the goal line: wide of the posts and over the bar.
@@ -36,17 +35,17 @@ public static partial class SceneBuilder
 			GoalBar("Crossbar", goalBars.transform, new Vector3(0f, CROSSBAR_Y + BAR_THICKNESS * 0.5f, GOAL_Z), new Vector3(2f * outerX, BAR_THICKNESS, BAR_THICKNESS))
 		};
 
-		// The net behind the frame; normals point out of the goal.
+		// The net behind the frame; each normal is the one that GoalNetCollision.DeflectBall turns the ball back by (-1 on the net's axis).
 		GameObject goalNet = Create("GoalNet", goal.transform, new Vector3(0f, GROUND_Y, GOAL_Z));
 		AddRenderer(goalNet, Material("GoalNet", Color.white));
 		goalNet.AddComponent<Animation>().AddClip(Clip("Take 001", 1.5f), "Take 001");
 		goalNet.AddComponent<NetBoneAnimator>();
 		float netMiddleZ = GOAL_Z + NET_DEPTH * 0.5f;
 		gameManager.goalNetSides = new GameObject[] {
-			GoalNetSide("NetBack", goalNet.transform, new Vector3(0f, goalMiddleY, GOAL_Z + NET_DEPTH), new Vector3(2f * outerX, outerY - GROUND_Y, 0.05f), Vector3.forward),
+			GoalNetSide("NetBack", goalNet.transform, new Vector3(0f, goalMiddleY, GOAL_Z + NET_DEPTH), new Vector3(2f * outerX, outerY - GROUND_Y, 0.05f), Vector3.back),
 			GoalNetSide("NetLeft", goalNet.transform, new Vector3(-outerX, goalMiddleY, netMiddleZ), new Vector3(0.05f, outerY - GROUND_Y, NET_DEPTH), Vector3.left),
-			GoalNetSide("NetRight", goalNet.transform, new Vector3(outerX, goalMiddleY, netMiddleZ), new Vector3(0.05f, outerY - GROUND_Y, NET_DEPTH), Vector3.right),
-			GoalNetSide("NetTop", goalNet.transform, new Vector3(0f, outerY, netMiddleZ), new Vector3(2f * outerX, 0.05f, NET_DEPTH), Vector3.up)
+			GoalNetSide("NetRight", goalNet.transform, new Vector3(outerX, goalMiddleY, netMiddleZ), new Vector3(0.05f, outerY - GROUND_Y, NET_DEPTH), Vector3.left),
+			GoalNetSide("NetTop", goalNet.transform, new Vector3(0f, outerY, netMiddleZ), new Vector3(2f * outerX, 0.05f, NET_DEPTH), Vector3.down)
 		};
 
 		// The skill zones along the posts: the outer band by the post, the inner one beside it.

@@ -15,8 +15,8 @@ public static partial class SceneBuilder
 	static readonly float POST_X = GoalArea.Instance.rightBottom.x;
 	const float BAR_THICKNESS = 0.12f;
 	const float NET_DEPTH = 2f;
-	// The goal is counted a little behind the goal line, after the targets and cards hung in the goal.
-	static readonly float GOAL_PHANTOM_AREA_Z = GOAL_Z + 0.5f;
+	// The goal is counted a little behind the goal line, after the targets, cards and circles hung in the goal (cards 0.3 m behind it).
+	static readonly float GOAL_PHANTOM_AREA_Z = GOAL_Z + 0.35f;
 	const float BALL_RADIUS = 0.11f;
 
 	#endregion

@@ -60,11 +60,11 @@ static class KickSetup
 		return driver;
 	}
 
-	// The kick spot straight in front of the goal at that distance (the game picks it at random), the keeper placed for it.
-	public static void FaceGoalFrom(float distance)
+	// The kick spot at that distance and angle (180 degrees: straight in front of the goal; the game picks them at random), the keeper placed for it.
+	public static void FaceGoalFrom(float distance, float angle = 180f)
 	{
 		GameManager.Instance.CameraDistance = distance;
-		GameManager.Instance.CameraAngle = 180f * Mathf.Deg2Rad;
+		GameManager.Instance.CameraAngle = angle * Mathf.Deg2Rad;
 		GameManager.Instance.SetKickPoint();
 		GoalKeeperPlacer.Instance.PlaceGoalKeeperDueToDefenses(0);
 		BallPhysics.Instance.ResetBallposition();

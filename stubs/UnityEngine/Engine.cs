@@ -210,6 +210,8 @@ namespace UnityEngine
 
 		#region Contacts
 
+		const float CONTACT_OFFSET = 0.001f;
+
 		// For each body, the segment from its last position to its new one against the other enabled colliders whose object has OnCollisionEnter.
 		static void RunContacts()
 		{
@@ -251,6 +253,8 @@ namespace UnityEngine
 			if ((object)struck == null)
 				return;
 
+			// As in Unity, the body stops at the point of contact, just outside the collider it struck.
+			body.transform.position = nearest.point + nearest.normal * CONTACT_OFFSET;
 			Collision collision = new Collision();
 			collision.collider = body.collider;
 			collision.contacts = new ContactPoint[] { new ContactPoint { point = nearest.point, normal = nearest.normal } };

@@ -155,10 +155,6 @@ public class BallPhysics : SingletonBehaviour<BallPhysics> {
 	void CheckCollisions(Ray ray, float rayLength) {
 		RaycastHit hit;
 
-		if (GoalPhantomArea.Instance.collider.Raycast(ray, out hit, rayLength)) {
-			GoalPhantomArea.Instance.OnMyTriggerEnter(collider, hit);
-		}
-
 		foreach (MissedPhantomArea missedPhantomArea in missedPhantomAreas) {
 			if (missedPhantomArea.collider.Raycast(ray, out hit, rayLength)) {
 				missedPhantomArea.OnMyTriggerEnter(collider, hit);
@@ -167,12 +163,8 @@ public class BallPhysics : SingletonBehaviour<BallPhysics> {
 
 		foreach (GoalNetCollision goalNetCollision in GameManager.Instance.GoalNetColliders) {
 			if (goalNetCollision.collider.Raycast(ray, out hit, rayLength)) {
-				if (Vector3.Dot(Velocity, goalNetCollision.colliderNormal) < 0f) {
-					goalNetCollision.OnMyTriggerEnter(collider, hit);
-				}
-				else {
-					goalNetCollision.OnMyBacksurfaceTriggerEnter(collider, hit);
-				}
+				// The net turns the ball back from either side.
+				goalNetCollision.OnMyTriggerEnter(collider, hit);
 			}
 		}
 
@@ -195,7 +187,12 @@ public class BallPhysics : SingletonBehaviour<BallPhysics> {
 		bool doesHitKeeper;
 		goalKeeperCollide.CheckCollisions(out doesHitKeeper);
 
+		// The targets, cards and circles in the goal first: a ball that goes through one on its way into the goal has hit it.
 		GameManager.Instance.ActiveGameMode.CheckForCollisions(ray, rayLength);
+
+		if (GoalPhantomArea.Instance.collider.Raycast(ray, out hit, rayLength)) {
+			GoalPhantomArea.Instance.OnMyTriggerEnter(collider, hit);
+		}
 	}
 
 	public void EnteredTheGoal(Vector3 hitPoint) {
