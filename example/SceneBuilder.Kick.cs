@@ -38,9 +38,7 @@ public static partial class SceneBuilder
 		// The texture holds the three balls (single player, blue, red) one above the other.
 		AddRenderer(ball, Material("Ball", Color.white, Texture("Ball", 256, 768)));
 		AddRenderer<TrailRenderer>(ball, Material("BallTrail", Color.white));
-		Rigidbody body = ball.AddComponent<Rigidbody>();
-		body.isKinematic = true;
-		body.useGravity = false;
+		ball.AddComponent<Rigidbody>();
 		BallPhysics ballPhysics = ball.AddComponent<BallPhysics>();
 
 		GameObject glow = Create("BallGlow", ball.transform);

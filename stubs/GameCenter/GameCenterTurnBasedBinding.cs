@@ -11,17 +11,14 @@ public static class GameCenterTurnBasedBinding
 
 	private static bool isLocalPlayersTurn;
 
-	private static string matchData = string.Empty;
-
 	// Finds a two-player match: a new one, with the local player to move.
 	public static void findMatch()
 	{
-		matchData 			= string.Empty;
 		isLocalPlayersTurn 	= true;
 
 		if(matchFoundEvent != null)
 		{
-			matchFoundEvent(matchData);
+			matchFoundEvent(string.Empty);
 		}
 	}
 
@@ -30,28 +27,20 @@ public static class GameCenterTurnBasedBinding
 		return isLocalPlayersTurn;
 	}
 
-	// The match data of the last turn played.
-	public static string getMatchData()
-	{
-		return matchData;
-	}
-
 	// Ends the local player's turn with the given match data; the remote participant is to move.
 	public static void endTurnWithNextParticipant(string data)
 	{
-		matchData 			= data;
 		isLocalPlayersTurn 	= false;
 	}
 
 	// The remote participant plays its turn with the given match data and hands the turn back.
 	public static void PlayRemoteTurn(string data)
 	{
-		matchData 			= data;
 		isLocalPlayersTurn 	= true;
 
 		if(turnReceivedEvent != null)
 		{
-			turnReceivedEvent(matchData);
+			turnReceivedEvent(data);
 		}
 	}
 }

@@ -14,7 +14,7 @@ namespace UnityEngine {
 				if (states == null) {
 					states = new Dictionary<string, AnimationState>();
 					foreach (KeyValuePair<string, AnimationClip> clip in clips)
-						states[clip.Key] = new AnimationState(clip.Value, clip.Key);
+						states[clip.Key] = new AnimationState(clip.Value);
 				}
 				return states;
 			}
@@ -30,7 +30,7 @@ namespace UnityEngine {
 
 		public void AddClip(AnimationClip clip, string newName) {
 			clips.Add(new KeyValuePair<string, AnimationClip>(newName, clip));
-			States[newName] = new AnimationState(clip, newName);
+			States[newName] = new AnimationState(clip);
 		}
 
 		// Stops the other states and plays this one from its current time.
@@ -53,23 +53,12 @@ namespace UnityEngine {
 
 	public class AnimationState {
 		public AnimationClip clip { get; private set; }
-		public string name { get; private set; }
 		public bool enabled { get; set; }
 		public float speed { get; set; } = 1f;
 		public float normalizedTime { get; set; }
 
-		public float length {
-			get { return clip.length; }
-		}
-
-		public float time {
-			get { return normalizedTime * clip.length; }
-			set { normalizedTime = value / clip.length; }
-		}
-
-		internal AnimationState(AnimationClip clip, string name) {
+		internal AnimationState(AnimationClip clip) {
 			this.clip = clip;
-			this.name = name;
 		}
 
 		// The state plays once: it stops at the end of the clip.

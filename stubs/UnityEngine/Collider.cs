@@ -16,7 +16,6 @@ namespace UnityEngine
 			hitInfo.point = ray.GetPoint(hitDistance);
 			hitInfo.normal = normal;
 			hitInfo.distance = hitDistance;
-			hitInfo.collider = this;
 			return true;
 		}
 

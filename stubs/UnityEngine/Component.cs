@@ -1,6 +1,4 @@
 // Stand-in for Unity's Component, not the real engine.
-using System;
-
 namespace UnityEngine
 {
 	public class Component : Object
@@ -25,11 +23,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component
 		{
 			return owner.GetComponent<T>();
-		}
-
-		public Component GetComponent(Type type)
-		{
-			return owner.GetComponent(type);
 		}
 
 		public T[] GetComponentsInChildren<T>() where T : Component

@@ -3,7 +3,6 @@ namespace UnityEngine
 {
 	public struct ContactPoint
 	{
-		public Vector3 point { get; internal set; }
 		public Vector3 normal { get; internal set; }
 	}
 }

@@ -40,7 +40,6 @@ namespace UnityEngine
 			pendingDestroys.Clear();
 
 			sceneTime = fixedTime = fixedTimeLeft = 0.0;
-			Time.time = 0f;
 			Time.deltaTime = 0f;
 			Time.timeScale = 1f;
 			Time.realtimeSinceStartup = 0f;
@@ -85,14 +84,12 @@ namespace UnityEngine
 			while (step > 0f && fixedTimeLeft >= step - 1E-07) {
 				fixedTimeLeft -= step;
 				fixedTime += step;
-				Time.time = (float)fixedTime;
 				Time.deltaTime = step;
 				Broadcast(Message.FixedUpdate);
 				RunContacts();
 			}
 
 			sceneTime += scaled;
-			Time.time = (float)sceneTime;
 			Time.deltaTime = scaled;
 			Broadcast(Message.Update);
 			GUI.BeginFrame();
@@ -254,7 +251,7 @@ namespace UnityEngine
 
 			Collision collision = new Collision();
 			collision.collider = body.collider;
-			collision.contacts = new ContactPoint[] { new ContactPoint { point = nearest.point, normal = nearest.normal } };
+			collision.contacts = new ContactPoint[] { new ContactPoint { normal = nearest.normal } };
 			foreach (Component component in struck.gameObject.components.ToArray()) {
 				Behaviour behaviour = component as Behaviour;
 				if ((object)behaviour != null && IsEnabledAndLive(behaviour))

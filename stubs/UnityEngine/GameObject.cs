@@ -65,14 +65,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component GetComponent(Type type)
-		{
-			foreach (Component component in components)
-				if (type.IsInstanceOfType(component))
-					return component;
-			return null;
-		}
-
 		// This object's and its active children's, depth first.
 		public T[] GetComponentsInChildren<T>() where T : Component
 		{
@@ -108,8 +100,6 @@ namespace UnityEngine
 			gameObject.AddComponent<Renderer>().material = new Material("");
 			if (type == PrimitiveType.Sphere)
 				gameObject.AddComponent<SphereCollider>();
-			else if (type == PrimitiveType.Cube)
-				gameObject.AddComponent<BoxCollider>();
 			return gameObject;
 		}
 

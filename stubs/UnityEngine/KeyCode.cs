@@ -1,7 +1,6 @@
 // Stand-in for Unity's KeyCode (not the real engine).
 namespace UnityEngine {
 	public enum KeyCode {
-		None = 0,
 		Escape = 27
 	}
 }

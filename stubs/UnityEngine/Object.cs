@@ -87,11 +87,6 @@ namespace UnityEngine
 		public static bool operator ==(Object x, Object y) { return CompareBaseObjects(x, y); }
 		public static bool operator !=(Object x, Object y) { return !CompareBaseObjects(x, y); }
 
-		public static implicit operator bool(Object exists)
-		{
-			return !IsNull(exists);
-		}
-
 		public override bool Equals(object other)
 		{
 			Object o = other as Object;

@@ -58,12 +58,6 @@ namespace UnityEngine {
 			File.WriteAllText(FilePath, text.ToString());
 		}
 
-		public static void DeleteAll() {
-			values = new Dictionary<string, object>();
-			if (File.Exists(FilePath))
-				File.Delete(FilePath);
-		}
-
 		public static int GetInt(string key, int defaultValue = 0) {
 			object value;
 			return Values.TryGetValue(key, out value) && value is int ? (int)value : defaultValue;

@@ -3,10 +3,6 @@ namespace UnityEngine
 {
 	public enum PrimitiveType
 	{
-		Sphere = 0,
-		Capsule = 1,
-		Cylinder = 2,
-		Cube = 3,
-		Plane = 4
+		Sphere = 0
 	}
 }

@@ -5,10 +5,6 @@ namespace UnityEngine
 {
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity { get; set; }
-		public bool isKinematic { get; set; }
-		public bool useGravity { get; set; } = true;
-
 		[NonSerialized] internal Vector3 lastPosition;
 		[NonSerialized] internal bool hasLastPosition;
 	}

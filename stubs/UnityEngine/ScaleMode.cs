@@ -1,8 +1,6 @@
 // Stand-in for Unity's ScaleMode (not the real engine).
 namespace UnityEngine {
 	public enum ScaleMode {
-		StretchToFill,
-		ScaleAndCrop,
-		ScaleToFit
+		ScaleToFit = 2
 	}
 }

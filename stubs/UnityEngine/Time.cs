@@ -6,7 +6,6 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float fixedDeltaTime { get; set; } = 0.01f;
 		public static float timeScale { get; set; } = 1f;
-		public static float time { get; internal set; }
 		public static float realtimeSinceStartup { get; internal set; }
 	}
 }

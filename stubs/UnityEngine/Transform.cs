@@ -87,11 +87,6 @@ namespace UnityEngine
 			return (object)parentTransform == null ? n : parentTransform.TransformNormal(n);
 		}
 
-		public void LookAt(Transform target)
-		{
-			LookAt(target.position);
-		}
-
 		public void LookAt(Vector3 worldPosition)
 		{
 			Vector3 direction = worldPosition - position;
