@@ -37,9 +37,7 @@ public static partial class SceneBuilder
 		ball.AddComponent<SphereCollider>().radius = BALL_RADIUS;
 		AddRenderer(ball, Material("Ball", Color.white));
 		AddRenderer<TrailRenderer>(ball, Material("BallTrail", Color.white));
-		Rigidbody body = ball.AddComponent<Rigidbody>();
-		body.isKinematic = true;
-		body.useGravity = false;
+		ball.AddComponent<Rigidbody>();
 		BallPhysics ballPhysics = ball.AddComponent<BallPhysics>();
 
 		GameObject glow = Create("BallGlow", ball.transform);
