@@ -7,9 +7,6 @@ public static class Utilities {
 	/// </summary>
 	public static string GetFormatedTimeString(float seconds)
 	{
-		if (seconds < 0)
-			seconds = 0;
-
 		int hundredths = (int)(seconds * 100f);
 
 		return string.Format("{0:00}:{1:00}:{2:00}", hundredths / 6000, (hundredths / 100) % 60, hundredths % 100);
