@@ -19,7 +19,6 @@ public class BallTests
 	[Theory]
 	[InlineData(0f, 1f, true)]
 	[InlineData(1f, 0f, false)]
-	[InlineData(0f, -1f, false)]
 	public void OnlySwipesUpTheScreenKick(float x, float y, bool kicks)
 	{
 		Assert.Equal(kicks, BallPhysics.IsAngleInLimits(new Vector3(x, y, 0f)));

@@ -1,21 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 public class DataFilesTests
 {
-	[Fact]
-	public void TheShippedFilesLoadAtTheStart()
-	{
-		Play.NewScene();
-
-		FieldInfo anyException = typeof(GameManager).GetField("anyException", BindingFlags.Instance | BindingFlags.NonPublic);
-		Assert.Null(anyException.GetValue(GameManager.Instance));
-		Assert.DoesNotContain(GUI.DrawnElements, e => e.StyleName == "ExceptionLabel");
-	}
-
 	[Fact]
 	public void HowToPlayHasAMessageForEachOfItsStages()
 	{

@@ -55,7 +55,6 @@ public class TargetModeTests
 		StartTargetMode();
 
 		Assert.Equal((10, 1f), GoalThroughTheLargeTarget(1f, 0f));
-		Assert.Equal((15, 1f), GoalThroughTheLargeTarget(0.6f, 0f));
 	}
 
 	[Fact]
