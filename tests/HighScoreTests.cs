@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -8,18 +7,14 @@ public class HighScoreTests
 	[Fact]
 	public void ATargetGameScoreIsOnHighScoresAfterARestart()
 	{
-		string prefsFolder = Directory.CreateTempSubdirectory("freekick-prefs").FullName;
-		GameDriver driver = Play.NewScene(prefsFolder);
-		driver.Click("Play");
-		driver.Click("Target");
-		driver.Click("InstructionsSkipLeft");
+		GameDriver driver = KickSetup.StartFromThePlayMenu("Target");
 		// The last moments of a game that has made 40 points.
 		GameManager.Instance.TotalPoints = 40;
 		GameManager.Instance.TimeLeft = 0.1f;
 		driver.Wait(2.5f);
 		Assert.Equal(GameMenuPanels.MenuMode.GameOverForTarget, GameMenuPanels.Instance.CurrentMenu);
 
-		driver = Play.NewScene(prefsFolder);
+		driver = Play.NewScene(PlayerPrefs.Folder);
 		driver.Click("High Scores");
 		driver.Click("Target");
 

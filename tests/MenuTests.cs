@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -52,15 +51,14 @@ public class MenuTests
 	[Fact]
 	public void AVolumeSetInOptionsIsKeptOverARestart()
 	{
-		string prefsFolder = Directory.CreateTempSubdirectory("freekick-prefs").FullName;
-		GameDriver driver = Play.NewScene(prefsFolder);
+		GameDriver driver = Play.NewScene();
 		driver.Click("Options");
 
 		// The sound effects slider, the first one, at four fifths.
 		Rect slider = GUI.DrawnElements.First(e => e.Kind == "Slider").ScreenRect;
 		driver.ClickAt(slider.x + slider.width * 0.8f, slider.y + slider.height * 0.5f);
 
-		Play.NewScene(prefsFolder);
+		Play.NewScene(PlayerPrefs.Folder);
 		Assert.Equal(0.8f, PlayerPrefs.GetFloat("SoundFXVolume", 0.5f), 3);
 	}
 
@@ -94,14 +92,12 @@ public class MenuTests
 	[Fact]
 	public void TheFreeEditionOpensTheStoreForAProMode()
 	{
-		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-		PlayerPrefs.Folder = Directory.CreateTempSubdirectory("freekick-prefs").FullName;
 		TextWriter standardOutput = Console.Out;
 		StringWriter printed = new StringWriter();
 		Console.SetOut(printed);
 		try
 		{
-			GameDriver driver = GameDriver.Start(true);
+			GameDriver driver = Play.NewScene(freeMode: true);
 			driver.Click("Play");
 			driver.Click("Bend It Like");
 		}

@@ -1,21 +1,49 @@
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
+using Xunit.Sdk;
 
 /// <summary>
 /// A fresh scene for each test, played through the start's driver, with player prefs in a folder of its own.
 /// </summary>
 static class Play
 {
-	public static GameDriver NewScene()
+	static readonly List<string> prefsFolders = new List<string>();
+
+	public static GameDriver NewScene(bool freeMode = false)
 	{
-		return NewScene(Directory.CreateTempSubdirectory("freekick-prefs").FullName);
+		string prefsFolder = Directory.CreateTempSubdirectory("freekick-prefs").FullName;
+		prefsFolders.Add(prefsFolder);
+		return NewScene(prefsFolder, freeMode);
 	}
 
-	public static GameDriver NewScene(string prefsFolder)
+	// The game started again on the player prefs kept in that folder.
+	public static GameDriver NewScene(string prefsFolder, bool freeMode = false)
 	{
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		PlayerPrefs.Folder = prefsFolder;
-		return GameDriver.Start(false);
+		return GameDriver.Start(freeMode);
+	}
+
+	public static void DeletePrefsFolders()
+	{
+		foreach (string prefsFolder in prefsFolders)
+		{
+			Directory.Delete(prefsFolder, true);
+		}
+		prefsFolders.Clear();
+	}
+}
+
+/// <summary>
+/// Deletes the player prefs folders of a test when it ends.
+/// </summary>
+class DeletePrefsFoldersAttribute : BeforeAfterTestAttribute
+{
+	public override void After(MethodInfo methodUnderTest)
+	{
+		Play.DeletePrefsFolders();
 	}
 }
