@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -22,25 +23,9 @@ public class GameCenterTests
 		TextWriter standardError = Console.Error;
 		StringWriter logged = new StringWriter();
 		Console.SetError(logged);
-		try
-		{
-			action();
-		}
-		finally
-		{
-			Console.SetError(standardError);
-		}
-
-		string sent = null;
-		foreach (string line in logged.ToString().Split('\n'))
-		{
-			if (line.StartsWith(SentLogPrefix))
-			{
-				sent = line.Substring(SentLogPrefix.Length).TrimEnd('\r');
-			}
-		}
-		Assert.NotNull(sent);
-		return sent;
+		action();
+		Console.SetError(standardError);
+		return logged.ToString().Split('\n').Last(line => line.StartsWith(SentLogPrefix)).Substring(SentLogPrefix.Length).TrimEnd('\r');
 	}
 
 	[Fact]

@@ -3,14 +3,13 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Shots at the frame, into the nets and through the targets, flown by the ball's own steps in the scene as the start builds it.
+/// Shots at the frame, into the nets and through the targets, flown by the ball's own steps in the scene.
 /// </summary>
 public class GoalFrameTests
 {
-	static readonly float OuterPostX = GoalArea.Instance.rightBottom.x + 0.12f;
-	static readonly float GoalLineZ = GoalArea.Instance.leftBottom.z;
+	static readonly Vector3 RightPost = GoalArea.Instance.rightBottom;
 
-	// Free kick without the keeper, from that distance and angle (180 is straight in front of the goal).
+	// Free kick without the keeper, from that distance and angle.
 	static GameDriver StartFreeKickFrom(float distance, float angle)
 	{
 		GameDriver driver = KickSetup.StartFromThePlayMenu("Free Kick");
@@ -19,7 +18,7 @@ public class GoalFrameTests
 		return driver;
 	}
 
-	// Kicks, then gives the ball the velocity whose steps (as BallPhysics moves it) reach the point in that time, with no swerve; runs until the shot is judged.
+	// Kicks with the velocity whose steps (as BallPhysics takes them) reach the point in that time; runs until the shot is judged.
 	static void KickThrough(GameDriver driver, Vector3 point, float seconds)
 	{
 		BallPhysics ball = BallPhysics.Instance;
@@ -37,8 +36,8 @@ public class GoalFrameTests
 		GameDriver driver = StartFreeKickFrom(18f, 180f);
 		ShotWatch turnedBack = KickSetup.Watch(() => BallPhysics.Instance.Velocity.z < 0f);
 
-		// Fast, into the front of the right post: the step that meets it ends behind it.
-		KickThrough(driver, new Vector3(OuterPostX - 0.035f, -5.5f, GoalLineZ + 0.1f), 0.7f);
+		// Fast into the right post: the step that meets it ends behind it.
+		KickThrough(driver, RightPost + new Vector3(0.085f, 0.45f, 0.1f), 0.7f);
 
 		Assert.True(turnedBack.Seen);
 		Assert.Equal(0, GameManager.Instance.NumberOfGoals);
@@ -48,10 +47,10 @@ public class GoalFrameTests
 	public void ABallInTheGoalIsTurnedBackInByTheSideNet()
 	{
 		GameDriver driver = StartFreeKickFrom(20f, 160f);
-		ShotWatch outThroughTheNet = KickSetup.Watch(() => BallPhysics.Instance.transform.position.z > GoalLineZ && BallPhysics.Instance.transform.position.x < -OuterPostX - 0.1f);
+		ShotWatch outThroughTheNet = KickSetup.Watch(() => BallPhysics.Instance.transform.position.z > RightPost.z && BallPhysics.Instance.transform.position.x < -RightPost.x - 0.25f);
 
-		// Across the goal from the right, into the left side net.
-		KickThrough(driver, new Vector3(-OuterPostX - 0.05f, -5.5f, GoalLineZ + 1.5f), 1.5f);
+		// From the right into the left side net.
+		KickThrough(driver, new Vector3(-RightPost.x - 0.17f, -5.5f, RightPost.z + 1.5f), 1.5f);
 
 		Assert.False(outThroughTheNet.Seen);
 		Assert.Equal(1, GameManager.Instance.NumberOfGoals);
@@ -61,12 +60,10 @@ public class GoalFrameTests
 	public void AGoalAtAnAngleCloseToThePostCounts()
 	{
 		GameDriver driver = StartFreeKickFrom(20f, 200f);
-		Vector3 spot = BallPhysics.Instance.transform.position;
-		// Across the goal line 0.15 m inside the right post, low, on to the side net.
-		Vector3 onTheLine = new Vector3(GoalArea.Instance.rightBottom.x - 0.15f, -5.6f, GoalLineZ);
-		Vector3 beyond = onTheLine + (onTheLine - spot).normalized * 0.6f;
+		// Over the goal line 0.15 m inside the right post, on to the side net.
+		Vector3 onTheLine = RightPost + new Vector3(-0.15f, 0.35f, 0f);
 
-		KickThrough(driver, beyond, 1.5f);
+		KickThrough(driver, onTheLine + (onTheLine - BallPhysics.Instance.transform.position).normalized * 0.6f, 1.5f);
 
 		Assert.Equal(1, GameManager.Instance.NumberOfGoals);
 	}
@@ -77,10 +74,9 @@ public class GoalFrameTests
 		GameDriver driver = KickSetup.StartFromThePlayMenu("Target");
 		KickSetup.FaceGoalFrom(28f);
 		Vector3 centre = TargetGenerator.Instance.GeneratedTargets[0].transform.position;
-		// One step of the flight crosses both the target and the goal plane behind it.
-		float goalZ = GoalPhantomArea.Instance.transform.position.z;
 
-		KickThrough(driver, new Vector3(centre.x, centre.y, goalZ + 0.05f), 2f);
+		// One step crosses both the target and the goal plane behind it.
+		KickThrough(driver, new Vector3(centre.x, centre.y, GoalPhantomArea.Instance.transform.position.z + 0.05f), 2f);
 
 		Assert.True(GameManager.Instance.TotalPoints > 0);
 	}

@@ -10,7 +10,7 @@ using Xunit.Sdk;
 /// </summary>
 static class Play
 {
-	static readonly List<string> prefsFolders = new List<string>();
+	internal static readonly List<string> prefsFolders = new List<string>();
 
 	public static GameDriver NewScene(bool freeMode = false)
 	{
@@ -26,15 +26,6 @@ static class Play
 		PlayerPrefs.Folder = prefsFolder;
 		return GameDriver.Start(freeMode);
 	}
-
-	public static void DeletePrefsFolders()
-	{
-		foreach (string prefsFolder in prefsFolders)
-		{
-			Directory.Delete(prefsFolder, true);
-		}
-		prefsFolders.Clear();
-	}
 }
 
 /// <summary>
@@ -44,6 +35,10 @@ class DeletePrefsFoldersAttribute : BeforeAfterTestAttribute
 {
 	public override void After(MethodInfo methodUnderTest)
 	{
-		Play.DeletePrefsFolders();
+		foreach (string prefsFolder in Play.prefsFolders)
+		{
+			Directory.Delete(prefsFolder, true);
+		}
+		Play.prefsFolders.Clear();
 	}
 }

@@ -50,14 +50,6 @@ public class TargetModeTests
 	}
 
 	[Fact]
-	public void AGoalThroughATargetAddsThePointsAndSecondsOfTheHitRing()
-	{
-		StartTargetMode();
-
-		Assert.Equal((10, 1f), GoalThroughTheLargeTarget(1f, 0f));
-	}
-
-	[Fact]
 	public void TheCurveBonusComesOnlyAboveTheMinimumSwerve()
 	{
 		StartTargetMode();

@@ -17,7 +17,6 @@ namespace UnityEngine
 		static readonly List<KeyValuePair<Object, double>> pendingDestroys = new List<KeyValuePair<Object, double>>();
 		static bool building;
 		static double sceneTime;
-		static double fixedTime;
 		static double fixedTimeLeft;
 
 		#region Host API
@@ -39,7 +38,7 @@ namespace UnityEngine
 			components.Clear();
 			pendingDestroys.Clear();
 
-			sceneTime = fixedTime = fixedTimeLeft = 0.0;
+			sceneTime = fixedTimeLeft = 0.0;
 			Time.deltaTime = 0f;
 			Time.timeScale = 1f;
 			Time.realtimeSinceStartup = 0f;
@@ -82,7 +81,6 @@ namespace UnityEngine
 			fixedTimeLeft += scaled;
 			while (step > 0f && fixedTimeLeft >= step - 1E-07) {
 				fixedTimeLeft -= step;
-				fixedTime += step;
 				Time.deltaTime = step;
 				Broadcast(Message.FixedUpdate);
 				RunContacts();

@@ -23,17 +23,5 @@ namespace UnityEngine
 
 		// Unity's Sign is 1 for 0.
 		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
-
-		public static float Clamp(float value, float min, float max)
-		{
-			if (value < min)
-				return min;
-			return value > max ? max : value;
-		}
-
-		public static float Clamp01(float value)
-		{
-			return Clamp(value, 0f, 1f);
-		}
 	}
 }

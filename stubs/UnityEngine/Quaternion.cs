@@ -53,7 +53,7 @@ namespace UnityEngine
 		// Normalized linear interpolation along the shorter arc, t clamped to [0, 1].
 		public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
 		{
-			t = Mathf.Clamp01(t);
+			t = Math.Clamp(t, 0f, 1f);
 			float sign = Dot(a, b) < 0f ? -1f : 1f;
 			Quaternion q = new Quaternion(
 				a.x * (1f - t) + sign * b.x * t,
