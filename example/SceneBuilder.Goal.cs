@@ -12,7 +12,7 @@ public static partial class SceneBuilder
 		float outerY = CROSSBAR_Y + BAR_THICKNESS;
 		GameObject goal = Create("Goal", null);
 
-		// Across the net from side to side and up to the top net, facing away from the kicker: every ball that crosses the goal line between the posts meets it.
+		// Across the net from side to side and up to the crossbar (BallPathPrecalculator maps the swipe to heights up to its top), facing away from the kicker.
 		GameObject goalPhantomArea = Create("GoalPhantomArea", goal.transform, new Vector3(0f, goalMiddleY, GOAL_PHANTOM_AREA_Z));
 		AddBox(goalPhantomArea, Vector3.zero, new Vector3(2f * outerX, goalHeight, 0.02f));
 		goalPhantomArea.AddComponent<GoalPhantomArea>();

@@ -10,7 +10,7 @@ static class Shots
 	// A ray along +z (from behind: along -z) through the object's centre, offset by dx, dy times its scale, starting 1 m before it.
 	public static Ray Into(Component target, float dx, float dy, bool fromBehind = false)
 	{
-		Vector3 direction = new Vector3(0f, 0f, fromBehind ? -1f : 1f);
+		Vector3 direction = fromBehind ? Vector3.back : Vector3.forward;
 		float scale = target.transform.localScale.x;
 		return new Ray(target.transform.position + new Vector3(dx * scale, dy * scale, 0f) - direction, direction);
 	}
