@@ -29,7 +29,7 @@ public static class Program
 
 		GameDriver driver = GameDriver.Start(freeMode);
 
-		TextReader commands = commandFile == null ? Console.In : new StreamReader(commandFile);
+		using TextReader commands = commandFile == null ? Console.In : new StreamReader(commandFile);
 		string line;
 		while ((line = commands.ReadLine()) != null)
 		{

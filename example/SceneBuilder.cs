@@ -33,13 +33,14 @@ public static partial class SceneBuilder
 
 	#endregion
 
-	// Components are added in the order their Start must run: the language first, then the GUI, then the game manager.
+	// Components are added in the order their Start must run: the language first, then the GUI, then the audio, then the game manager,
+	// whose turn to the menu cross fades the menu music onto the music source, so that the stadium sound plays on the stadium source.
 	static void BuildObjects(bool freeMode)
 	{
 		BuildLanguageManager();
 		BuildGui();
-		GameManager gameManager = BuildGameManager(freeMode);
 		BuildAudio();
+		GameManager gameManager = BuildGameManager(freeMode);
 		BuildGameCenterGuiManager();
 
 		BuildFolders();

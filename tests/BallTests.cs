@@ -14,6 +14,8 @@ public class BallTests
 
 		Assert.Equal(1, GameManager.Instance.NumberOfGoals);
 		Assert.Equal(1, GameManager.Instance.NumberOfKicks);
+		// The crowd cheers at the stadium volume.
+		Assert.Equal(AudioManager.Instance.StadiumVolume, GameObject.Find("One shot audio:GoalCheer").GetComponent<AudioSource>().volume);
 	}
 
 	[Theory]
@@ -22,6 +24,19 @@ public class BallTests
 	public void OnlySwipesUpTheScreenKick(float x, float y, bool kicks)
 	{
 		Assert.Equal(kicks, BallPhysics.IsAngleInLimits(new Vector3(x, y, 0f)));
+	}
+
+	// The kicker stands at an angle: the ball coming back at him is mirrored about his normal, at a tenth of its speed.
+	[Fact]
+	public void TheKickerMirrorsABallThatComesBackAtHim()
+	{
+		Play.NewScene();
+		KickerCollision.Instance.colliderNormal = new Vector3(0.6f, 0f, 0.8f);
+		BallPhysics.Instance.Velocity = new Vector3(3f, 0f, -4f);
+
+		KickerCollision.Instance.OnMyTriggerEnter(BallPhysics.Instance.collider, new RaycastHit());
+
+		Assert.True((BallPhysics.Instance.Velocity - new Vector3(0.468f, 0f, -0.176f)).magnitude < 1E-05f, BallPhysics.Instance.Velocity.ToString());
 	}
 
 	[Fact]

@@ -53,6 +53,11 @@ public class DesignDataParserTests
 
 		Assert.Throws<LevelsParseException>(() => Singleton<GameModeXMLDataParser>.Instance.Parse(Xml(
 			"<TargetMode><Rule levels='[0,3]' distanceIncrement='1' distanceRandomization='1'><Patrol targetId='0' speed='fast'/></Rule></TargetMode>")));
+
+		// Each of the two distance attributes may be left out without the other.
+		data = Singleton<GameModeXMLDataParser>.Instance.Parse(Xml(
+			"<TargetMode><Rule levels='[0,1]' distanceIncrement='1'/><Rule levels='[2,3]' distanceRandomization='3'/></TargetMode>"));
+		Assert.Equal(3f, data.targetModeRuleList[1].distanceRandomization);
 	}
 
 	[Fact]
@@ -72,6 +77,24 @@ public class DesignDataParserTests
 
 		Assert.Throws<LevelsParseException>(() => Singleton<BeatTheKeeperModeXMLDataParser>.Instance.Parse(Xml(
 			"<BeatTheKeeperMode><Rule levels='[0,2]' NumberOfDefenses='2.5'/></BeatTheKeeperMode>")));
+	}
+
+	[Fact]
+	public void DesignDataDecimalsAreReadTheSameWhereTheLocaleWritesThemWithAComma()
+	{
+		BeatTheKeeperModeDesignData beatTheKeeper = null;
+		TargetModeDesignData target = null;
+		Play.WithCommaDecimals(() => {
+			beatTheKeeper = Singleton<BeatTheKeeperModeXMLDataParser>.Instance.Parse(Xml(
+				"<BeatTheKeeperMode minRange='18.5'><Rule levels='[0,2]' distanceRandomization='1.5'/></BeatTheKeeperMode>"));
+			target = Singleton<GameModeXMLDataParser>.Instance.Parse(Xml(
+				"<TargetMode><Rule levels='[0,3]' distanceIncrement='1.5' distanceRandomization='2'><Patrol targetId='1' speed='2.5'/></Rule></TargetMode>"));
+		});
+
+		Assert.Equal(18.5f, beatTheKeeper.minRange);
+		Assert.Equal(1.5f, beatTheKeeper.beatTheKeeperModeRuleList[0].distanceRandomization);
+		Assert.Equal(1.5f, target.targetModeRuleList[0].distanceIncrement);
+		Assert.Equal(2.5f, target.targetModeRuleList[0].patrolMap[1]);
 	}
 
 	[Fact]

@@ -37,6 +37,10 @@ public class ExtraBallCircleTests
 		// 9 asked on the 6 spots of one side: the extra balls give up 2, the golden ones 1.
 		generator = Generate(Zone.LEFT, 5, 4);
 		Assert.Equal((6, 3), (generator.GeneratedExtraBallCircles.Count, Golden(generator)));
+
+		// 8 golden ones alone on the 6 spots: all 6 are golden.
+		generator = Generate(Zone.LEFT, 0, 8);
+		Assert.Equal((6, 6), (generator.GeneratedExtraBallCircles.Count, Golden(generator)));
 	}
 
 	[Fact]
@@ -53,5 +57,10 @@ public class ExtraBallCircleTests
 
 		Assert.Equal(circles, Circles(generator));
 		Assert.Equal(sent, generator.ResultRandomizationMapString);
+
+		// A map with no circles is sent as an empty string.
+		generator.ParseStringDataToPopulateResultRandomizationMap(string.Empty);
+		Generate(Zone.ALL, 2, 0);
+		Assert.Empty(generator.GeneratedExtraBallCircles);
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -41,16 +42,25 @@ public class GameCenterTests
 		Assert.Equal(GameMenuPanels.MenuMode.WaitForInitializationScreenTurnbasedMultiplayer, GameMenuPanels.Instance.CurrentMenu);
 	}
 
+	// On devices whose locale writes decimals with a comma, as the match data goes both ways.
 	[Fact]
 	public void WhenTheOpponentIsReadyPlayStartsAndTheModeAnswersWithItsStage()
 	{
 		GameDriver driver = StartTheTurnBasedMode();
 
-		string answer = Sent(() => driver.Opponent("PLAYER_READY>NO_DATA"));
+		string answer = null;
+		Play.WithCommaDecimals(() => answer = Sent(() => driver.Opponent("PLAYER_READY>NO_DATA")));
 
+		float angle = GameManager.Instance.CameraAngle;
+		float distance = GameManager.Instance.CameraDistance;
 		Assert.False(GameManager.Instance.IsInMenuMode);
 		Assert.StartsWith("GENERATE_STAGE_AND_KICK>", answer);
-		Assert.EndsWith(":" + GameManager.Instance.CameraAngle + ":" + GameManager.Instance.CameraDistance, answer);
+		Assert.EndsWith(":" + angle.ToString(CultureInfo.InvariantCulture) + ":" + distance.ToString(CultureInfo.InvariantCulture), answer);
 		Assert.False(GameCenterTurnBasedBinding.isCurrentPlayersTurn());
+
+		// The opponent's device reads the stage back as it was sent.
+		GameManager.Instance.CameraAngle = GameManager.Instance.CameraDistance = 0f;
+		Play.WithCommaDecimals(() => driver.Opponent(answer));
+		Assert.Equal((angle, distance), (GameManager.Instance.CameraAngle, GameManager.Instance.CameraDistance));
 	}
 }

@@ -31,6 +31,16 @@ public class InputTrajectoryTests
 	}
 
 	[Fact]
+	public void AStrokeThatEndsWhereItStartedHasNoSwerve()
+	{
+		Play.NewScene();
+		// Up the screen, to the right and straight back down to the first point.
+		InputTrajectory trajectory = Draw(t => t < 0.5f ? new Vector2(100f * t, 300f * t) : new Vector2(100f * (1f - t), 300f * (1f - t)), 0.03f);
+
+		Assert.Equal(0f, trajectory.Swerve);
+	}
+
+	[Fact]
 	public void ABowedSwipeSwervesToTheSideOfItsBow()
 	{
 		Play.NewScene();

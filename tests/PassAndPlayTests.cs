@@ -35,6 +35,22 @@ public class PassAndPlayTests
 	}
 
 	[Fact]
+	public void AGoalThroughACircleAtTheMostBallsCostsTheScorerNoBallButTheNextKickStillCostsOne()
+	{
+		StartPassAndPlay();
+		GameManager game = GameManager.Instance;
+		game.players[1].numberOfLives = PassAndPlayBeatTheKeeperMode.MAX_NUMBER_OF_LIVES;
+		game.players[2].numberOfLives = 3;
+		ExtraBallCollide circle = ExtraBallCircleGeneratorForBeatTheKeeper.Instance.GeneratedExtraBallCircles[0];
+
+		Shots.Goal(Shots.Into(circle, 0f, 0f));
+		Assert.Equal((PassAndPlayBeatTheKeeperMode.MAX_NUMBER_OF_LIVES, 2), (Lives(1), game.ActivePlayer.index));
+		Shots.End();
+
+		Assert.Equal(2, Lives(2));
+	}
+
+	[Fact]
 	public void EqualLivesAtTheEndIsADraw()
 	{
 		PassAndPlayBeatTheKeeperMode mode = StartPassAndPlay();

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -25,6 +26,24 @@ static class Play
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		PlayerPrefs.Folder = prefsFolder;
 		return GameDriver.Start(freeMode);
+	}
+
+	// Runs the action on a device whose locale writes decimals with a comma.
+	public static void WithCommaDecimals(Action action)
+	{
+		CultureInfo commaDecimals = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		commaDecimals.NumberFormat.NumberDecimalSeparator = ",";
+		commaDecimals.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo before = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = commaDecimals;
+		try
+		{
+			action();
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = before;
+		}
 	}
 }
 

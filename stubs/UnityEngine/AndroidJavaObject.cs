@@ -2,7 +2,7 @@
 using System;
 
 namespace UnityEngine {
-	public class AndroidJavaObject {
+	public class AndroidJavaObject : IDisposable {
 		public AndroidJavaObject(string className, params object[] args) { }
 
 		public T GetStatic<T>(string fieldName) {
@@ -12,6 +12,9 @@ namespace UnityEngine {
 		public void Call(string methodName, params object[] args) {
 			Console.WriteLine("AndroidJavaObject.Call: " + methodName + "(" + string.Join(", ", args) + ")");
 		}
+
+		// No Java reference is held here, so there is nothing to release.
+		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject {

@@ -46,6 +46,7 @@ public class BillboardsCollision : Base.SingletonBehaviour<BillboardsCollision>
             BallPhysics.Instance.Swerve = 0f; // no swerve afterwards
             BallPhysics.Instance.EnableBallTrail (false);
             BallPhysics.Instance.TimePassedAfterShot = 2.2f;
+            AlreadyCollidedAtThisStage = true;
         }
     }
 

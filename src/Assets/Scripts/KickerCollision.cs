@@ -18,7 +18,7 @@ public class KickerCollision : Base.SingletonBehaviour<KickerCollision>
     public void DeflectBall (Collider other, Vector3 normal)
     {
         Vector3 velocity = BallPhysics.Instance.Velocity;
-        velocity += new Vector3 (velocity.x * normal.x, velocity.y * normal.y, velocity.z * normal.z)*2f;
+        velocity -= normal * (2f * Vector3.Dot (velocity, normal));
         velocity *= 0.1f;
         BallPhysics.Instance.Velocity = velocity;
     }

@@ -17,7 +17,7 @@ public class BackgroundAudioWithCrossFading : MonoBehaviour {
 
     public float ActiveStadiumVolume {
         get {
-            if (activeAudioSource.name == audioSource2.name) {
+            if (activeAudioSource.name == audioSource1.name) {
                 return activeAudioSource.volume;
             }
             return inactiveAudioSource.volume;

@@ -352,6 +352,7 @@ public class GameMenuPanels : SingletonBehaviour<GameMenuPanels>
 		currentMenuChangeTime = 0f;
 		isDoingMenuChangeAnimation = false;
 		SingletonBehaviour<GameManager>.Instance.IsInMenuMode = true;
+		VERTICAL_RATIO_FOR_THE_CURRENT_RESOLUTION = (float)Screen.height / (float)Screen.width / 0.5859375f;
 		mainMenuPanelRect = new Rect(0f, -2f, 1100f, 800f);
 		CarryRectangleRelativeToMidY(ref mainMenuPanelRect);
 		mainMenuPanelLogoRect = new Rect(1024f - (mainMenuPanelLogo.width + 30f), 60f, mainMenuPanelLogo.width, mainMenuPanelLogo.height);
@@ -360,7 +361,6 @@ public class GameMenuPanels : SingletonBehaviour<GameMenuPanels>
 		rightGroupRect = new Rect(0f, 0f, 2000f, 2000f);
 		statisticsLabelStyle = SingletonBehaviour<InGamePanels>.Instance.GuiSkin.FindStyle("StatisticsLabelStyle");
 		targetModeGameOverNumberOfShotsTitleRect = new Rect(600f, 300f, 200f, 20f);
-		VERTICAL_RATIO_FOR_THE_CURRENT_RESOLUTION = (float)Screen.height / (float)Screen.width / 0.5859375f;
 		emptyStyle = SingletonBehaviour<InGamePanels>.Instance.GuiSkin.FindStyle("Empty");
 		genericButtonNormalStyle = SingletonBehaviour<InGamePanels>.Instance.GuiSkin.FindStyle("GenericButtonNormal");
 		genericButtonDownStyle = SingletonBehaviour<InGamePanels>.Instance.GuiSkin.FindStyle("GenericButtonDown");

@@ -219,11 +219,11 @@ public abstract class GameMode
     public virtual void FireBallToDirectionKINEMATIC(float kickStrength, Vector3 direction, Vector3 originalDirection, ref bool isKickToBeCanceled)
     {
         SingletonBehaviour<GameManager>.Instance.NumberOfKicks++;
+        kickStrength = (kickStrength > 1.0f) ? 1.0f : kickStrength;
         // compute kick angle using kick strength.
         float useAngleZeroToOne = (kickStrength - InputTrajectory.START_KICK_STRENGTH) / (InputTrajectory.END_KICK_STRENGTH - InputTrajectory.START_KICK_STRENGTH);
         float angleDegree = BallPathPrecalculator.GOAL_LINE_ANGLE_FOR_CURRENT_DISTANCE + (useAngleZeroToOne * (BallPathPrecalculator.TOP_BAR_ANGLE_FOR_CURRENT_DISTANCE - BallPathPrecalculator.GOAL_LINE_ANGLE_FOR_CURRENT_DISTANCE));
         float anglerRadian = angleDegree * Mathf.Deg2Rad;
-        kickStrength = (kickStrength > 1.0f) ? 1.0f : kickStrength;
 
         float kickRange = (SingletonBehaviour<BallKickGroupPoint>.Instance.KickRange - this.MinRange) / this.MaxRange;
         kickRange = kickRange > 1.0f ? 1.0f : kickRange;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using System.Xml;
 using System.Collections.Generic;
 using Base;
@@ -98,7 +99,7 @@ public class BeatTheKeeperModeXMLDataParser : Singleton<BeatTheKeeperModeXMLData
 	{
 		if(BeatTheKeeperModeXMLDataParser.TryParse<float>(strValue , exceptionMessage))
 		{
-			value = float.Parse(strValue);
+			value = float.Parse(strValue, CultureInfo.InvariantCulture);
 		}
 	}
 	
@@ -110,7 +111,7 @@ public class BeatTheKeeperModeXMLDataParser : Singleton<BeatTheKeeperModeXMLData
 			{
 				if (typeof(T) == typeof(float))
 				{
-		        	float.Parse(strValue);
+		        	float.Parse(strValue, CultureInfo.InvariantCulture);
 				}
 				else if(typeof(T) == typeof(int))
 				{

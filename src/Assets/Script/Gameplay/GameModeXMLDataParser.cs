@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using System.Xml;
 using System.Collections.Generic;
 using Base;
@@ -55,7 +56,7 @@ public class GameModeXMLDataParser : Singleton<GameModeXMLDataParser>
 				float tempValue = -1;
 				try
 				{
-					tempValue = float.Parse(distancePerLevelStr);
+					tempValue = float.Parse(distancePerLevelStr, CultureInfo.InvariantCulture);
 					distance = tempValue;
 				}
 				catch(Exception)
@@ -66,12 +67,12 @@ public class GameModeXMLDataParser : Singleton<GameModeXMLDataParser>
 			targetMode.distanceIncrement = distance;
 			
 			string distanceRandomizationDesignValueStr = ruleElement.GetAttribute("distanceRandomization");
-			if(!distancePerLevelStr.Equals(string.Empty))
+			if(!distanceRandomizationDesignValueStr.Equals(string.Empty))
 			{
 				float tempValue = 0.0f;
 				try
 				{
-					tempValue = float.Parse(distanceRandomizationDesignValueStr);
+					tempValue = float.Parse(distanceRandomizationDesignValueStr, CultureInfo.InvariantCulture);
 					distanceRandomization = tempValue;
 				}
 				catch(Exception)
@@ -125,7 +126,7 @@ public class GameModeXMLDataParser : Singleton<GameModeXMLDataParser>
 			string speed = patrolRule.GetAttribute("speed");
 			try
 			{
-				speedInt = float.Parse(speed);
+				speedInt = float.Parse(speed, CultureInfo.InvariantCulture);
 			}
 			catch(Exception)
 			{
@@ -172,7 +173,7 @@ public class GameModeXMLDataParser : Singleton<GameModeXMLDataParser>
 			string speed = fadeRule.GetAttribute("interval");
 			try
 			{
-				speedInt = float.Parse(speed);
+				speedInt = float.Parse(speed, CultureInfo.InvariantCulture);
 			}
 			catch(Exception)
 			{

@@ -174,6 +174,7 @@ public class GoalKeeperPlacer : SingletonBehaviour<GoalKeeperPlacer>
 		//goal keeper at middle or at extreme.
 		float unifiedDiffAngle = diffAngleInDegress / 75.0f;
 		unifiedDiffAngle = (unifiedDiffAngle > 1.0f) ? 1.0f : unifiedDiffAngle;
+		unifiedDiffAngle = (unifiedDiffAngle < -1.0f) ? -1.0f : unifiedDiffAngle;
 		
 		//The variation is set for 2/5 of goal length
 		float variationGoalKeeperFromMiddle = -unifiedDiffAngle * (goalDistance/2.5f);

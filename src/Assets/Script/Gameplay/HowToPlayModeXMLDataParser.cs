@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using Base;
 
@@ -49,7 +50,7 @@ public class HowToPlayModeXMLDataParser : Singleton<HowToPlayModeXMLDataParser>
 			XmlNodeList pointList = ruleElement.SelectNodes ("point");
 			foreach (XmlNode pointNode in pointList) {
 				string[] value = pointNode.InnerText.Split (new char[] { ',' });
-				trailPoints.Add (trailPoints.Count, new Vector3 (float.Parse (value [0]), float.Parse (value [1]) - 1000f, 2.24f));
+				trailPoints.Add (trailPoints.Count, new Vector3 (float.Parse (value [0], CultureInfo.InvariantCulture), float.Parse (value [1], CultureInfo.InvariantCulture) - 1000f, 2.24f));
 			}
 			
 			SingletonBehaviour<ManageTutorialTrail>.Instance.TrailPointsForEachStage.Add (SingletonBehaviour<ManageTutorialTrail>.Instance.TrailPointsForEachStage.Count + 1, trailPoints);

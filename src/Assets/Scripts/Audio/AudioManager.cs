@@ -175,7 +175,7 @@ public class AudioManager : SingletonBehaviour<AudioManager> {
 
     public void PlayRandomSoundFromList(ref Dictionary<int, string> soundList) {
         UnityEngine.Random.seed = (int)DateTime.Now.Ticks;
-        int randomKick = (int)(UnityEngine.Random.value * soundList.Count);
+        int randomKick = (int)(UnityEngine.Random.value * (soundList.Count - 0.00001f));
         PlayAudioClip(soundList[randomKick]);
     }
 

@@ -73,7 +73,7 @@ public class ExtraBallCircleGeneratorForBeatTheKeeper : SingletonBehaviour<Extra
     public void ParseStringDataToPopulateResultRandomizationMap ( string data ) {
         randomizationMapFromOnlineData = new Dictionary< int, bool >();
 
-        string[] keyValueStrings = data.Split ( ',' );
+        string[] keyValueStrings = data.Split ( new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries );
         for ( int i = 0; i < keyValueStrings.Length; i += 2 ) {
             int key = int.Parse ( keyValueStrings[i] );
             bool isGold = keyValueStrings[i + 1].Equals ( "1" ) ? true : false;
@@ -177,6 +177,15 @@ public class ExtraBallCircleGeneratorForBeatTheKeeper : SingletonBehaviour<Extra
             else {
                     CountOfActiveExtraBalls -= ( halfBallCount + 1 );
                     CountOfActiveExtraGoldBalls -= halfBallCount;
+            }
+
+            if (CountOfActiveExtraBalls < 0) {
+                    CountOfActiveExtraGoldBalls += CountOfActiveExtraBalls;
+                    CountOfActiveExtraBalls = 0;
+            }
+            else if (CountOfActiveExtraGoldBalls < 0) {
+                    CountOfActiveExtraBalls += CountOfActiveExtraGoldBalls;
+                    CountOfActiveExtraGoldBalls = 0;
             }
         }
 

@@ -308,9 +308,10 @@ public class GameManager : SingletonBehaviour<GameManager> {
 	
 	
 	private void SetAdsVisibility(bool visible) {
-		AndroidJavaClass unityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject unityActivity = unityClass.GetStatic<AndroidJavaObject>("currentActivity");
-		unityActivity.Call("setAdsVisibility", visible);
+		using (AndroidJavaClass unityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaObject unityActivity = unityClass.GetStatic<AndroidJavaObject>("currentActivity")) {
+			unityActivity.Call("setAdsVisibility", visible);
+		}
 	}
 	
 	public void OpenMarketUrl(string marketUrl, string webUrl) {
@@ -400,6 +401,11 @@ public class GameManager : SingletonBehaviour<GameManager> {
 		
 		lastRealTime = 0f;
 		
+		foreach (var goalNetGameObject in goalNetSides)
+		{			
+			goalNetColliders.Add(goalNetGameObject.GetComponent<GoalNetCollision>());
+		}		
+		
 		IsInMenuMode = true;
 		
 		ActiveGameMode = GameModeInstances[GameType.FREEKICK];
@@ -407,11 +413,6 @@ public class GameManager : SingletonBehaviour<GameManager> {
 		CurrentGameType = GameType.THE_TARGET_MODE;
 
 		GenerateLevel(0);
-		
-		foreach (var goalNetGameObject in goalNetSides)
-		{			
-			goalNetColliders.Add(goalNetGameObject.GetComponent<GoalNetCollision>());
-		}		
 		
 		UpdateScreenResolutionState();
 	}
@@ -464,7 +465,9 @@ public class GameManager : SingletonBehaviour<GameManager> {
 		}
 		GUI.matrix = storedGuiMatrix;
 		lastRealTime = Time.realtimeSinceStartup;
-		
+	}
+	
+	private void Update() {
 		HandleBackButton();
 	}
 	

@@ -453,7 +453,7 @@ public class InputTrajectory {
             #endregion
         }
 
-        swerve = farthestNodeDistanceFromInputLine / firstToLastNode.magnitude;
+        swerve = firstToLastNode.magnitude > 0f ? farthestNodeDistanceFromInputLine / firstToLastNode.magnitude : 0f;
         swerve = Mathf.Abs(swerve) > MAX_SWERVE ? MAX_SWERVE * Mathf.Sign(swerve) : swerve;
         swerve = Mathf.Abs(swerve) < MIN_SWERVE ? 0f : swerve;
         swerve = swerve / MAX_SWERVE;

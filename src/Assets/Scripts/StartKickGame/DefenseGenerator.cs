@@ -109,7 +109,7 @@ public class DefenseGenerator : SingletonBehaviour<DefenseGenerator>
             defenseClone.transform.rotation = q * defenseClone.transform.rotation ;
             
             about91MeterColliderPoint.y = -5.966041f;
-            defenseClone.transform.position = about91MeterColliderPoint + vertical.normalized * (((float)j - NumberOfDefenses * 0.5f) * SPACE_BETWEEN_DEFENSE_PLAYERS);
+            defenseClone.transform.position = about91MeterColliderPoint + vertical.normalized * (((float)j + 0.5f - NumberOfDefenses * 0.5f) * SPACE_BETWEEN_DEFENSE_PLAYERS);
             DefenseCollide clone = defenseClone.GetComponent<DefenseCollide>();
             generatedDefenses.Add(clone);
             

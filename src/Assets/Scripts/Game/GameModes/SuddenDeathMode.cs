@@ -74,6 +74,14 @@ public class SuddenDeathMode : GameMode
 		
 		GameManager.Instance.NumberOfGoals++;
 		
+		foreach (ExtraBallCollide extraBallCircle in hitExtraBallCircles)
+		{
+			if (extraBallCircle.ExtraLifeCount == 2)
+				goldenBallCirclesHit++;
+			else
+				extraBallCirclesHit++;
+		}
+		
 		GameManager.Instance.MaxCameraDistance			= GameManager.Instance.CameraDistance;
 		
 		SpectatorsBehaviours.Instance.AnimationPace		= SpectatorsBehaviours.SpectatorAnimationPace.FAST;

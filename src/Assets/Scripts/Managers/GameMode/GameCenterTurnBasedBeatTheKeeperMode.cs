@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class GameCenterTurnBasedBeatTheKeeperMode : GameMode
@@ -249,20 +250,20 @@ public class GameCenterTurnBasedBeatTheKeeperMode : GameMode
 			}
 			else if(turnBasedMessageType == TurnBasedMessageType.OPPONENT_KICK_ONLY)
 			{
-				sendingMessage 		+= OriginalDirection.x+","+OriginalDirection.y+","+OriginalDirection.z+","+KickStrength
-										+ ","+MouseInputs.Instance.TheInputTrajectory.Swerve
+				sendingMessage 		+= string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3},{4}", OriginalDirection.x, OriginalDirection.y, OriginalDirection.z, KickStrength,
+										MouseInputs.Instance.TheInputTrajectory.Swerve)
 										+ ":"+ momentaryBallDataAtInputEnd.ToString();
 				
 				GameCenterTurnBasedGUIManager.Instance.PlayTurnAndPassToNextPlayer(sendingMessage);
 			}
 			else if(turnBasedMessageType == TurnBasedMessageType.GENERATE_STAGE_AND_KICK)
 			{
-				sendingMessage 		+= OriginalDirection.x+","+OriginalDirection.y+","+OriginalDirection.z+","+KickStrength
-										+ ","+MouseInputs.Instance.TheInputTrajectory.Swerve
+				sendingMessage 		+= string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3},{4}", OriginalDirection.x, OriginalDirection.y, OriginalDirection.z, KickStrength,
+										MouseInputs.Instance.TheInputTrajectory.Swerve)
 										+ ":"+ momentaryBallDataAtInputEnd.ToString()
 										+ ":" + ExtraBallCircleGeneratorForBeatTheKeeper.Instance.ResultRandomizationMapString
-										+ ":" + GameManager.Instance.CameraAngle
-										+ ":" + GameManager.Instance.CameraDistance;
+										+ ":" + GameManager.Instance.CameraAngle.ToString(CultureInfo.InvariantCulture)
+										+ ":" + GameManager.Instance.CameraDistance.ToString(CultureInfo.InvariantCulture);
 				
 				GameCenterTurnBasedGUIManager.Instance.PlayTurnAndPassToNextPlayer(sendingMessage);
 			}
@@ -347,13 +348,13 @@ public class GameCenterTurnBasedBeatTheKeeperMode : GameMode
 			
 			Vector3 normalizedDirection = Vector3.zero;
 
-			normalizedDirection.x		= float.Parse(contentsInForm[0]);
-			normalizedDirection.y		= float.Parse(contentsInForm[1]);
-			normalizedDirection.z		= float.Parse(contentsInForm[2]);
+			normalizedDirection.x		= float.Parse(contentsInForm[0], CultureInfo.InvariantCulture);
+			normalizedDirection.y		= float.Parse(contentsInForm[1], CultureInfo.InvariantCulture);
+			normalizedDirection.z		= float.Parse(contentsInForm[2], CultureInfo.InvariantCulture);
 
-			float kickStrength 			= float.Parse(contentsInForm[3]);
+			float kickStrength 			= float.Parse(contentsInForm[3], CultureInfo.InvariantCulture);
 
-			float swerve	 			= float.Parse(contentsInForm[4]);
+			float swerve	 			= float.Parse(contentsInForm[4], CultureInfo.InvariantCulture);
 
 			MomentaryBallPhysicsData momentaryBallDataAtInputEnd 		= new MomentaryBallPhysicsData();
 			momentaryBallDataAtInputEnd.Parse(contentsArray[1]);
@@ -376,13 +377,13 @@ public class GameCenterTurnBasedBeatTheKeeperMode : GameMode
 			
 			Vector3 normalizedDirection = Vector3.zero;
 			
-			normalizedDirection.x		= float.Parse(contentsInForm[0]);
-			normalizedDirection.y		= float.Parse(contentsInForm[1]);
-			normalizedDirection.z		= float.Parse(contentsInForm[2]);
+			normalizedDirection.x		= float.Parse(contentsInForm[0], CultureInfo.InvariantCulture);
+			normalizedDirection.y		= float.Parse(contentsInForm[1], CultureInfo.InvariantCulture);
+			normalizedDirection.z		= float.Parse(contentsInForm[2], CultureInfo.InvariantCulture);
 			
-			float kickStrength 			= float.Parse(contentsInForm[3]);
+			float kickStrength 			= float.Parse(contentsInForm[3], CultureInfo.InvariantCulture);
 			
-			float swerve	 			= float.Parse(contentsInForm[4]);
+			float swerve	 			= float.Parse(contentsInForm[4], CultureInfo.InvariantCulture);
 			
 			MomentaryBallPhysicsData momentaryBallDataAtInputEnd 		= new MomentaryBallPhysicsData();
 			momentaryBallDataAtInputEnd.Parse(contentsArray[1]);
@@ -401,8 +402,8 @@ public class GameCenterTurnBasedBeatTheKeeperMode : GameMode
 			ExtraBallCircleGeneratorForBeatTheKeeper
 					.Instance.ParseStringDataToPopulateResultRandomizationMap(contentsArray[2]);
 					
-			GameManager.Instance.CameraAngle 			= float.Parse(contentsArray[3]);
-			GameManager.Instance.CameraDistance 		= float.Parse(contentsArray[4]);
+			GameManager.Instance.CameraAngle 			= float.Parse(contentsArray[3], CultureInfo.InvariantCulture);
+			GameManager.Instance.CameraDistance 		= float.Parse(contentsArray[4], CultureInfo.InvariantCulture);
 			
 			didRecievedGenerationData   				= true;
 		}
@@ -502,6 +503,8 @@ public class GameCenterTurnBasedBeatTheKeeperMode : GameMode
 		{
 			GameManager.Instance.NumberOfLives--;
 		}
+		
+		doesHaveRemainderLife					= false;
 		
 		if(GameManager.Instance.NumberOfLives == 0)
 		{

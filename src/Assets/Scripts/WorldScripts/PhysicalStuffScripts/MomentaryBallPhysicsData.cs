@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 public class MomentaryBallPhysicsData {
@@ -13,20 +14,20 @@ public class MomentaryBallPhysicsData {
 	public void Parse(string dataStr) {
 		string[] fixedData = dataStr.Split(';');
 		string[] positionData = fixedData[0].Split(',');
-		position.x = float.Parse(positionData[0]);
-		position.y = float.Parse(positionData[1]);
-		position.z = float.Parse(positionData[2]);
+		position.x = float.Parse(positionData[0], CultureInfo.InvariantCulture);
+		position.y = float.Parse(positionData[1], CultureInfo.InvariantCulture);
+		position.z = float.Parse(positionData[2], CultureInfo.InvariantCulture);
 
 		string[] velocityData = fixedData[1].Split(',');
-		velocity.x = float.Parse(velocityData[0]);
-		velocity.y = float.Parse(velocityData[1]);
-		velocity.z = float.Parse(velocityData[2]);
+		velocity.x = float.Parse(velocityData[0], CultureInfo.InvariantCulture);
+		velocity.y = float.Parse(velocityData[1], CultureInfo.InvariantCulture);
+		velocity.z = float.Parse(velocityData[2], CultureInfo.InvariantCulture);
 		
-		swerve = float.Parse(fixedData[2]);		
+		swerve = float.Parse(fixedData[2], CultureInfo.InvariantCulture);		
 	}
 	
 	public override string ToString(){
-		return string.Empty + position.x + "," + position.y + ", " + position.z + ";" + velocity.x + "," + velocity.y + "," + velocity.z + ";" + swerve;
+		return string.Format(CultureInfo.InvariantCulture, "{0},{1}, {2};{3},{4},{5};{6}", position.x, position.y, position.z, velocity.x, velocity.y, velocity.z, swerve);
 	}
 	
 	public void Print(){

@@ -159,6 +159,7 @@ public class PassAndPlayBeatTheKeeperMode : GameMode
 		if (!doesHaveRemainderLife) {
 			SingletonBehaviour<GameManager>.Instance.NumberOfLives--;
 		}
+		doesHaveRemainderLife = false;
 		//==========================
 		if (SingletonBehaviour<GameManager>.Instance.NumberOfLives == 0) {
 			if (SingletonBehaviour<GameManager>.Instance.ActivePlayer.index == 1) {

@@ -129,7 +129,6 @@ public const float ANGLE_LIMIT = 30;
 			if (curvePointsTemp < targetCollideCircle.CurvePoints)
 				curvePointsTemp = targetCollideCircle.CurvePoints;
 		}
-		totalAddedTime += timeToBeAdded;
 	
 		//--------------------
 	
@@ -172,6 +171,7 @@ public const float ANGLE_LIMIT = 30;
 			SingletonBehaviour<InGamePanels>.Instance.StartGoalOrMissIndicatorAnimation (hitPoint, false);
 		}
 		//--------------------
+		totalAddedTime += timeToBeAdded;
 		SingletonBehaviour<GameManager>.Instance.TimeLeft += timeToBeAdded;
 		//--------------------
 		if (isItBullseye) {

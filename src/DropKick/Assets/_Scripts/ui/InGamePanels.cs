@@ -450,7 +450,7 @@ public class InGamePanels : Base.SingletonBehaviour<InGamePanels>
 		}
 		scalar = this.bonusAnimation.Evaluate(scalar);
 		Matrix4x4 savedMatrix = GUI.matrix;
-		GUIUtility.ScaleAroundPivot(Vector2.one*scalar ,new Vector2(textureMultiplierRect.x + textureMultiplierRect.width * 0.5f, textureMultiplierRect.y + textureMultiplierRect.width * 0.5f));
+		GUIUtility.ScaleAroundPivot(Vector2.one*scalar ,new Vector2(textureMultiplierRect.x + textureMultiplierRect.width * 0.5f, textureMultiplierRect.y + textureMultiplierRect.height * 0.5f));
 		GUI.DrawTexture(textureMultiplierRect, textureMultiplier, ScaleMode.ScaleToFit, true);
 		GUI.matrix = savedMatrix;
 	}
@@ -492,7 +492,7 @@ public class InGamePanels : Base.SingletonBehaviour<InGamePanels>
 	}
 	private void DoGameOverAnimation()
 	{
-		DoTextureAnimation(ref currentGameOverAnimationTime, ref isDoingGameOverAnimation, gameOverTexture, TOTAL_SCORE_ANIMATION, AnimationType.GameoverAnimation);
+		DoTextureAnimation(ref currentGameOverAnimationTime, ref isDoingGameOverAnimation, gameOverTexture, GAME_OVER_ANIMATION, AnimationType.GameoverAnimation);
 	}
 	private void DoMissAnimation()
 	{
