@@ -338,7 +338,7 @@ public class GameMenuPanels : SingletonBehaviour<GameMenuPanels>
 	{
 		get
 		{
-			return (PlayerPrefs.GetInt("IsInstructionsToBeShown", 1) == 1) ? true : false;
+			return PlayerPrefs.GetInt("IsInstructionsToBeShown", 1) == 1;
 		}
 		set
 		{
@@ -352,10 +352,10 @@ public class GameMenuPanels : SingletonBehaviour<GameMenuPanels>
 		currentMenuChangeTime = 0f;
 		isDoingMenuChangeAnimation = false;
 		SingletonBehaviour<GameManager>.Instance.IsInMenuMode = true;
-		VERTICAL_RATIO_FOR_THE_CURRENT_RESOLUTION = (float)Screen.height / (float)Screen.width / 0.5859375f;
+		VERTICAL_RATIO_FOR_THE_CURRENT_RESOLUTION = (float)Screen.height / Screen.width / (ORIGINAL_SCREEN_HEIGHT / ORIGINAL_SCREEN_WIDTH);
 		mainMenuPanelRect = new Rect(0f, -2f, 1100f, 800f);
 		CarryRectangleRelativeToMidY(ref mainMenuPanelRect);
-		mainMenuPanelLogoRect = new Rect(1024f - (mainMenuPanelLogo.width + 30f), 60f, mainMenuPanelLogo.width, mainMenuPanelLogo.height);
+		mainMenuPanelLogoRect = new Rect(ORIGINAL_SCREEN_WIDTH - (mainMenuPanelLogo.width + 30f), 60f, mainMenuPanelLogo.width, mainMenuPanelLogo.height);
 		CarryRectangleRelativeToMidY(ref mainMenuPanelLogoRect);
 		leftGroupRect = new Rect(0f, 0f, 2000f, 2000f);
 		rightGroupRect = new Rect(0f, 0f, 2000f, 2000f);
@@ -370,54 +370,54 @@ public class GameMenuPanels : SingletonBehaviour<GameMenuPanels>
 		highscoreButtonDownStyle = SingletonBehaviour<InGamePanels>.Instance.GuiSkin.FindStyle("HighscoreButtonDown");
 		tableStyle = SingletonBehaviour<InGamePanels>.Instance.GuiSkin.FindStyle("GenericTable");
 		tableSeperatorStyle = SingletonBehaviour<InGamePanels>.Instance.GuiSkin.FindStyle("TableSeperator");
-		int num = 50;
-		int num2 = 82;
-		mainPlayButtonRect = new Rect(0f, num, 620f, genericButtonNormalStyle.fixedHeight);
+		int buttonY = 50;
+		int buttonSpacing = 82;
+		mainPlayButtonRect = new Rect(0f, buttonY, 620f, genericButtonNormalStyle.fixedHeight);
 		mainPlayButtonContent = new GUIContent(SingletonBehaviour<LanguageManager>.Instance["mainPlayButtonContent"]);
 		CarryRectangleRelativeToMidY(ref mainPlayButtonRect);
-		mainPlayMultiplayerButtonRect = new Rect(0f, num += num2, 620f, genericButtonNormalStyle.fixedHeight);
+		mainPlayMultiplayerButtonRect = new Rect(0f, buttonY += buttonSpacing, 620f, genericButtonNormalStyle.fixedHeight);
 		mainPlayMultiplayerButtonContent = new GUIContent((!SingletonBehaviour<GameManager>.Instance.isFreeMode) ? SingletonBehaviour<LanguageManager>.Instance["mainPlayMultiplayerButtonContent"] : SingletonBehaviour<LanguageManager>.Instance["multiplayTypePassAndPlayButtonContent"]);
 		CarryRectangleRelativeToMidY(ref mainPlayMultiplayerButtonRect);
-		mainOptionsButtonRect = new Rect(0f, num += num2, 620f, genericButtonNormalStyle.fixedHeight);
+		mainOptionsButtonRect = new Rect(0f, buttonY += buttonSpacing, 620f, genericButtonNormalStyle.fixedHeight);
 		mainOptionsButtonContent = new GUIContent(SingletonBehaviour<LanguageManager>.Instance["mainOptionsButtonContent"]);
 		CarryRectangleRelativeToMidY(ref mainOptionsButtonRect);
-		mainHowToPlayButtonRect = new Rect(0f, num += num2, 620f, genericButtonNormalStyle.fixedHeight);
+		mainHowToPlayButtonRect = new Rect(0f, buttonY += buttonSpacing, 620f, genericButtonNormalStyle.fixedHeight);
 		mainHowToPlayButtonContent = new GUIContent(SingletonBehaviour<LanguageManager>.Instance["mainHowToPlayButtonContent"]);
 		CarryRectangleRelativeToMidY(ref mainHowToPlayButtonRect);
-		mainHighScoresButtonRect = new Rect(0f, num += num2, 620f, genericButtonNormalStyle.fixedHeight);
+		mainHighScoresButtonRect = new Rect(0f, buttonY += buttonSpacing, 620f, genericButtonNormalStyle.fixedHeight);
 		mainHighScoresButtonContent = new GUIContent(SingletonBehaviour<LanguageManager>.Instance["mainHighScoresButtonContent"]);
 		CarryRectangleRelativeToMidY(ref mainHighScoresButtonRect);
-		mainExitButtonRect = new Rect(0f, num += num2, 620f, genericButtonNormalStyle.fixedHeight);
+		mainExitButtonRect = new Rect(0f, buttonY += buttonSpacing, 620f, genericButtonNormalStyle.fixedHeight);
 		mainExitButtonContent = new GUIContent(SingletonBehaviour<LanguageManager>.Instance["mainExitButtonContent"]);
 		CarryRectangleRelativeToMidY(ref mainExitButtonRect);
 		fullGameStyle = SingletonBehaviour<InGamePanels>.Instance.GuiSkin.FindStyle("FullGame");
-		fullGameRect = new Rect(1024f - fullGameStyle.fixedWidth, 260f, fullGameStyle.fixedWidth, fullGameStyle.fixedHeight);
+		fullGameRect = new Rect(ORIGINAL_SCREEN_WIDTH - fullGameStyle.fixedWidth, 260f, fullGameStyle.fixedWidth, fullGameStyle.fixedHeight);
 		CarryRectangleRelativeToMidY(ref fullGameRect);
 		moreGamesStyle = SingletonBehaviour<InGamePanels>.Instance.GuiSkin.FindStyle("MoreGames");
-		moreGamesRect = new Rect(1024f - moreGamesStyle.fixedWidth, 400f, moreGamesStyle.fixedWidth, moreGamesStyle.fixedHeight);
+		moreGamesRect = new Rect(ORIGINAL_SCREEN_WIDTH - moreGamesStyle.fixedWidth, 400f, moreGamesStyle.fixedWidth, moreGamesStyle.fixedHeight);
 		CarryRectangleRelativeToMidY(ref moreGamesRect);
-		num = 50;
-		num2 = 82;
-		gameTypeFreekickButtonRect = new Rect(0f, num, 620f, genericButtonNormalStyle.fixedHeight);
+		buttonY = 50;
+		buttonSpacing = 82;
+		gameTypeFreekickButtonRect = new Rect(0f, buttonY, 620f, genericButtonNormalStyle.fixedHeight);
 		gameTypeFreekickButtonContent = new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameTypeFreekickButtonContent"]);
 		CarryRectangleRelativeToMidY(ref gameTypeFreekickButtonRect);
-		gameTypeTargetModeButtonRect = new Rect(0f, num += num2, 620f, genericButtonNormalStyle.fixedHeight);
+		gameTypeTargetModeButtonRect = new Rect(0f, buttonY += buttonSpacing, 620f, genericButtonNormalStyle.fixedHeight);
 		gameTypeTargetModeButtonContent = new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameTypeTargetModeButtonContent"]);
 		CarryRectangleRelativeToMidY(ref gameTypeTargetModeButtonRect);
-		gameTypeBendItLikeButtonRect = new Rect(0f, num += num2, 620f, genericButtonNormalStyle.fixedHeight);
+		gameTypeBendItLikeButtonRect = new Rect(0f, buttonY += buttonSpacing, 620f, genericButtonNormalStyle.fixedHeight);
 		gameTypeBendItLikeButtonContent = new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameTypeBendItLikeButtonContent"]);
 		CarryRectangleRelativeToMidY(ref gameTypeBendItLikeButtonRect);
-		gameTypeBeatTheKeeperButtonRect = new Rect(0f, num += num2, 620f, genericButtonNormalStyle.fixedHeight);
+		gameTypeBeatTheKeeperButtonRect = new Rect(0f, buttonY += buttonSpacing, 620f, genericButtonNormalStyle.fixedHeight);
 		gameTypeBeatTheKeeperButtonContent = new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameTypeBeatTheKeeperButtonContent"]);
 		CarryRectangleRelativeToMidY(ref gameTypeBeatTheKeeperButtonRect);
-		gameTypeSuddenDeathButtonRect = new Rect(0f, num += num2, 620f, genericButtonNormalStyle.fixedHeight);
+		gameTypeSuddenDeathButtonRect = new Rect(0f, buttonY += buttonSpacing, 620f, genericButtonNormalStyle.fixedHeight);
 		gameTypeSuddenDeathButtonContent = new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameTypeSuddenDeathButtonContent"]);
 		CarryRectangleRelativeToMidY(ref gameTypeSuddenDeathButtonRect);
-		gameTypeMatchTheCardsButtonRect = new Rect(0f, num += num2, 620f, genericButtonNormalStyle.fixedHeight);
+		gameTypeMatchTheCardsButtonRect = new Rect(0f, buttonY += buttonSpacing, 620f, genericButtonNormalStyle.fixedHeight);
 		gameTypeMatchTheCardsButtonContent = new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameTypeMatchTheCardsButtonContent"]);
 		CarryRectangleRelativeToMidY(ref gameTypeMatchTheCardsButtonRect);
 		backToMainStyle = SingletonBehaviour<InGamePanels>.Instance.GuiSkin.FindStyle("BackToMain");
-		gameTypeBackToMainRect = new Rect(1024f - backToMainStyle.fixedWidth, 400f, backToMainStyle.fixedWidth, backToMainStyle.fixedHeight);
+		gameTypeBackToMainRect = new Rect(ORIGINAL_SCREEN_WIDTH - backToMainStyle.fixedWidth, 400f, backToMainStyle.fixedWidth, backToMainStyle.fixedHeight);
 		CarryRectangleRelativeToMidY(ref gameTypeBackToMainRect);
 		multiplayTypePassAndPlayButtonRect = new Rect(0f, 50f, 620f, genericButtonNormalStyle.fixedHeight);
 		multiplayTypePassAndPlayButtonContent = new GUIContent(SingletonBehaviour<LanguageManager>.Instance["multiplayTypePassAndPlayButtonContent"]);
@@ -446,7 +446,7 @@ public class GameMenuPanels : SingletonBehaviour<GameMenuPanels>
 		pauseScreenExitAtPauseButtonContent = new GUIContent(SingletonBehaviour<LanguageManager>.Instance["pauseScreenExitAtPauseButtonContent"]);
 		CarryRectangleRelativeToMidY(ref pauseScreenExitAtPauseButtonRect);
 		resumeGameStyle = SingletonBehaviour<InGamePanels>.Instance.GuiSkin.FindStyle("ResumeGame");
-		pauseScreenResumeGameRect = new Rect(1024f - resumeGameStyle.fixedWidth, 400f, resumeGameStyle.fixedWidth, resumeGameStyle.fixedHeight);
+		pauseScreenResumeGameRect = new Rect(ORIGINAL_SCREEN_WIDTH - resumeGameStyle.fixedWidth, 400f, resumeGameStyle.fixedWidth, resumeGameStyle.fixedHeight);
 		CarryRectangleRelativeToMidY(ref pauseScreenResumeGameRect);
 		highScoreTargetModeButtonRect = new Rect(0f, 25f, 320f, highscoreButtonNormalStyle.fixedHeight);
 		highScoreTargetModeButtonContent = new GUIContent(SingletonBehaviour<LanguageManager>.Instance["highScoreTargetModeButtonContent"]);
@@ -475,12 +475,12 @@ public class GameMenuPanels : SingletonBehaviour<GameMenuPanels>
 		exitMenuQuestionStyle = SingletonBehaviour<InGamePanels>.Instance.GuiSkin.FindStyle("ExitMenuQuestion");
 		exitMenuQuestionRect = new Rect(0f, 160f, exitMenuQuestionStyle.fixedWidth, exitMenuQuestionStyle.fixedHeight);
 		exitMenuYesStyle = SingletonBehaviour<InGamePanels>.Instance.GuiSkin.FindStyle("ExitMenuYes");
-		exitMenuYesRect = new Rect(1024f - exitMenuYesStyle.fixedWidth, 340f, exitMenuYesStyle.fixedWidth, exitMenuYesStyle.fixedHeight);
+		exitMenuYesRect = new Rect(ORIGINAL_SCREEN_WIDTH - exitMenuYesStyle.fixedWidth, 340f, exitMenuYesStyle.fixedWidth, exitMenuYesStyle.fixedHeight);
 		exitMenuNoStyle = SingletonBehaviour<InGamePanels>.Instance.GuiSkin.FindStyle("ExitMenuNo");
-		exitMenuNoRect = new Rect(1024f - exitMenuNoStyle.fixedWidth, 440f, exitMenuNoStyle.fixedWidth, exitMenuNoStyle.fixedHeight);
+		exitMenuNoRect = new Rect(ORIGINAL_SCREEN_WIDTH - exitMenuNoStyle.fixedWidth, 440f, exitMenuNoStyle.fixedWidth, exitMenuNoStyle.fixedHeight);
 		optionsEnableInstructionsLabelAtTheStartOfEachGameModeContent = new GUIContent(SingletonBehaviour<LanguageManager>.Instance["optionsEnableInstructionsLabelAtTheStartOfEachGameModeContent"]);
-		Vector2 vector = genericButtonNormalStyle.CalcSize(optionsEnableInstructionsLabelAtTheStartOfEachGameModeContent);
-		optionsEnableInstructionsLabelAtTheStartOfEachGameModeRect = new Rect(170f, 80f, vector.x, genericButtonNormalStyle.fixedHeight);
+		Vector2 optionsLabelSize = genericButtonNormalStyle.CalcSize(optionsEnableInstructionsLabelAtTheStartOfEachGameModeContent);
+		optionsEnableInstructionsLabelAtTheStartOfEachGameModeRect = new Rect(170f, 80f, optionsLabelSize.x, genericButtonNormalStyle.fixedHeight);
 		optionsMenuSoundFXRect = new Rect(0f, 175f, 420f, genericButtonNormalStyle.fixedHeight);
 		optionsMenuSoundFXContent = new GUIContent(SingletonBehaviour<LanguageManager>.Instance["optionsMenuSoundFXContent"]);
 		CarryRectangleRelativeToMidY(ref optionsMenuSoundFXRect);
@@ -496,7 +496,7 @@ public class GameMenuPanels : SingletonBehaviour<GameMenuPanels>
 		CarryRectangleRelativeToMidY(ref stadiumSliderRect);
 		musicSliderRect = new Rect(440f, 333f, 489f, SingletonBehaviour<InGamePanels>.Instance.GuiSkin.horizontalSlider.fixedHeight);
 		CarryRectangleRelativeToMidY(ref musicSliderRect);
-		optionsBackToMainRect = new Rect(1024f - backToMainStyle.fixedWidth, 400f, backToMainStyle.fixedWidth, backToMainStyle.fixedHeight);
+		optionsBackToMainRect = new Rect(ORIGINAL_SCREEN_WIDTH - backToMainStyle.fixedWidth, 400f, backToMainStyle.fixedWidth, backToMainStyle.fixedHeight);
 		CarryRectangleRelativeToMidY(ref optionsBackToMainRect);
 		instructionsTableHeaderContent = new GUIContent(SingletonBehaviour<LanguageManager>.Instance["instructionsTableHeaderContent"]);
 		instructionsSkipLeftStyle = SingletonBehaviour<InGamePanels>.Instance.GuiSkin.FindStyle("InstructionsSkipLeft");
@@ -512,8 +512,8 @@ public class GameMenuPanels : SingletonBehaviour<GameMenuPanels>
 		instructionsEnableInstructionsAtTheStartOfEachGameModeRect = new Rect(10f, 100f, checkBoxStyle.fixedWidth, checkBoxStyle.fixedHeight);
 		labelStyle = SingletonBehaviour<InGamePanels>.Instance.GuiSkin.FindStyle("Label");
 		instructionsEnableInstructionsLabelAtTheStartOfEachGameModeContent = new GUIContent(SingletonBehaviour<LanguageManager>.Instance["instructionsEnableInstructionsLabelAtTheStartOfEachGameModeContent"]);
-		Vector2 vector2 = genericButtonNormalStyle.CalcSize(instructionsEnableInstructionsLabelAtTheStartOfEachGameModeContent);
-		instructionsEnableInstructionsLabelAtTheStartOfEachGameModeRect = new Rect(170f, 80f, vector2.x, genericButtonNormalStyle.fixedHeight);
+		Vector2 instructionsLabelSize = genericButtonNormalStyle.CalcSize(instructionsEnableInstructionsLabelAtTheStartOfEachGameModeContent);
+		instructionsEnableInstructionsLabelAtTheStartOfEachGameModeRect = new Rect(170f, 80f, instructionsLabelSize.x, genericButtonNormalStyle.fixedHeight);
 	}
 
 	private void CarryRectangleRelativeToMidY(ref Rect rect)
@@ -538,12 +538,12 @@ public class GameMenuPanels : SingletonBehaviour<GameMenuPanels>
 
 	public static bool PressedDynamicButton(ref Rect buttonRect, ref GUIContent content, bool needsPro)
 	{
-		float num = (float)Screen.width / 1024f;
-		Rect position = new Rect(buttonRect.x, buttonRect.y + 15f, buttonRect.width, buttonRect.height - 30f);
-		Rect rect = new Rect(position.x * num, position.y * num, buttonRect.width * num, position.height * num);
+		float scale = Screen.width / ORIGINAL_SCREEN_WIDTH;
+		Rect hitRect = new Rect(buttonRect.x, buttonRect.y + 15f, buttonRect.width, buttonRect.height - 30f);
+		Rect screenHitRect = new Rect(hitRect.x * scale, hitRect.y * scale, buttonRect.width * scale, hitRect.height * scale);
 		Vector3 mousePosition = Input.mousePosition;
-		bool flag = rect.Contains(new Vector3(mousePosition.x, Screen.height - mousePosition.y));
-		bool result = GUI.Button(position, GUIContent.none, emptyStyle);
+		bool isPointerOver = screenHitRect.Contains(new Vector3(mousePosition.x, Screen.height - mousePosition.y));
+		bool result = GUI.Button(hitRect, GUIContent.none, emptyStyle);
 		if (result)
 		{
 			SingletonBehaviour<AudioManager>.Instance.PlayAudioClip("Button2");
@@ -553,7 +553,7 @@ public class GameMenuPanels : SingletonBehaviour<GameMenuPanels>
 				result = false;
 			}
 		}
-		if (Input.GetMouseButton(0) && flag)
+		if (Input.GetMouseButton(0) && isPointerOver)
 		{
 			GUI.Label(buttonRect, content, needsPro ? genericProButtonDownStyle : genericButtonDownStyle);
 		}
@@ -566,17 +566,17 @@ public class GameMenuPanels : SingletonBehaviour<GameMenuPanels>
 
 	public static bool PressedDynamicHighScoreButton(ref Rect buttonRect, ref GUIContent content)
 	{
-		float num = (float)Screen.width / 1024f;
-		Rect position = new Rect(buttonRect.x, buttonRect.y + 15f, buttonRect.width, buttonRect.height - 30f);
-		Rect rect = new Rect(position.x * num, position.y * num, buttonRect.width * num, position.height * num);
+		float scale = Screen.width / ORIGINAL_SCREEN_WIDTH;
+		Rect hitRect = new Rect(buttonRect.x, buttonRect.y + 15f, buttonRect.width, buttonRect.height - 30f);
+		Rect screenHitRect = new Rect(hitRect.x * scale, hitRect.y * scale, buttonRect.width * scale, hitRect.height * scale);
 		Vector3 mousePosition = Input.mousePosition;
-		bool flag = rect.Contains(new Vector3(mousePosition.x, Screen.height - mousePosition.y));
-		bool result = GUI.Button(position, GUIContent.none, emptyStyle);
+		bool isPointerOver = screenHitRect.Contains(new Vector3(mousePosition.x, Screen.height - mousePosition.y));
+		bool result = GUI.Button(hitRect, GUIContent.none, emptyStyle);
 		if (result)
 		{
 			SingletonBehaviour<AudioManager>.Instance.PlayAudioClip("Button2");
 		}
-		if (Input.GetMouseButton(0) && flag)
+		if (Input.GetMouseButton(0) && isPointerOver)
 		{
 			GUI.Label(buttonRect, content, highscoreButtonDownStyle);
 		}
@@ -667,27 +667,27 @@ public class GameMenuPanels : SingletonBehaviour<GameMenuPanels>
 	private void DoLeftMenuEscapeAnimation(float deltaRealTime)
 	{
 		currentMenuChangeTime += deltaRealTime;
-		float num;
+		float groupX;
 		if (currentMenuChangeTime < 0.5f)
 		{
-			float num2 = currentMenuChangeTime / 0.5f;
-			num2 = phaseInOut.Evaluate(num2);
-			num = 0f - num2 * (float)Screen.width * 0.75f;
-			leftGroupRect.x = num;
+			float progress = currentMenuChangeTime / 0.5f;
+			progress = phaseInOut.Evaluate(progress);
+			groupX = -progress * Screen.width * 0.75f;
+			leftGroupRect.x = groupX;
 		}
 		else
 		{
-			float num3 = (currentMenuChangeTime - 0.5f) / 0.5f;
-			num3 = ((num3 > 1f) ? 1f : num3);
-			num3 = phaseInOut.Evaluate(num3);
-			num = 0f - (1f - num3) * (float)Screen.width * 1f;
+			float progress = (currentMenuChangeTime - 0.5f) / 0.5f;
+			progress = ((progress > 1f) ? 1f : progress);
+			progress = phaseInOut.Evaluate(progress);
+			groupX = -(1f - progress) * Screen.width * 1f;
 		}
-		leftGroupRect.x = num;
+		leftGroupRect.x = groupX;
 		if (currentMenuChangeTime > 0.5f && CurrentMenu != menuToChange)
 		{
 			CurrentMenu = menuToChange;
 		}
-		if (currentMenuChangeTime > 1f)
+		if (currentMenuChangeTime > TOTAL_MENU_CHANGE_TIME)
 		{
 			isDoingMenuChangeAnimation = false;
 		}
@@ -701,27 +701,27 @@ public class GameMenuPanels : SingletonBehaviour<GameMenuPanels>
 	private void DoRightMenuEscapeAnimation(float deltaRealTime)
 	{
 		currentMenuChangeTime += deltaRealTime;
-		float num;
+		float groupX;
 		if (currentMenuChangeTime < 0.5f)
 		{
-			float num2 = currentMenuChangeTime / 0.5f;
-			num2 = phaseInOut.Evaluate(num2);
-			num = num2 * (float)Screen.width * 1f;
-			rightGroupRect.x = num;
+			float progress = currentMenuChangeTime / 0.5f;
+			progress = phaseInOut.Evaluate(progress);
+			groupX = progress * Screen.width * 1f;
+			rightGroupRect.x = groupX;
 		}
 		else
 		{
-			float num3 = (currentMenuChangeTime - 0.5f) / 0.5f;
-			num3 = ((num3 > 1f) ? 1f : num3);
-			num3 = phaseInOut.Evaluate(num3);
-			num = (1f - num3) * (float)Screen.width * 0.55f;
+			float progress = (currentMenuChangeTime - 0.5f) / 0.5f;
+			progress = ((progress > 1f) ? 1f : progress);
+			progress = phaseInOut.Evaluate(progress);
+			groupX = (1f - progress) * Screen.width * 0.55f;
 		}
-		rightGroupRect.x = num;
+		rightGroupRect.x = groupX;
 		if (currentMenuChangeTime > 0.5f && CurrentMenu != menuToChange)
 		{
 			CurrentMenu = menuToChange;
 		}
-		if (currentMenuChangeTime > 1f)
+		if (currentMenuChangeTime > TOTAL_MENU_CHANGE_TIME)
 		{
 			isDoingMenuChangeAnimation = false;
 		}
@@ -730,14 +730,14 @@ public class GameMenuPanels : SingletonBehaviour<GameMenuPanels>
 	private static void DrawBackgroundTiles(Rect groupRect, Texture2D tileTexture)
 	{
 		GUI.BeginGroup(groupRect);
-		Rect position = new Rect(0f, 0f, tileTexture.width, tileTexture.height);
+		Rect tileRect = new Rect(0f, 0f, tileTexture.width, tileTexture.height);
 		for (int i = 0; i < 5; i++)
 		{
 			for (int j = 0; j < 5; j++)
 			{
-				position.x = (float)(i * tileTexture.width);
-				position.y = (float)(j * tileTexture.height);
-				GUI.DrawTexture(position, tileTexture);
+				tileRect.x = i * tileTexture.width;
+				tileRect.y = j * tileTexture.height;
+				GUI.DrawTexture(tileRect, tileTexture);
 			}
 		}
 		GUI.EndGroup();
@@ -763,12 +763,12 @@ public class GameMenuPanels : SingletonBehaviour<GameMenuPanels>
 	private static void DrawHorizontalSlider(ref Rect sliderRect, ref float value)
 	{
 		GUISkin guiSkin = SingletonBehaviour<InGamePanels>.Instance.GuiSkin;
-		GUIStyle gUIStyle = guiSkin.FindStyle("SliderLeftArrow");
-		GUIStyle gUIStyle2 = guiSkin.FindStyle("SliderRightArrow");
-		Rect position = new Rect(sliderRect.x - 60f, sliderRect.y, gUIStyle.fixedWidth, gUIStyle.fixedHeight);
-		Rect position2 = new Rect(sliderRect.x + sliderRect.width - 20f, sliderRect.y, gUIStyle.fixedWidth, gUIStyle.fixedHeight);
-		GUI.DrawTexture(position, gUIStyle.normal.background);
-		GUI.DrawTexture(position2, gUIStyle2.normal.background);
+		GUIStyle leftArrowStyle = guiSkin.FindStyle("SliderLeftArrow");
+		GUIStyle rightArrowStyle = guiSkin.FindStyle("SliderRightArrow");
+		Rect leftArrowRect = new Rect(sliderRect.x - 60f, sliderRect.y, leftArrowStyle.fixedWidth, leftArrowStyle.fixedHeight);
+		Rect rightArrowRect = new Rect(sliderRect.x + sliderRect.width - 20f, sliderRect.y, leftArrowStyle.fixedWidth, leftArrowStyle.fixedHeight);
+		GUI.DrawTexture(leftArrowRect, leftArrowStyle.normal.background);
+		GUI.DrawTexture(rightArrowRect, rightArrowStyle.normal.background);
 		value = GUI.HorizontalSlider(sliderRect, value, 0f, 1f, guiSkin.horizontalSlider, guiSkin.horizontalSliderThumb);
 	}
 
@@ -956,303 +956,303 @@ public class GameMenuPanels : SingletonBehaviour<GameMenuPanels>
 	private void DrawGameOverRightGroup(float deltaRealTime)
 	{
 		GUI.Label(statisticsTableRect, statisticsTableHeaderContent, tableStyle);
-		GUIStyle labelStyle = SingletonBehaviour<InGamePanels>.Instance.GuiSkin.FindStyle("ScoreOrderLabel");
-		GUIStyle labelStyle2 = SingletonBehaviour<InGamePanels>.Instance.GuiSkin.FindStyle("ScoreLabel");
-		float num = 95f;
+		GUIStyle nameStyle = SingletonBehaviour<InGamePanels>.Instance.GuiSkin.FindStyle("ScoreOrderLabel");
+		GUIStyle valueStyle = SingletonBehaviour<InGamePanels>.Instance.GuiSkin.FindStyle("ScoreLabel");
+		float firstRowOffset = 95f;
 		if (SingletonBehaviour<GameMenuPanels>.Instance.CurrentMenu == MenuMode.GameOverForTarget)
 		{
 			OurTargetMode ourTargetMode = (OurTargetMode)SingletonBehaviour<GameManager>.Instance.ActiveGameMode;
-			Rect position = new Rect(570f, statisticsTableRect.y + num, 100f, 20f);
-			GUI.Label(position, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuTargetsHit"]), labelStyle);
-			position.y += 45f;
-			GUI.Label(position, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuBullseyeHit"]), labelStyle);
-			position.y += 45f;
-			GUI.Label(position, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuKicksMade"]), labelStyle);
-			position.y += 45f;
-			GUI.Label(position, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuAccuracy"]), labelStyle);
-			position.y += 45f;
-			GUI.Label(position, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuTimePlayed"]), labelStyle);
-			position.y += 45f;
-			GUI.Label(position, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuMaxCombo"]), labelStyle);
-			position.y += 45f;
-			GUI.Label(position, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuMaxDistance"]), labelStyle);
-			position.y += 45f;
-			GUI.Label(position, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuMaxStage"]), labelStyle);
-			position.y += 90f;
-			GUI.Label(position, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuFinalScore"]), labelStyle);
-			position.x = 690f;
-			position.y = statisticsTableRect.y + num;
-			GUI.Label(position, new GUIContent("-"), labelStyle2);
-			position.y += 45f;
-			GUI.Label(position, new GUIContent("-"), labelStyle2);
-			position.y += 45f;
-			GUI.Label(position, new GUIContent("-"), labelStyle2);
-			position.y += 45f;
-			GUI.Label(position, new GUIContent("-"), labelStyle2);
-			position.y += 45f;
-			GUI.Label(position, new GUIContent("-"), labelStyle2);
-			position.y += 45f;
-			GUI.Label(position, new GUIContent("-"), labelStyle2);
-			position.y += 45f;
-			GUI.Label(position, new GUIContent("-"), labelStyle2);
-			position.y += 45f;
-			GUI.Label(position, new GUIContent("-"), labelStyle2);
-			position.y += 90f;
-			GUI.Label(position, new GUIContent("-"), labelStyle2);
-			Rect position2 = new Rect(720f, statisticsTableRect.y + num, 100f, 20f);
-			GUI.Label(position2, new GUIContent(string.Empty + ourTargetMode.TargetsHit), labelStyle2);
-			position2.y += 45f;
-			GUI.Label(position2, new GUIContent(string.Empty + ourTargetMode.BullseyesMade), labelStyle2);
-			position2.y += 45f;
-			GUI.Label(position2, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.NumberOfKicks), labelStyle2);
-			position2.y += 45f;
-			int num2 = ((SingletonBehaviour<GameManager>.Instance.NumberOfKicks != 0) ? SingletonBehaviour<GameManager>.Instance.NumberOfKicks : 1);
-			string text = string.Format("{0:0.#}", (float)ourTargetMode.TargetsHit / (float)num2 * 100f);
-			GUI.Label(position2, new GUIContent("% " + text), labelStyle2);
-			position2.y += 45f;
-			GUI.Label(position2, new GUIContent(string.Empty + Utilities.GetFormatedTimeString(ourTargetMode.GamePlayTime)), labelStyle2);
-			position2.y += 45f;
-			GUI.Label(position2, new GUIContent(string.Empty + ourTargetMode.MaxConsequentSuccessfulShots), labelStyle2);
-			position2.y += 45f;
-			GUI.Label(position2, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.MaxCameraDistance + "m"), labelStyle2);
-			position2.y += 45f;
-			GUI.Label(position2, new GUIContent(string.Empty + (SingletonBehaviour<GameManager>.Instance.GameDifficultyLevel + 1)), labelStyle2);
-			position2.y += 90f;
-			GUI.Label(position2, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.TotalPoints), labelStyle2);
+			Rect nameRect = new Rect(570f, statisticsTableRect.y + firstRowOffset, 100f, 20f);
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuTargetsHit"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuBullseyeHit"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuKicksMade"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuAccuracy"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuTimePlayed"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuMaxCombo"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuMaxDistance"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuMaxStage"]), nameStyle);
+			nameRect.y += 90f;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuFinalScore"]), nameStyle);
+			nameRect.x = 690f;
+			nameRect.y = statisticsTableRect.y + firstRowOffset;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += 90f;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			Rect valueRect = new Rect(720f, statisticsTableRect.y + firstRowOffset, 100f, 20f);
+			GUI.Label(valueRect, new GUIContent(string.Empty + ourTargetMode.TargetsHit), valueStyle);
+			valueRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(valueRect, new GUIContent(string.Empty + ourTargetMode.BullseyesMade), valueStyle);
+			valueRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(valueRect, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.NumberOfKicks), valueStyle);
+			valueRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			int kickCount = ((SingletonBehaviour<GameManager>.Instance.NumberOfKicks != 0) ? SingletonBehaviour<GameManager>.Instance.NumberOfKicks : 1);
+			string accuracy = string.Format("{0:0.#}", (float)ourTargetMode.TargetsHit / kickCount * 100f);
+			GUI.Label(valueRect, new GUIContent("% " + accuracy), valueStyle);
+			valueRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(valueRect, new GUIContent(string.Empty + Utilities.GetFormatedTimeString(ourTargetMode.GamePlayTime)), valueStyle);
+			valueRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(valueRect, new GUIContent(string.Empty + ourTargetMode.MaxConsequentSuccessfulShots), valueStyle);
+			valueRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(valueRect, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.MaxCameraDistance + "m"), valueStyle);
+			valueRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(valueRect, new GUIContent(string.Empty + (SingletonBehaviour<GameManager>.Instance.GameDifficultyLevel + 1)), valueStyle);
+			valueRect.y += 90f;
+			GUI.Label(valueRect, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.TotalPoints), valueStyle);
 		}
 		else if (SingletonBehaviour<GameMenuPanels>.Instance.CurrentMenu == MenuMode.GameOverForBendItLike)
 		{
 			BendItLikeWithTimerGameMode bendItLikeWithTimerGameMode = (BendItLikeWithTimerGameMode)SingletonBehaviour<GameManager>.Instance.ActiveGameMode;
-			Rect position3 = new Rect(570f, statisticsTableRect.y + num, 100f, 20f);
-			GUI.Label(position3, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuKicksMade"]), labelStyle);
-			position3.y += 45f;
-			GUI.Label(position3, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuTargetsHit"]), labelStyle);
-			position3.y += 45f;
-			GUI.Label(position3, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuHitThroughCircle"]), labelStyle);
-			position3.y += 45f;
-			GUI.Label(position3, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuTimePlayed"]), labelStyle);
-			position3.y += 45f;
-			GUI.Label(position3, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuMaxDistance"]), labelStyle);
-			position3.y += 45f;
-			GUI.Label(position3, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuMaxStage"]), labelStyle);
-			position3.y += 90f;
-			GUI.Label(position3, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuFinalScore"]), labelStyle);
-			position3.x = 690f;
-			position3.y = statisticsTableRect.y + num;
-			GUI.Label(position3, new GUIContent("-"), labelStyle2);
-			position3.y += 45f;
-			GUI.Label(position3, new GUIContent("-"), labelStyle2);
-			position3.y += 45f;
-			GUI.Label(position3, new GUIContent("-"), labelStyle2);
-			position3.y += 45f;
-			GUI.Label(position3, new GUIContent("-"), labelStyle2);
-			position3.y += 45f;
-			GUI.Label(position3, new GUIContent("-"), labelStyle2);
-			position3.y += 45f;
-			GUI.Label(position3, new GUIContent("-"), labelStyle2);
-			position3.y += 90f;
-			GUI.Label(position3, new GUIContent("-"), labelStyle2);
-			Rect position4 = new Rect(720f, statisticsTableRect.y + num, 100f, 20f);
-			GUI.Label(position4, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.NumberOfKicks), labelStyle2);
-			position4.y += 45f;
-			GUI.Label(position4, new GUIContent(string.Empty + bendItLikeWithTimerGameMode.NumberOfTargetCircleHit), labelStyle2);
-			position4.y += 45f;
-			GUI.Label(position4, new GUIContent(string.Empty + bendItLikeWithTimerGameMode.NumberOfBonusCircleHit), labelStyle2);
-			position4.y += 45f;
-			GUI.Label(position4, new GUIContent(string.Empty + Utilities.GetFormatedTimeString(bendItLikeWithTimerGameMode.GamePlayTime)), labelStyle2);
-			position4.y += 45f;
-			GUI.Label(position4, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.MaxCameraDistance + "m"), labelStyle2);
-			position4.y += 45f;
-			GUI.Label(position4, new GUIContent(string.Empty + (SingletonBehaviour<GameManager>.Instance.GameDifficultyLevel + 1)), labelStyle2);
-			position4.y += 90f;
-			GUI.Label(position4, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.TotalPoints), labelStyle2);
+			Rect nameRect = new Rect(570f, statisticsTableRect.y + firstRowOffset, 100f, 20f);
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuKicksMade"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuTargetsHit"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuHitThroughCircle"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuTimePlayed"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuMaxDistance"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuMaxStage"]), nameStyle);
+			nameRect.y += 90f;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuFinalScore"]), nameStyle);
+			nameRect.x = 690f;
+			nameRect.y = statisticsTableRect.y + firstRowOffset;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += 90f;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			Rect valueRect = new Rect(720f, statisticsTableRect.y + firstRowOffset, 100f, 20f);
+			GUI.Label(valueRect, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.NumberOfKicks), valueStyle);
+			valueRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(valueRect, new GUIContent(string.Empty + bendItLikeWithTimerGameMode.NumberOfTargetCircleHit), valueStyle);
+			valueRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(valueRect, new GUIContent(string.Empty + bendItLikeWithTimerGameMode.NumberOfBonusCircleHit), valueStyle);
+			valueRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(valueRect, new GUIContent(string.Empty + Utilities.GetFormatedTimeString(bendItLikeWithTimerGameMode.GamePlayTime)), valueStyle);
+			valueRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(valueRect, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.MaxCameraDistance + "m"), valueStyle);
+			valueRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(valueRect, new GUIContent(string.Empty + (SingletonBehaviour<GameManager>.Instance.GameDifficultyLevel + 1)), valueStyle);
+			valueRect.y += 90f;
+			GUI.Label(valueRect, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.TotalPoints), valueStyle);
 		}
 		else if (SingletonBehaviour<GameMenuPanels>.Instance.CurrentMenu == MenuMode.GameOverForBeatTheKeeper)
 		{
 			BeatTheKeeperMode beatTheKeeperMode = (BeatTheKeeperMode)SingletonBehaviour<GameManager>.Instance.ActiveGameMode;
-			Rect position5 = new Rect(570f, statisticsTableRect.y + num, 100f, 20f);
-			GUI.Label(position5, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuKicksMade"]), labelStyle);
-			position5.y += 45f;
-			GUI.Label(position5, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuGoals"]), labelStyle);
-			position5.y += 45f;
-			GUI.Label(position5, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuExtraBallsHit"]), labelStyle);
-			position5.y += 45f;
-			GUI.Label(position5, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuGoldenBallsHit"]), labelStyle);
-			position5.y += 45f;
-			GUI.Label(position5, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuMaxDistance"]), labelStyle);
-			position5.y += 45f;
-			GUI.Label(position5, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuMaxStage"]), labelStyle);
-			position5.y += 90f;
-			GUI.Label(position5, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuFinalScore"]), labelStyle);
-			position5.x = 690f;
-			position5.y = statisticsTableRect.y + num;
-			GUI.Label(position5, new GUIContent("-"), labelStyle2);
-			position5.y += 45f;
-			GUI.Label(position5, new GUIContent("-"), labelStyle2);
-			position5.y += 45f;
-			GUI.Label(position5, new GUIContent("-"), labelStyle2);
-			position5.y += 45f;
-			GUI.Label(position5, new GUIContent("-"), labelStyle2);
-			position5.y += 45f;
-			GUI.Label(position5, new GUIContent("-"), labelStyle2);
-			position5.y += 45f;
-			GUI.Label(position5, new GUIContent("-"), labelStyle2);
-			position5.y += 90f;
-			GUI.Label(position5, new GUIContent("-"), labelStyle2);
-			Rect position6 = new Rect(720f, statisticsTableRect.y + num, 100f, 20f);
-			GUI.Label(position6, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.NumberOfKicks), labelStyle2);
-			position6.y += 45f;
-			GUI.Label(position6, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.NumberOfGoals), labelStyle2);
-			position6.y += 45f;
-			GUI.Label(position6, new GUIContent(string.Empty + beatTheKeeperMode.ExtraBallCirclesHit), labelStyle2);
-			position6.y += 45f;
-			GUI.Label(position6, new GUIContent(string.Empty + beatTheKeeperMode.GoldenBallCirclesHit), labelStyle2);
-			position6.y += 45f;
-			GUI.Label(position6, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.MaxCameraDistance + "m"), labelStyle2);
-			position6.y += 45f;
-			GUI.Label(position6, new GUIContent(string.Empty + (SingletonBehaviour<GameManager>.Instance.GameDifficultyLevel + 1)), labelStyle2);
-			position6.y += 90f;
-			GUI.Label(position6, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.NumberOfGoals), labelStyle2);
+			Rect nameRect = new Rect(570f, statisticsTableRect.y + firstRowOffset, 100f, 20f);
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuKicksMade"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuGoals"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuExtraBallsHit"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuGoldenBallsHit"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuMaxDistance"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuMaxStage"]), nameStyle);
+			nameRect.y += 90f;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuFinalScore"]), nameStyle);
+			nameRect.x = 690f;
+			nameRect.y = statisticsTableRect.y + firstRowOffset;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += 90f;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			Rect valueRect = new Rect(720f, statisticsTableRect.y + firstRowOffset, 100f, 20f);
+			GUI.Label(valueRect, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.NumberOfKicks), valueStyle);
+			valueRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(valueRect, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.NumberOfGoals), valueStyle);
+			valueRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(valueRect, new GUIContent(string.Empty + beatTheKeeperMode.ExtraBallCirclesHit), valueStyle);
+			valueRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(valueRect, new GUIContent(string.Empty + beatTheKeeperMode.GoldenBallCirclesHit), valueStyle);
+			valueRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(valueRect, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.MaxCameraDistance + "m"), valueStyle);
+			valueRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(valueRect, new GUIContent(string.Empty + (SingletonBehaviour<GameManager>.Instance.GameDifficultyLevel + 1)), valueStyle);
+			valueRect.y += 90f;
+			GUI.Label(valueRect, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.NumberOfGoals), valueStyle);
 		}
 		else if (SingletonBehaviour<GameMenuPanels>.Instance.CurrentMenu == MenuMode.GameOverForSuddenDeath)
 		{
 			SuddenDeathMode suddenDeathMode = (SuddenDeathMode)SingletonBehaviour<GameManager>.Instance.ActiveGameMode;
-			Rect position7 = new Rect(570f, statisticsTableRect.y + num, 100f, 20f);
-			GUI.Label(position7, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuKicksMade"]), labelStyle);
-			position7.y += 45f;
-			GUI.Label(position7, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuGoals"]), labelStyle);
-			position7.y += 45f;
-			GUI.Label(position7, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuMaxDistance"]), labelStyle);
-			position7.y += 45f;
-			GUI.Label(position7, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuMaxStage"]), labelStyle);
-			position7.y += 90f;
-			GUI.Label(position7, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuFinalScore"]), labelStyle);
-			position7.x = 690f;
-			position7.y = statisticsTableRect.y + num;
-			GUI.Label(position7, new GUIContent("-"), labelStyle2);
-			position7.y += 45f;
-			GUI.Label(position7, new GUIContent("-"), labelStyle2);
-			position7.y += 45f;
-			GUI.Label(position7, new GUIContent("-"), labelStyle2);
-			position7.y += 45f;
-			GUI.Label(position7, new GUIContent("-"), labelStyle2);
-			position7.y += 90f;
-			GUI.Label(position7, new GUIContent("-"), labelStyle2);
-			Rect position8 = new Rect(720f, statisticsTableRect.y + num, 100f, 20f);
-			GUI.Label(position8, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.NumberOfKicks), labelStyle2);
-			position8.y += 45f;
-			GUI.Label(position8, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.NumberOfGoals), labelStyle2);
-			position8.y += 45f;
-			GUI.Label(position8, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.MaxCameraDistance + "m"), labelStyle2);
-			position8.y += 45f;
-			GUI.Label(position8, new GUIContent(string.Empty + (SingletonBehaviour<GameManager>.Instance.GameDifficultyLevel + 1)), labelStyle2);
-			position8.y += 90f;
-			GUI.Label(position8, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.NumberOfGoals), labelStyle2);
+			Rect nameRect = new Rect(570f, statisticsTableRect.y + firstRowOffset, 100f, 20f);
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuKicksMade"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuGoals"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuMaxDistance"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuMaxStage"]), nameStyle);
+			nameRect.y += 90f;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuFinalScore"]), nameStyle);
+			nameRect.x = 690f;
+			nameRect.y = statisticsTableRect.y + firstRowOffset;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += 90f;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			Rect valueRect = new Rect(720f, statisticsTableRect.y + firstRowOffset, 100f, 20f);
+			GUI.Label(valueRect, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.NumberOfKicks), valueStyle);
+			valueRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(valueRect, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.NumberOfGoals), valueStyle);
+			valueRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(valueRect, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.MaxCameraDistance + "m"), valueStyle);
+			valueRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(valueRect, new GUIContent(string.Empty + (SingletonBehaviour<GameManager>.Instance.GameDifficultyLevel + 1)), valueStyle);
+			valueRect.y += 90f;
+			GUI.Label(valueRect, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.NumberOfGoals), valueStyle);
 		}
 		else if (SingletonBehaviour<GameMenuPanels>.Instance.CurrentMenu == MenuMode.GameOverForMatchTheCards)
 		{
 			MatchCardsGameMode matchCardsGameMode = (MatchCardsGameMode)SingletonBehaviour<GameManager>.Instance.ActiveGameMode;
-			Rect position9 = new Rect(570f, statisticsTableRect.y + num, 100f, 20f);
-			GUI.Label(position9, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuKicksMade"]), labelStyle);
-			position9.y += 45f;
-			GUI.Label(position9, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuAccuracy"]), labelStyle);
-			position9.y += 45f;
-			GUI.Label(position9, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuTimePlayed"]), labelStyle);
-			position9.y += 45f;
-			GUI.Label(position9, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuMaxDistance"]), labelStyle);
-			position9.y += 45f;
-			GUI.Label(position9, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuMaxStage"]), labelStyle);
-			position9.y += 90f;
-			GUI.Label(position9, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuFinalScore"]), labelStyle);
-			position9.x = 690f;
-			position9.y = statisticsTableRect.y + num;
-			GUI.Label(position9, new GUIContent("-"), labelStyle2);
-			position9.y += 45f;
-			GUI.Label(position9, new GUIContent("-"), labelStyle2);
-			position9.y += 45f;
-			GUI.Label(position9, new GUIContent("-"), labelStyle2);
-			position9.y += 45f;
-			GUI.Label(position9, new GUIContent("-"), labelStyle2);
-			position9.y += 45f;
-			GUI.Label(position9, new GUIContent("-"), labelStyle2);
-			position9.y += 90f;
-			GUI.Label(position9, new GUIContent("-"), labelStyle2);
-			Rect position10 = new Rect(720f, statisticsTableRect.y + num, 100f, 20f);
-			GUI.Label(position10, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.NumberOfKicks), labelStyle2);
-			position10.y += 45f;
-			int num3 = ((SingletonBehaviour<GameManager>.Instance.NumberOfKicks != 0) ? SingletonBehaviour<GameManager>.Instance.NumberOfKicks : 1);
-			string text2 = string.Format("{0:0.#}", (float)matchCardsGameMode.TargetsHit / (float)num3 * 100f);
-			GUI.Label(position10, new GUIContent("% " + text2), labelStyle2);
-			position10.y += 45f;
-			GUI.Label(position10, new GUIContent(string.Empty + Utilities.GetFormatedTimeString(matchCardsGameMode.GamePlayTime)), labelStyle2);
-			position10.y += 45f;
-			GUI.Label(position10, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.MaxCameraDistance + "m"), labelStyle2);
-			position10.y += 45f;
-			GUI.Label(position10, new GUIContent(string.Empty + (SingletonBehaviour<GameManager>.Instance.GameDifficultyLevel + 1)), labelStyle2);
-			position10.y += 90f;
-			GUI.Label(position10, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.TotalPoints), labelStyle2);
+			Rect nameRect = new Rect(570f, statisticsTableRect.y + firstRowOffset, 100f, 20f);
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuKicksMade"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuAccuracy"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuTimePlayed"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuMaxDistance"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuMaxStage"]), nameStyle);
+			nameRect.y += 90f;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuFinalScore"]), nameStyle);
+			nameRect.x = 690f;
+			nameRect.y = statisticsTableRect.y + firstRowOffset;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += 90f;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			Rect valueRect = new Rect(720f, statisticsTableRect.y + firstRowOffset, 100f, 20f);
+			GUI.Label(valueRect, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.NumberOfKicks), valueStyle);
+			valueRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			int kickCount = ((SingletonBehaviour<GameManager>.Instance.NumberOfKicks != 0) ? SingletonBehaviour<GameManager>.Instance.NumberOfKicks : 1);
+			string accuracy = string.Format("{0:0.#}", (float)matchCardsGameMode.TargetsHit / kickCount * 100f);
+			GUI.Label(valueRect, new GUIContent("% " + accuracy), valueStyle);
+			valueRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(valueRect, new GUIContent(string.Empty + Utilities.GetFormatedTimeString(matchCardsGameMode.GamePlayTime)), valueStyle);
+			valueRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(valueRect, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.MaxCameraDistance + "m"), valueStyle);
+			valueRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(valueRect, new GUIContent(string.Empty + (SingletonBehaviour<GameManager>.Instance.GameDifficultyLevel + 1)), valueStyle);
+			valueRect.y += 90f;
+			GUI.Label(valueRect, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.TotalPoints), valueStyle);
 		}
 		else if (SingletonBehaviour<GameMenuPanels>.Instance.CurrentMenu == MenuMode.GameOverForPassAndPlayBeatTheKeeper)
 		{
 			PassAndPlayBeatTheKeeperMode passAndPlayBeatTheKeeperMode = (PassAndPlayBeatTheKeeperMode)SingletonBehaviour<GameManager>.Instance.ActiveGameMode;
-			Rect position11 = new Rect(570f, statisticsTableRect.y + num, 100f, 20f);
+			Rect nameRect = new Rect(570f, statisticsTableRect.y + firstRowOffset, 100f, 20f);
 			GUI.color = Color.blue;
-			GUI.Label(position11, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuBlue"]), labelStyle);
-			position11.y += 45f;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuBlue"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
 			GUI.color = Color.white;
-			GUI.Label(position11, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuExtraBallsHit"]), labelStyle);
-			position11.y += 45f;
-			GUI.Label(position11, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuGoldenBallsHit"]), labelStyle);
-			position11.y += 45f;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuExtraBallsHit"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuGoldenBallsHit"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
 			GUI.color = Color.red;
-			GUI.Label(position11, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuRed"]), labelStyle);
-			position11.y += 45f;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuRed"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
 			GUI.color = Color.white;
-			GUI.Label(position11, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuExtraBallsHit"]), labelStyle);
-			position11.y += 45f;
-			GUI.Label(position11, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuGoldenBallsHit"]), labelStyle);
-			position11.y += 90f;
-			GUI.Label(position11, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuMaxStage"]), labelStyle);
-			position11.y += 90f;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuExtraBallsHit"]), nameStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuGoldenBallsHit"]), nameStyle);
+			nameRect.y += 90f;
+			GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuMaxStage"]), nameStyle);
+			nameRect.y += 90f;
 			if (passAndPlayBeatTheKeeperMode.WinnerId.Equals("DRAW"))
 			{
-				position11.x += 100f;
-				GUI.Label(position11, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuMatchDraw"]), labelStyle);
+				nameRect.x += 100f;
+				GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuMatchDraw"]), nameStyle);
 			}
 			else
 			{
-				GUI.Label(position11, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuWinner"]), labelStyle);
+				GUI.Label(nameRect, new GUIContent(SingletonBehaviour<LanguageManager>.Instance["gameOverStatisticsMenuWinner"]), nameStyle);
 			}
-			position11.x = 690f;
-			position11.y = statisticsTableRect.y + num;
-			position11.y += 45f;
-			GUI.Label(position11, new GUIContent("-"), labelStyle2);
-			position11.y += 45f;
-			GUI.Label(position11, new GUIContent("-"), labelStyle2);
-			position11.y += 45f;
-			position11.y += 45f;
-			GUI.Label(position11, new GUIContent("-"), labelStyle2);
-			position11.y += 45f;
-			GUI.Label(position11, new GUIContent("-"), labelStyle2);
-			position11.y += 90f;
-			GUI.Label(position11, new GUIContent("-"), labelStyle2);
+			nameRect.x = 690f;
+			nameRect.y = statisticsTableRect.y + firstRowOffset;
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
+			nameRect.y += 90f;
+			GUI.Label(nameRect, new GUIContent("-"), valueStyle);
 			if (!passAndPlayBeatTheKeeperMode.WinnerId.Equals("DRAW"))
 			{
-				position11.y += 90f;
-				GUI.Label(position11, new GUIContent("-"), labelStyle2);
+				nameRect.y += 90f;
+				GUI.Label(nameRect, new GUIContent("-"), valueStyle);
 			}
-			Rect position12 = new Rect(720f, statisticsTableRect.y + num, 100f, 20f);
-			position12.y += 45f;
-			GUI.Label(position12, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.players[1].extraBallCirclesHit), labelStyle2);
-			position12.y += 45f;
-			GUI.Label(position12, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.players[1].goldenBallCirclesHit), labelStyle2);
-			position12.y += 90f;
-			GUI.Label(position12, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.players[2].extraBallCirclesHit), labelStyle2);
-			position12.y += 45f;
-			GUI.Label(position12, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.players[2].goldenBallCirclesHit), labelStyle2);
-			position12.y += 90f;
-			GUI.Label(position12, new GUIContent(string.Empty + (SingletonBehaviour<GameManager>.Instance.GameDifficultyLevel + 1)), labelStyle2);
-			position12.y += 90f;
+			Rect valueRect = new Rect(720f, statisticsTableRect.y + firstRowOffset, 100f, 20f);
+			valueRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(valueRect, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.players[1].extraBallCirclesHit), valueStyle);
+			valueRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(valueRect, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.players[1].goldenBallCirclesHit), valueStyle);
+			valueRect.y += 90f;
+			GUI.Label(valueRect, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.players[2].extraBallCirclesHit), valueStyle);
+			valueRect.y += VERTICAL_SHIFT_BETWEEN_STATISTIC_ROWS;
+			GUI.Label(valueRect, new GUIContent(string.Empty + SingletonBehaviour<GameManager>.Instance.players[2].goldenBallCirclesHit), valueStyle);
+			valueRect.y += 90f;
+			GUI.Label(valueRect, new GUIContent(string.Empty + (SingletonBehaviour<GameManager>.Instance.GameDifficultyLevel + 1)), valueStyle);
+			valueRect.y += 90f;
 			if (!passAndPlayBeatTheKeeperMode.WinnerId.Equals("DRAW"))
 			{
 				if (passAndPlayBeatTheKeeperMode.WinnerId.Equals("RED"))
@@ -1263,15 +1263,15 @@ public class GameMenuPanels : SingletonBehaviour<GameMenuPanels>
 				{
 					GUI.color = Color.blue;
 				}
-				GUI.Label(position12, new GUIContent(string.Empty + SingletonBehaviour<LanguageManager>.Instance[passAndPlayBeatTheKeeperMode.WinnerId]), labelStyle2);
+				GUI.Label(valueRect, new GUIContent(string.Empty + SingletonBehaviour<LanguageManager>.Instance[passAndPlayBeatTheKeeperMode.WinnerId]), valueStyle);
 			}
 			GUI.color = Color.white;
 		}
 		else if (SingletonBehaviour<GameMenuPanels>.Instance.CurrentMenu == MenuMode.GameOverForTurnbasedMultiplayer)
 		{
 			GameCenterTurnBasedBeatTheKeeperMode gameCenterTurnBasedBeatTheKeeperMode = (GameCenterTurnBasedBeatTheKeeperMode)SingletonBehaviour<GameManager>.Instance.ActiveGameMode;
-			Rect position13 = new Rect(570f, statisticsTableRect.y + num, 100f, 20f);
-			GUI.Label(position13, new GUIContent("GC_Winner: " + gameCenterTurnBasedBeatTheKeeperMode.WinnerId), labelStyle);
+			Rect nameRect = new Rect(570f, statisticsTableRect.y + firstRowOffset, 100f, 20f);
+			GUI.Label(nameRect, new GUIContent("GC_Winner: " + gameCenterTurnBasedBeatTheKeeperMode.WinnerId), nameStyle);
 		}
 	}
 
@@ -1432,25 +1432,25 @@ public class GameMenuPanels : SingletonBehaviour<GameMenuPanels>
 		string[] updatedHighScores = HighScoreData.UpdatedHighScores;
 		for (int i = 0; i < 10; i++)
 		{
-			Rect position = startScoreOrderRect;
-			position.y += i * 42;
-			Rect position2 = startScoreRect;
-			position2.y += i * 42;
-			GUI.Label(position, new GUIContent(i + 1 + "."), scoreOrderLabelStyle);
+			Rect orderRect = startScoreOrderRect;
+			orderRect.y += i * 42;
+			Rect scoreRect = startScoreRect;
+			scoreRect.y += i * 42;
+			GUI.Label(orderRect, new GUIContent(i + 1 + "."), scoreOrderLabelStyle);
 			if (updatedHighScores != null && i < updatedHighScores.Length && !updatedHighScores[i].Equals(string.Empty))
 			{
-				GUI.Label(position2, new GUIContent(updatedHighScores[i]), scoreLabelStyle);
+				GUI.Label(scoreRect, new GUIContent(updatedHighScores[i]), scoreLabelStyle);
 			}
 			else
 			{
-				GUI.Label(position2, new GUIContent("-"), scoreLabelStyle);
+				GUI.Label(scoreRect, new GUIContent("-"), scoreLabelStyle);
 			}
 			if (i != 9)
 			{
-				position.x = startScoreOrderRect.x + 50f;
-				position.width = scoreTableRect.width - 60f;
-				position.y = position2.y + 27f;
-				GUI.Label(position, GUIContent.none, tableSeperatorStyle);
+				orderRect.x = startScoreOrderRect.x + 50f;
+				orderRect.width = scoreTableRect.width - 60f;
+				orderRect.y = scoreRect.y + 27f;
+				GUI.Label(orderRect, GUIContent.none, tableSeperatorStyle);
 			}
 		}
 	}
@@ -1552,19 +1552,19 @@ public class GameMenuPanels : SingletonBehaviour<GameMenuPanels>
 	private void InstructionsScreenRightGroup(float deltaRealTime)
 	{
 		GUI.Label(scoreTableRect, instructionsTableHeaderContent, tableStyle);
-		GUIContent content = new GUIContent(SingletonBehaviour<GameManager>.Instance.InstructionsDataMapForAllModes.gameTypeIntructionHeadingsMap[SingletonBehaviour<GameManager>.Instance.CurrentGameType.ToString()]);
-		GUIContent content2 = new GUIContent(SingletonBehaviour<GameManager>.Instance.InstructionsDataMapForAllModes.gameTypeIntructionsMap[SingletonBehaviour<GameManager>.Instance.CurrentGameType.ToString()]);
-		Vector2 vector = instructionsHeaderLabelStyle.CalcSize(content);
-		Vector2 vector2 = scoreLabelStyle.CalcSize(content2);
-		float height = vector.y + 20f + vector2.y;
+		GUIContent headingContent = new GUIContent(SingletonBehaviour<GameManager>.Instance.InstructionsDataMapForAllModes.gameTypeIntructionHeadingsMap[SingletonBehaviour<GameManager>.Instance.CurrentGameType.ToString()]);
+		GUIContent instructionsContent = new GUIContent(SingletonBehaviour<GameManager>.Instance.InstructionsDataMapForAllModes.gameTypeIntructionsMap[SingletonBehaviour<GameManager>.Instance.CurrentGameType.ToString()]);
+		Vector2 headingSize = instructionsHeaderLabelStyle.CalcSize(headingContent);
+		Vector2 instructionsSize = scoreLabelStyle.CalcSize(instructionsContent);
+		float height = headingSize.y + 20f + instructionsSize.y;
 		GUISkin skin = GUI.skin;
 		GUI.skin = SingletonBehaviour<InGamePanels>.Instance.GuiSkin;
 		instructionsScrollPosition = GUI.BeginScrollView(instructionsScrollAreaRect, instructionsScrollPosition, new Rect(0f, 0f, 220f, height), false, false);
 		GUI.skin = skin;
 		GUILayout.BeginVertical();
-		GUILayout.Label(content, instructionsHeaderLabelStyle);
+		GUILayout.Label(headingContent, instructionsHeaderLabelStyle);
 		GUILayout.Space(20f);
-		GUILayout.Label(content2, scoreLabelStyle);
+		GUILayout.Label(instructionsContent, scoreLabelStyle);
 		GUILayout.EndVertical();
 		GUI.EndScrollView();
 	}

@@ -458,8 +458,8 @@ public class InGamePanels : Base.SingletonBehaviour<InGamePanels>
 	{
 		currentTime += Time.deltaTime;
 		
-		Rect textureToUse;
-        textureToUse = new Rect((Screen.width - texture.width) / 2.0f, 50, texture.width, texture.height);
+		Rect textureRect;
+        textureRect = new Rect((Screen.width - texture.width) / 2.0f, 50, texture.width, texture.height);
 		
 		float alpha = 1;
         if (currentTime < ANIMATION_MAX_TIME * 0.35f)
@@ -469,12 +469,12 @@ public class InGamePanels : Base.SingletonBehaviour<InGamePanels>
 			Color color = defaultColor;
 			color.a = alpha;
 			GUI.color = color;
-			GUI.DrawTexture(textureToUse, texture, ScaleMode.ScaleToFit, true);
+			GUI.DrawTexture(textureRect, texture, ScaleMode.ScaleToFit, true);
 			GUI.color = defaultColor;
         }
         else
         {
-			GUI.DrawTexture(textureToUse, texture, ScaleMode.ScaleToFit, true);
+			GUI.DrawTexture(textureRect, texture, ScaleMode.ScaleToFit, true);
         }
 		
 		if (currentTime > ANIMATION_MAX_TIME)
@@ -515,7 +515,7 @@ public class InGamePanels : Base.SingletonBehaviour<InGamePanels>
 	{
 		currentBonusTimeAnimationTime += Time.deltaTime;
 		
-		Rect bonusTimeTextureToUse = new Rect(
+		Rect bonusTimeTextureRect = new Rect(
 			(Screen.width - currentBonusTimeTexture.width) /2.0f , 
 			20,
 			currentBonusTimeTexture.width, 
@@ -529,12 +529,12 @@ public class InGamePanels : Base.SingletonBehaviour<InGamePanels>
 			Color color = defaultColor;
 			color.a = alpha;
 			GUI.color = color;
-			GUI.DrawTexture(bonusTimeTextureToUse, currentBonusTimeTexture, ScaleMode.ScaleToFit, true);
+			GUI.DrawTexture(bonusTimeTextureRect, currentBonusTimeTexture, ScaleMode.ScaleToFit, true);
 			GUI.color = defaultColor;
         }
         else
         {
-			GUI.DrawTexture(bonusTimeTextureToUse, currentBonusTimeTexture, ScaleMode.ScaleToFit, true);
+			GUI.DrawTexture(bonusTimeTextureRect, currentBonusTimeTexture, ScaleMode.ScaleToFit, true);
         }
 		
 		if (currentBonusTimeAnimationTime > BONUS_TIME_ANIMATION)
