@@ -61,12 +61,12 @@ public class BackgroundAudioWithCrossFading : MonoBehaviour {
         if (isCrossFading) {
             // How much time has passed since last frame.
             currentCrossFadingTime += deltaRealTime;
-            float f = currentCrossFadingTime / crossFadingFullTime;
+            float fraction = currentCrossFadingTime / crossFadingFullTime;
 
             // We are done cross fading when fraction is greater or equal to one.
-            if (f > 1.0f) {
+            if (fraction > 1.0f) {
                 // Cut to the chase...
-                f = 1.0f;
+                fraction = 1.0f;
                 currentCrossFadingTime = 0;
                 inactiveAudioSource.Stop();
 
@@ -82,8 +82,8 @@ public class BackgroundAudioWithCrossFading : MonoBehaviour {
             float inactiveVolume = inactiveAudioSource.name == audioSource1.name ? AudioManager.Instance.StadiumVolume : AudioManager.Instance.MusicVolume;
             float activeVolume = activeAudioSource.name == audioSource1.name ? AudioManager.Instance.StadiumVolume : AudioManager.Instance.MusicVolume;
             
-            inactiveAudioSource.volume = (1 - f)*inactiveVolume;
-            activeAudioSource.volume = f*activeVolume;
+            inactiveAudioSource.volume = (1 - fraction)*inactiveVolume;
+            activeAudioSource.volume = fraction*activeVolume;
         }
 
         // Update last time.
@@ -129,8 +129,7 @@ public class BackgroundAudioWithCrossFading : MonoBehaviour {
         GameObject child = new GameObject(name);
         child.transform.position = Vector3.zero;
         child.transform.parent = transform;
-        AudioSource audio = child.AddComponent<AudioSource>();
-        return audio;
+        return child.AddComponent<AudioSource>();
     }
 
     #endregion

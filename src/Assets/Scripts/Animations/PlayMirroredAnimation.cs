@@ -92,8 +92,7 @@ public class PlayMirroredAnimation : MonoBehaviour
             Transform transformOriginal = originalTransformationMap[i];
             Transform transformMirrored = mirrorTransformationMap[i];
 
-            Quaternion q = new Quaternion(transformOriginal.localRotation.x, transformOriginal.localRotation.y, -transformOriginal.localRotation.z, -transformOriginal.localRotation.w);
-            transformMirrored.localRotation = q;
+            transformMirrored.localRotation = new Quaternion(transformOriginal.localRotation.x, transformOriginal.localRotation.y, -transformOriginal.localRotation.z, -transformOriginal.localRotation.w);
 
             if (transformOriginal == originalRootTransform) {
                 transformMirrored.localPosition = transformOriginal.localPosition;

@@ -175,8 +175,8 @@ public class AudioManager : SingletonBehaviour<AudioManager> {
 
     public void PlayRandomSoundFromList(ref Dictionary<int, string> soundList) {
         UnityEngine.Random.seed = (int)DateTime.Now.Ticks;
-        int randomKick = (int)(UnityEngine.Random.value * (soundList.Count - 0.00001f));
-        PlayAudioClip(soundList[randomKick]);
+        int randomIndex = (int)(UnityEngine.Random.value * (soundList.Count - 0.00001f));
+        PlayAudioClip(soundList[randomIndex]);
     }
 
     public void PlayAudioClip(string clipName) {

@@ -50,19 +50,19 @@ public class LanguageManager : Base.SingletonBehaviour<LanguageManager> {
     }
 
 
-    public static void ReplaceGUIStyleImagesWithSelectedLanguageResources(ref GUISkin guiSkin, string styleName, string key_normal, string key_down) {
-        string resourceReplacePath = Base.SingletonBehaviour<LanguageManager>.Instance[key_normal];
-        string resourceReplacePath_2 = Base.SingletonBehaviour<LanguageManager>.Instance[key_down];
+    public static void ReplaceGUIStyleImagesWithSelectedLanguageResources(ref GUISkin guiSkin, string styleName, string normalKey, string downKey) {
+        string normalResourcePath = Base.SingletonBehaviour<LanguageManager>.Instance[normalKey];
+        string downResourcePath = Base.SingletonBehaviour<LanguageManager>.Instance[downKey];
         GUIStyle guiStyle = guiSkin.FindStyle(styleName);
-        guiStyle.normal.background = resourceReplacePath == null ? guiStyle.normal.background : (Texture2D) Resources.Load(resourceReplacePath);
-        guiStyle.hover.background = resourceReplacePath == null ? guiStyle.hover.background : (Texture2D) Resources.Load(resourceReplacePath);
-        guiStyle.active.background = resourceReplacePath_2 == null ? guiStyle.active.background : (Texture2D) Resources.Load(resourceReplacePath_2);
+        guiStyle.normal.background = normalResourcePath == null ? guiStyle.normal.background : (Texture2D) Resources.Load(normalResourcePath);
+        guiStyle.hover.background = normalResourcePath == null ? guiStyle.hover.background : (Texture2D) Resources.Load(normalResourcePath);
+        guiStyle.active.background = downResourcePath == null ? guiStyle.active.background : (Texture2D) Resources.Load(downResourcePath);
     }
 
     public static object ReplaceWithSelectedLanguageResource(object variable, string key) {
-        System.Type param = variable.GetType();
+        System.Type variableType = variable.GetType();
         object[] arguments = new object[2] {variable, key};
-        typeof(LanguageManager).GetMethod("ReplaceWithSelectedLanguageResourceGeneric").MakeGenericMethod(new[] { param }).Invoke(typeof(LanguageManager), arguments);
+        typeof(LanguageManager).GetMethod("ReplaceWithSelectedLanguageResourceGeneric").MakeGenericMethod(new[] { variableType }).Invoke(typeof(LanguageManager), arguments);
         return arguments[0];
     }
 
