@@ -42,9 +42,9 @@ public class MatchCardsGameMode : GameMode
     public RulesForMemoryBlocks[] recurringLastRules;
     private bool lastLevelOfCurrentRule;
 
-    public MatchCardsGameMode(MemoryBlocksModeDesignData mmryBlocksModeDesignData)
+    public MatchCardsGameMode(MemoryBlocksModeDesignData designData)
     {
-        memoryBlocksModeDesignData = mmryBlocksModeDesignData;
+        memoryBlocksModeDesignData = designData;
 
         if (memoryBlocksModeDesignData!= null)
         {
@@ -422,16 +422,16 @@ public class MatchCardsGameMode : GameMode
         if(memoryBlocksModeDesignData == null)
             return;
         bool ruleFound = false;
-        foreach(RulesForMemoryBlocks genericRules in memoryBlocksModeDesignData.memoryBlocksModeRuleList)
+        foreach(RulesForMemoryBlocks rule in memoryBlocksModeDesignData.memoryBlocksModeRuleList)
         {
-            if(genericRules.levels.IsInLevel(difficultyLevel))
+            if(rule.levels.IsInLevel(difficultyLevel))
             {
-                distanceIncrement = genericRules.distanceIncrement;
-                distanceRandomization = genericRules.distanceRandomization;
-                angleLimit = genericRules.angleLimit;
-                CardGenerator.Instance.ColumnCount = genericRules.columnCount;
+                distanceIncrement = rule.distanceIncrement;
+                distanceRandomization = rule.distanceRandomization;
+                angleLimit = rule.angleLimit;
+                CardGenerator.Instance.ColumnCount = rule.columnCount;
                 ruleFound = true;
-                if(genericRules.levels.EndLevel == difficultyLevel)
+                if(rule.levels.EndLevel == difficultyLevel)
                 {
                     lastLevelOfCurrentRule = true;
                 }
@@ -442,11 +442,11 @@ public class MatchCardsGameMode : GameMode
         {
             Random.seed = (int)System.DateTime.Now.Ticks;
             int index = (int)(Random.value * (recurringLastRules.Length - 0.00001));
-            RulesForMemoryBlocks tempLastRules = recurringLastRules[index];
-            distanceIncrement = tempLastRules.distanceIncrement;
-            distanceRandomization = tempLastRules.distanceRandomization;
-            angleLimit = tempLastRules.angleLimit;
-            CardGenerator.Instance.ColumnCount = tempLastRules.columnCount;        
+            RulesForMemoryBlocks rule = recurringLastRules[index];
+            distanceIncrement = rule.distanceIncrement;
+            distanceRandomization = rule.distanceRandomization;
+            angleLimit = rule.angleLimit;
+            CardGenerator.Instance.ColumnCount = rule.columnCount;        
         }
     }
 }

@@ -50,7 +50,7 @@ public class BendItLikeWithTimerGameMode : GameMode
     // designed min distance for bend it like mode
     private float minRange = -1f;
 
-    private float angleLimit = 30f;
+    private float angleLimit = ANGLE_LIMIT;
 
     private float baseDistance = 0f;
     
@@ -58,16 +58,16 @@ public class BendItLikeWithTimerGameMode : GameMode
     
     private float distanceRandomization = 0f; 
 
-	public BendItLikeWithTimerGameMode(  BendItLikeModeDesignData bndItLkModeDesignData ){
-        bendItLikeModeDesignData = bndItLkModeDesignData ;
+	public BendItLikeWithTimerGameMode(  BendItLikeModeDesignData designData ){
+        bendItLikeModeDesignData = designData ;
         if( bendItLikeModeDesignData != null )
         {
             minRange = bendItLikeModeDesignData.minRange;
-            List<RulesForBendItLikeMode> Last3Rules = bendItLikeModeDesignData.bendItLikeModeRuleList.Count <= 3 ?
+            List<RulesForBendItLikeMode> lastRules = bendItLikeModeDesignData.bendItLikeModeRuleList.Count <= 3 ?
                                                 bendItLikeModeDesignData.bendItLikeModeRuleList :
                                                 bendItLikeModeDesignData.bendItLikeModeRuleList.GetRange(bendItLikeModeDesignData.bendItLikeModeRuleList.Count - 3, 3);
 
-            recurringLastRules = Last3Rules.ToArray();
+            recurringLastRules = lastRules.ToArray();
         }
 	}
 
@@ -155,13 +155,13 @@ public class BendItLikeWithTimerGameMode : GameMode
             return;
         }
 
-        bool isFromBonusCircle = (hitBonusCircles.Count == 1) ? true : false;
+        bool isFromBonusCircle = hitBonusCircles.Count == 1;
         hitBonusCircles.Clear();
 
         int points = 0;
         bool doesEnteredTheTargetBlock = false;
         doesHitTarget = false;
-        int extraTimeLeft = 0;
+        int extraTime = 0;
         foreach( TargetCollide hitTargetCircle in hitTargetCircles )
         {
             doesHitTarget = true;
@@ -169,7 +169,7 @@ public class BendItLikeWithTimerGameMode : GameMode
             doesEnteredTheTargetBlock = true;
             numberOfTargetCircleHit++;
             points += hitTargetCircle.Points;
-            extraTimeLeft += hitTargetCircle.SecondsToAdd;
+            extraTime += hitTargetCircle.SecondsToAdd;
             SingletonBehaviour<SpectatorsBehaviours>.Instance.AnimationPace = SpectatorsBehaviours.SpectatorAnimationPace.FAST;
             SingletonBehaviour<GameManager>.Instance.MaxCameraDistance = SingletonBehaviour<GameManager>.Instance.CameraDistance;
         }
@@ -184,16 +184,16 @@ public class BendItLikeWithTimerGameMode : GameMode
             SingletonBehaviour<InGamePanels>.Instance.StartBonusAnimation();
             numberOfBonusCircleHit++;
             points *= 2;
-            extraTimeLeft *= 2;
+            extraTime *= 2;
         }
 
         SingletonBehaviour<GameManager>.Instance.TotalPoints += points ;
-        SingletonBehaviour<GameManager>.Instance.TimeLeft += extraTimeLeft ;
+        SingletonBehaviour<GameManager>.Instance.TimeLeft += extraTime ;
 
-        totalAddedTime += extraTimeLeft; 
-        if (extraTimeLeft != 0)
+        totalAddedTime += extraTime; 
+        if (extraTime != 0)
         {
-            SingletonBehaviour<InGamePanels>.Instance.StartBonusTimeAnimation(extraTimeLeft);
+            SingletonBehaviour<InGamePanels>.Instance.StartBonusTimeAnimation(extraTime);
         }
     }
 
@@ -384,8 +384,8 @@ public class BendItLikeWithTimerGameMode : GameMode
         if (!isFromDesignData)
         {
             Random.seed = (int)System.DateTime.Now.Ticks;
-            int randomValue = (int)(Random.value * (recurringLastRules.Length - 0.00001));
-            RulesForBendItLikeMode rule = recurringLastRules[randomValue];
+            int ruleIndex = (int)(Random.value * (recurringLastRules.Length - 0.00001));
+            RulesForBendItLikeMode rule = recurringLastRules[ruleIndex];
             this.distanceIncrement = rule.distanceIncrement;
             this.distanceRandomization = rule.distanceRandomization;
             this.angleLimit = rule.angleLimit;

@@ -223,13 +223,13 @@ public abstract class GameMode
         // compute kick angle using kick strength.
         float useAngleZeroToOne = (kickStrength - InputTrajectory.START_KICK_STRENGTH) / (InputTrajectory.END_KICK_STRENGTH - InputTrajectory.START_KICK_STRENGTH);
         float angleDegree = BallPathPrecalculator.GOAL_LINE_ANGLE_FOR_CURRENT_DISTANCE + (useAngleZeroToOne * (BallPathPrecalculator.TOP_BAR_ANGLE_FOR_CURRENT_DISTANCE - BallPathPrecalculator.GOAL_LINE_ANGLE_FOR_CURRENT_DISTANCE));
-        float anglerRadian = angleDegree * Mathf.Deg2Rad;
+        float angleRadian = angleDegree * Mathf.Deg2Rad;
 
         float kickRange = (SingletonBehaviour<BallKickGroupPoint>.Instance.KickRange - this.MinRange) / this.MaxRange;
         kickRange = kickRange > 1.0f ? 1.0f : kickRange;
 
         Vector3 zenithHorizontalDirection = new Vector3(direction.x, 0, direction.z).normalized;
-        Vector3 verticalComponent = Vector3.up * Mathf.Tan(anglerRadian);
+        Vector3 verticalComponent = Vector3.up * Mathf.Tan(angleRadian);
         Vector3 resultantDirection = (zenithHorizontalDirection + verticalComponent).normalized;
         SingletonBehaviour<BallPhysics>.Instance.Velocity = resultantDirection.normalized * BallPathPrecalculator.BASE_VELOCITY_FOR_DISTANCE;
     }

@@ -15,10 +15,10 @@ public class HowToPlayMode : GameMode
     /// <summary>
     /// Initializes a new instance of the <see cref="HowToPlayMode"/> class.
     /// </summary>
-    /// <param name="HwTPlyModeDesignData">Hw T ply mode design data.</param>
-	public HowToPlayMode ( HowToPlayModeDesignData HwTPlyModeDesignData  )
+    /// <param name="designData">Design data.</param>
+	public HowToPlayMode ( HowToPlayModeDesignData designData  )
     {
-        howToPlayModeDesignData = HwTPlyModeDesignData;
+        howToPlayModeDesignData = designData;
 	}
 
     public override  void InitializeGame()

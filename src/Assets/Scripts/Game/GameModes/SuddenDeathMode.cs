@@ -18,7 +18,7 @@ public class SuddenDeathMode : GameMode
 	float distanceIncrement								;
 	float distanceRandomization							;
 	
-	float angleLimit									= 30.0f;			// default angle limit
+	float angleLimit									= ANGLE_LIMIT;			// default angle limit
 	
 	int extraBallCirclesHit								;					// number of extra ball circles hit
 	int goldenBallCirclesHit							;					// number of golden ball circles hit
@@ -31,9 +31,9 @@ public class SuddenDeathMode : GameMode
 	#endregion
 
 	#region Constructors
-	public SuddenDeathMode(SuddenDeathModeDesignData sddnDeathModeDesignData)
+	public SuddenDeathMode(SuddenDeathModeDesignData designData)
 	{
-		suddenDeathModeDesignData 				= sddnDeathModeDesignData;
+		suddenDeathModeDesignData 				= designData;
 		if (suddenDeathModeDesignData != null)
 		{
 			minRange							= suddenDeathModeDesignData.minRange;
@@ -213,9 +213,9 @@ public class SuddenDeathMode : GameMode
 		{
 			if (extraBallCircle.collider.Raycast(ray, out hit, rayLength))
 			{
-				bool addScore = false;
-				extraBallCircle.OnMyTriggerEnter(ray, BallPhysics.Instance.collider, hit, out addScore);
-				if (addScore)
+				bool isCircleHit = false;
+				extraBallCircle.OnMyTriggerEnter(ray, BallPhysics.Instance.collider, hit, out isCircleHit);
+				if (isCircleHit)
 				{
 					hitExtraBallCircles.Add(extraBallCircle);
 					extraBallCircle.IsToBeDisabledAfterAnimation	= true;

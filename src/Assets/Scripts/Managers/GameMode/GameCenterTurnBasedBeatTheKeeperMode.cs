@@ -23,7 +23,7 @@ public class GameCenterTurnBasedBeatTheKeeperMode : GameMode
 	
 	private bool 					lastLevelOfCurrentRule 					= false;
 	private float 					minRange 								= -1f;
-	private float 					angleLimit 								= 30f;
+	private float 					angleLimit 								= ANGLE_LIMIT;
 	private bool 					isInitialized 							= false;
 	private bool 					isGameCenterControlViewToBeShown 		= true;
 	
@@ -32,9 +32,9 @@ public class GameCenterTurnBasedBeatTheKeeperMode : GameMode
 	MomentaryBallPhysicsData 		momentaryBallDataAtInputEnd 			= new MomentaryBallPhysicsData();
 	bool  							didRecievedGenerationData 				= false;
   
-	public GameCenterTurnBasedBeatTheKeeperMode(BeatTheKeeperModeDesignData btTheKprModeDesignData) 
+	public GameCenterTurnBasedBeatTheKeeperMode(BeatTheKeeperModeDesignData designData) 
 	{
-	    beatTheKeeperModeDesignData  			= btTheKprModeDesignData;
+	    beatTheKeeperModeDesignData  			= designData;
 
 		if(beatTheKeeperModeDesignData != null)
 		{
@@ -302,13 +302,13 @@ public class GameCenterTurnBasedBeatTheKeeperMode : GameMode
 	{
 		string[] contentsArray 	= dataRecieved.Split('>');
 		
-		string messageTypeIndex	= contentsArray[0];
+		string messageTypeName	= contentsArray[0];
 		
 		string content		   	= contentsArray[1];
 
 		Debug.LogWarning("RECIEVED>>>" + dataRecieved);
 
-		if(messageTypeIndex.Equals(string.Empty + TurnBasedMessageType.INITIALIZE_GAME))
+		if(messageTypeName.Equals(string.Empty + TurnBasedMessageType.INITIALIZE_GAME))
 		{
 			contentsArray 	= content.Split(':');
 			
@@ -334,59 +334,59 @@ public class GameCenterTurnBasedBeatTheKeeperMode : GameMode
 
 			Debug.LogWarning("this.SendTurnBasedMultiplayerData((int)TurnBasedMessageType.PLAYER_READY); 2");	
 		}
-		else if(messageTypeIndex.Equals(string.Empty + TurnBasedMessageType.PLAYER_READY))
+		else if(messageTypeName.Equals(string.Empty + TurnBasedMessageType.PLAYER_READY))
 		{
 			GameManager.Instance.IsInMenuMode = false;
 			
 			BallPhysics.Instance.ResetBallposition();
 		}
-		else if(messageTypeIndex.Equals(string.Empty + TurnBasedMessageType.OPPONENT_KICK_ONLY))
+		else if(messageTypeName.Equals(string.Empty + TurnBasedMessageType.OPPONENT_KICK_ONLY))
 		{
 			contentsArray 	= content.Split(':');
 			
-			string[] contentsInForm	   	= contentsArray[0].Split(',');
+			string[] kickValues	   	= contentsArray[0].Split(',');
 			
 			Vector3 normalizedDirection = Vector3.zero;
 
-			normalizedDirection.x		= float.Parse(contentsInForm[0], CultureInfo.InvariantCulture);
-			normalizedDirection.y		= float.Parse(contentsInForm[1], CultureInfo.InvariantCulture);
-			normalizedDirection.z		= float.Parse(contentsInForm[2], CultureInfo.InvariantCulture);
+			normalizedDirection.x		= float.Parse(kickValues[0], CultureInfo.InvariantCulture);
+			normalizedDirection.y		= float.Parse(kickValues[1], CultureInfo.InvariantCulture);
+			normalizedDirection.z		= float.Parse(kickValues[2], CultureInfo.InvariantCulture);
 
-			float kickStrength 			= float.Parse(contentsInForm[3], CultureInfo.InvariantCulture);
+			float kickStrength 			= float.Parse(kickValues[3], CultureInfo.InvariantCulture);
 
-			float swerve	 			= float.Parse(contentsInForm[4], CultureInfo.InvariantCulture);
+			float swerve	 			= float.Parse(kickValues[4], CultureInfo.InvariantCulture);
 
-			MomentaryBallPhysicsData momentaryBallDataAtInputEnd 		= new MomentaryBallPhysicsData();
-			momentaryBallDataAtInputEnd.Parse(contentsArray[1]);
+			MomentaryBallPhysicsData receivedBallData 		= new MomentaryBallPhysicsData();
+			receivedBallData.Parse(contentsArray[1]);
 
 			BallPhysics.Instance.Swerve 			= swerve;
 
 			JustRecievedDataForTurnBasedMultiplayer = true;
 			BallPhysics.Instance.FireBallToDirection(normalizedDirection.normalized, kickStrength);
 
-			PositionAtPrecalculate 		= momentaryBallDataAtInputEnd.position; 
-			VelocityAtPrecalculate 		= momentaryBallDataAtInputEnd.velocity;
-			SwerveAtPrecalculate 		= momentaryBallDataAtInputEnd.swerve;			
+			PositionAtPrecalculate 		= receivedBallData.position; 
+			VelocityAtPrecalculate 		= receivedBallData.velocity;
+			SwerveAtPrecalculate 		= receivedBallData.swerve;			
 		}
 
-		else if(messageTypeIndex.Equals(string.Empty + TurnBasedMessageType.GENERATE_STAGE_AND_KICK))
+		else if(messageTypeName.Equals(string.Empty + TurnBasedMessageType.GENERATE_STAGE_AND_KICK))
 		{
 			contentsArray 	= content.Split(':');
 			
-			string[] contentsInForm		= contentsArray[0].Split(',');
+			string[] kickValues		= contentsArray[0].Split(',');
 			
 			Vector3 normalizedDirection = Vector3.zero;
 			
-			normalizedDirection.x		= float.Parse(contentsInForm[0], CultureInfo.InvariantCulture);
-			normalizedDirection.y		= float.Parse(contentsInForm[1], CultureInfo.InvariantCulture);
-			normalizedDirection.z		= float.Parse(contentsInForm[2], CultureInfo.InvariantCulture);
+			normalizedDirection.x		= float.Parse(kickValues[0], CultureInfo.InvariantCulture);
+			normalizedDirection.y		= float.Parse(kickValues[1], CultureInfo.InvariantCulture);
+			normalizedDirection.z		= float.Parse(kickValues[2], CultureInfo.InvariantCulture);
 			
-			float kickStrength 			= float.Parse(contentsInForm[3], CultureInfo.InvariantCulture);
+			float kickStrength 			= float.Parse(kickValues[3], CultureInfo.InvariantCulture);
 			
-			float swerve	 			= float.Parse(contentsInForm[4], CultureInfo.InvariantCulture);
+			float swerve	 			= float.Parse(kickValues[4], CultureInfo.InvariantCulture);
 			
-			MomentaryBallPhysicsData momentaryBallDataAtInputEnd 		= new MomentaryBallPhysicsData();
-			momentaryBallDataAtInputEnd.Parse(contentsArray[1]);
+			MomentaryBallPhysicsData receivedBallData 		= new MomentaryBallPhysicsData();
+			receivedBallData.Parse(contentsArray[1]);
 			
 			BallPhysics.Instance.Swerve 			= swerve;
 			
@@ -394,9 +394,9 @@ public class GameCenterTurnBasedBeatTheKeeperMode : GameMode
 			
 			BallPhysics.Instance.FireBallToDirection(normalizedDirection.normalized, kickStrength);
 			
-			PositionAtPrecalculate 		= momentaryBallDataAtInputEnd.position; 
-			VelocityAtPrecalculate 		= momentaryBallDataAtInputEnd.velocity;
-			SwerveAtPrecalculate 		= momentaryBallDataAtInputEnd.swerve;			
+			PositionAtPrecalculate 		= receivedBallData.position; 
+			VelocityAtPrecalculate 		= receivedBallData.velocity;
+			SwerveAtPrecalculate 		= receivedBallData.swerve;			
 			
 			
 			ExtraBallCircleGeneratorForBeatTheKeeper
@@ -697,19 +697,19 @@ public class GameCenterTurnBasedBeatTheKeeperMode : GameMode
 		
 		bool isFound 					= false;
 		
-		foreach(var designDataByLoad 	in beatTheKeeperModeDesignData.beatTheKeeperModeRuleList)
+		foreach(var rule 	in beatTheKeeperModeDesignData.beatTheKeeperModeRuleList)
 		{
-			if(designDataByLoad.levels.IsInLevel(difficultyLevel))
+			if(rule.levels.IsInLevel(difficultyLevel))
 			{
-				distanceIncrement 										= designDataByLoad.distanceIncrement;
-				distanceRandomization 									= designDataByLoad.distanceRandomization;
-				angleLimit 												= designDataByLoad.angleLimit;
-				DefenseGenerator.Instance.NumberOfDefenses 				= designDataByLoad.numberOfDefenses;
-				ExtraBallCircleGeneratorForBeatTheKeeper.Instance.CountOfActiveExtraBalls 	= designDataByLoad.countOfExtraBalls;
-				ExtraBallCircleGeneratorForBeatTheKeeper.Instance.CountOfActiveExtraGoldBalls = designDataByLoad.countOfGoldBalls;
+				distanceIncrement 										= rule.distanceIncrement;
+				distanceRandomization 									= rule.distanceRandomization;
+				angleLimit 												= rule.angleLimit;
+				DefenseGenerator.Instance.NumberOfDefenses 				= rule.numberOfDefenses;
+				ExtraBallCircleGeneratorForBeatTheKeeper.Instance.CountOfActiveExtraBalls 	= rule.countOfExtraBalls;
+				ExtraBallCircleGeneratorForBeatTheKeeper.Instance.CountOfActiveExtraGoldBalls = rule.countOfGoldBalls;
 				isFound 												= true;
 								
-				if(designDataByLoad.levels.EndLevel == difficultyLevel)
+				if(rule.levels.EndLevel == difficultyLevel)
 				{
 					lastLevelOfCurrentRule 								= true;
 				}

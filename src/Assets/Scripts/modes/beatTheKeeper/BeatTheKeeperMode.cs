@@ -18,7 +18,7 @@ public class BeatTheKeeperMode : GameMode
 	private float baseDistance;
 	private float distanceIncrement;
 	private float distanceRandomization;
-	private float angleLimit=30;
+	private float angleLimit=ANGLE_LIMIT;
 	private int extraBallCirclesHit;
 	private int goldenBallCirclesHit;
 	private bool doesHaveRemainderLife;
@@ -28,9 +28,9 @@ public class BeatTheKeeperMode : GameMode
 	private List<ExtraBallCollide> hitExtraBallCircles = new List<ExtraBallCollide> ();
 	
 	//##################
-	public BeatTheKeeperMode (BeatTheKeeperModeDesignData btTheKprModeDesignData)
+	public BeatTheKeeperMode (BeatTheKeeperModeDesignData designData)
 	{
-		beatTheKeeperModeDesignData = btTheKprModeDesignData;
+		beatTheKeeperModeDesignData = designData;
 		if (beatTheKeeperModeDesignData != null) {
 			minRange = beatTheKeeperModeDesignData.minRange;	
 			List<RulesForBeatTheKeeperMode> recurringLastRulesList = (beatTheKeeperModeDesignData.beatTheKeeperModeRuleList.Count <= 3) ? beatTheKeeperModeDesignData.beatTheKeeperModeRuleList : beatTheKeeperModeDesignData.beatTheKeeperModeRuleList.GetRange (beatTheKeeperModeDesignData.beatTheKeeperModeRuleList.Count - 3, 3);
@@ -91,16 +91,16 @@ public class BeatTheKeeperMode : GameMode
 	
 		ExtraBallCollide ballCircle = null;
 		doesHaveRemainderLife = false;
-		foreach (ExtraBallCollide temp in hitExtraBallCircles) {
+		foreach (ExtraBallCollide hitCircle in hitExtraBallCircles) {
 		
-			ballCircle = temp;
+			ballCircle = hitCircle;
 			if (SingletonBehaviour<GameManager>.Instance.NumberOfLives + ballCircle.ExtraLifeCount > MAX_NUMBER_OF_LIVES) {
 				SingletonBehaviour<GameManager>.Instance.NumberOfLives = MAX_NUMBER_OF_LIVES;
 				doesHaveRemainderLife = true;
 			} else {
 				SingletonBehaviour<GameManager>.Instance.NumberOfLives += ballCircle.ExtraLifeCount;
 			}
-			if (temp.ExtraLifeCount == 2) {
+			if (hitCircle.ExtraLifeCount == 2) {
 				goldenBallCirclesHit++;
 			} else {
 				extraBallCirclesHit++;
@@ -280,7 +280,7 @@ public class BeatTheKeeperMode : GameMode
 		if (!found) {
 			// Return a random rule from the last 3		
 			Random.seed = (int)System.DateTime.Now.Ticks;
-			int randomRule = (int)( Random.value * (recurringLastRules.Length - (float)(1e-5)) );
+			int randomRule = (int)( Random.value * (recurringLastRules.Length - 1e-5f) );
 			
 			RulesForBeatTheKeeperMode rule = recurringLastRules [randomRule];
 			

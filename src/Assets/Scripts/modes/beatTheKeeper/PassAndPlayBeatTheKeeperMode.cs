@@ -19,7 +19,7 @@ public class PassAndPlayBeatTheKeeperMode : GameMode
 	private float baseDistance;
 	private float distanceIncrement;
 	private float distanceRandomization;
-	private float angleLimit=30;
+	private float angleLimit=ANGLE_LIMIT;
 	private bool doesHaveRemainderLife;
 	private BeatTheKeeperModeDesignData beatTheKeeperModeDesignData;
 	public RulesForBeatTheKeeperMode[] recurringLastRules;
@@ -27,9 +27,9 @@ public class PassAndPlayBeatTheKeeperMode : GameMode
 	private List<ExtraBallCollide> hitExtraBallCircles = new List<ExtraBallCollide> ();
 	
 	//##################
-	public PassAndPlayBeatTheKeeperMode (BeatTheKeeperModeDesignData btTheKprModeDesignData)
+	public PassAndPlayBeatTheKeeperMode (BeatTheKeeperModeDesignData designData)
 	{
-		beatTheKeeperModeDesignData = btTheKprModeDesignData;
+		beatTheKeeperModeDesignData = designData;
 		if (beatTheKeeperModeDesignData != null) {
 			minRange = beatTheKeeperModeDesignData.minRange;	
 			List<RulesForBeatTheKeeperMode> recurringLastRulesList = (beatTheKeeperModeDesignData.beatTheKeeperModeRuleList.Count <= 3) ? beatTheKeeperModeDesignData.beatTheKeeperModeRuleList : beatTheKeeperModeDesignData.beatTheKeeperModeRuleList.GetRange (beatTheKeeperModeDesignData.beatTheKeeperModeRuleList.Count - 3, 3);
@@ -93,16 +93,16 @@ public class PassAndPlayBeatTheKeeperMode : GameMode
 	
 		ExtraBallCollide ballCircle = null;
 		doesHaveRemainderLife = false;
-		foreach (ExtraBallCollide temp in hitExtraBallCircles) {
+		foreach (ExtraBallCollide hitCircle in hitExtraBallCircles) {
 		
-			ballCircle = temp;
+			ballCircle = hitCircle;
 			if (SingletonBehaviour<GameManager>.Instance.NumberOfLives + ballCircle.ExtraLifeCount > MAX_NUMBER_OF_LIVES) {
 				SingletonBehaviour<GameManager>.Instance.NumberOfLives = MAX_NUMBER_OF_LIVES;
 				doesHaveRemainderLife = true;
 			} else {
 				SingletonBehaviour<GameManager>.Instance.NumberOfLives += ballCircle.ExtraLifeCount;
 			}
-			if (temp.ExtraLifeCount == 2) {
+			if (hitCircle.ExtraLifeCount == 2) {
 				SingletonBehaviour<GameManager>.Instance.ActivePlayer.goldenBallCirclesHit++;
 			} else {
 				SingletonBehaviour<GameManager>.Instance.ActivePlayer.extraBallCirclesHit++;
@@ -181,8 +181,8 @@ public class PassAndPlayBeatTheKeeperMode : GameMode
 		}
 		//---------------------
 		if (SingletonBehaviour<GameManager>.Instance.ActivePlayer.index == 1) {
-			foreach (ExtraBallCollide tc in SingletonBehaviour<ExtraBallCircleGeneratorForBeatTheKeeper>.Instance.GeneratedExtraBallCircles) {
-				tc.Reset ();
+			foreach (ExtraBallCollide extraBallCircle in SingletonBehaviour<ExtraBallCircleGeneratorForBeatTheKeeper>.Instance.GeneratedExtraBallCircles) {
+				extraBallCircle.Reset ();
 			}	
 		}
 		//---------------------
@@ -311,7 +311,7 @@ public class PassAndPlayBeatTheKeeperMode : GameMode
 		if (!found) {
 			// Return a random rule from the last 3		
 			Random.seed = (int)System.DateTime.Now.Ticks;
-			int randomRule = (int)( Random.value * (recurringLastRules.Length - (float)(1e-5)) );
+			int randomRule = (int)( Random.value * (recurringLastRules.Length - 1e-5f) );
 			
 			RulesForBeatTheKeeperMode rule = recurringLastRules [randomRule];
 			

@@ -38,9 +38,9 @@ public const float ANGLE_LIMIT = 30;
 	
 	
 //##################
-	public OurTargetMode (TargetModeDesignData trgtModeDesignData)
+	public OurTargetMode (TargetModeDesignData designData)
 	{
-		targetModeDesignData = trgtModeDesignData;
+		targetModeDesignData = designData;
 		if (targetModeDesignData != null) {		
 			minRange = targetModeDesignData.minRange;
 			List<RulesForTargetMode> recurringLastRulesList = (targetModeDesignData.targetModeRuleList.Count <= 3) ? targetModeDesignData.targetModeRuleList : targetModeDesignData.targetModeRuleList.GetRange (targetModeDesignData.targetModeRuleList.Count - 3, 3);
@@ -112,7 +112,7 @@ public const float ANGLE_LIMIT = 30;
 		int timeToBeAdded = 0;
 		bool isItBullseye = false;
 		TargetCollide addPointsTarget = null;
-		int curvePointsTemp = 0;
+		int maxCurvePoints = 0;
 	
 		doesHitTarget = false;
 		foreach (TargetCollide targetCollideCircle in hitTargetCircles) {
@@ -126,8 +126,8 @@ public const float ANGLE_LIMIT = 30;
 				isItBullseye = true;
 				bullseyesMade++;
 			}
-			if (curvePointsTemp < targetCollideCircle.CurvePoints)
-				curvePointsTemp = targetCollideCircle.CurvePoints;
+			if (maxCurvePoints < targetCollideCircle.CurvePoints)
+				maxCurvePoints = targetCollideCircle.CurvePoints;
 		}
 	
 		//--------------------
@@ -137,7 +137,7 @@ public const float ANGLE_LIMIT = 30;
 			Debug.LogWarning (SingletonBehaviour<BallPhysics>.Instance.Swerve+"---");		
 			// if there is swerve, add the curve points
 			if (Mathf.Abs (SingletonBehaviour<BallPhysics>.Instance.Swerve) > MINIMUM_SWERVE_FOR_BONUS) {
-				pointsToBeAdded += curvePointsTemp;
+				pointsToBeAdded += maxCurvePoints;
 			}
 			// Add the scale
 			pointsToBeAdded *= scoreScale;
@@ -342,8 +342,8 @@ public const float ANGLE_LIMIT = 30;
 	private bool AreAllTargetsHit ()
 	{
 		GameObject targets = GameObject.Find ("Targets");
-		foreach (TargetCollide tc in targets.transform.GetComponentsInChildren<TargetCollide>()) {
-			if (!tc.IsToBeDisabledAfterAnimation) {
+		foreach (TargetCollide target in targets.transform.GetComponentsInChildren<TargetCollide>()) {
+			if (!target.IsToBeDisabledAfterAnimation) {
 				return false;
 			}
 		}
@@ -377,7 +377,7 @@ public const float ANGLE_LIMIT = 30;
 		if (!found) {
 			// Return a random rule from the last 3		
 			Random.seed = (int)System.DateTime.Now.Ticks;
-			int randomRule = (int)( Random.value * (currentGame.recurringLastRules.Length - (float)(1e-5)) );			
+			int randomRule = (int)( Random.value * (currentGame.recurringLastRules.Length - 1e-5f) );			
 			
 			RulesForTargetMode rule = currentGame.recurringLastRules [randomRule];
 			targetPatrolMap = new Dictionary<int, float> (rule.patrolMap);
