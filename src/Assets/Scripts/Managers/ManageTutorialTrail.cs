@@ -36,14 +36,14 @@ public class ManageTutorialTrail : Base.SingletonBehaviour<ManageTutorialTrail> 
     #endregion
 
     protected override void OnInit () {
-        trailTransform = null;
+        trail = null;
         currentTime = 0;
         doAnimation = false;
     }
 
     #region Public API
     public GameObject tutorialTrailRenderer;
-    private GameObject trailTransform;
+    private GameObject trail;
 
     public GameObject CreateTutorialTrail() {
         GameObject go = (GameObject)Instantiate(tutorialTrailRenderer);
@@ -60,34 +60,34 @@ public class ManageTutorialTrail : Base.SingletonBehaviour<ManageTutorialTrail> 
     public bool doAnimation;
 
     public void StartTrailAnimation(int currentStageIndex) {
-        if (trailTransform != null) return;
+        if (trail != null) return;
 
         doAnimation = true;
         currentTime = 0;
         this.currentStageIndex = currentStageIndex;
-        trailTransform = CreateTutorialTrail();
+        trail = CreateTutorialTrail();
     }
 
     public void StopTrailAnimation() {
         doAnimation = false;
-        if (trailTransform != null)
-            Destroy(trailTransform.gameObject);
+        if (trail != null)
+            Destroy(trail.gameObject);
 
         ResetTrailAnimationState();
     }
 
     public void ResetTrailAnimationState() {
-        trailTransform = null;
+        trail = null;
         currentTime = 0;
     }
 
     private void Update() {
         if (!doAnimation) return;
         
-        if (trailTransform == null) {
+        if (trail == null) {
             currentTime += Time.deltaTime;
             if (currentTime > TIME_TO_WAIT_BEFORE_CREATING_ANOTHER_TRAIL)
-                trailTransform = CreateTutorialTrail();
+                trail = CreateTutorialTrail();
         }
     }
 }

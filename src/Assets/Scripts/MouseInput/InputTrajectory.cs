@@ -244,7 +244,7 @@ public class InputTrajectory {
             this.Swerve = this.CalculateAndAnalyseInput ();
             this.previousSwerve = this.Swerve;
 
-            InputTrail.Instance.AddInputSphereOnScreenPlane((Vector3)inputNode.point, this.inputNodeList.Count);
+            InputTrail.Instance.AddInputSphereOnScreenPlane(inputNode.point, this.inputNodeList.Count);
         }
     }
 

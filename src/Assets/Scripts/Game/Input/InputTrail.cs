@@ -62,10 +62,10 @@ public class InputTrail : SingletonBehaviour<InputTrail>
 	/// <param name="nodeIndex">Index of the node to update</param>
 	public void AddInputSphereOnScreenPlane(Vector3 point, int nodeIndex)
 	{
-		Vector3 ppp								= cameraForTrailInput.camera.ScreenToViewportPoint(point);
-		ppp 									= inputProjectionPlane.TransformPoint(ppp) * 1.0f    +    (-1.0f * cameraForTrailInput.camera.transform.forward * 10.0f);
+		Vector3 projectedPoint								= cameraForTrailInput.camera.ScreenToViewportPoint(point);
+		projectedPoint 									= inputProjectionPlane.TransformPoint(projectedPoint) - cameraForTrailInput.camera.transform.forward * 10.0f;
 
-		selfTransform.position					= ppp;
+		selfTransform.position					= projectedPoint;
 		
 		int countList							= MouseInputs.Instance.TheInputTrajectory.Count;
 		
@@ -74,15 +74,15 @@ public class InputTrail : SingletonBehaviour<InputTrail>
 		
 		for(int i = 0; i < countList; i++)
 		{
-			originalPointList[i]				= ((InputNode)MouseInputs.Instance.TheInputTrajectory[i]);
-			ppp 								= cameraForTrailInput.camera.ScreenToViewportPoint(((InputNode)MouseInputs.Instance.TheInputTrajectory[i]).point);
-			ppp   								= inputProjectionPlane.TransformPoint(ppp) * 1.0f  +  (-1.0f * cameraForTrailInput.camera.transform.forward * 10.0f);
+			originalPointList[i]				= MouseInputs.Instance.TheInputTrajectory[i];
+			projectedPoint 								= cameraForTrailInput.camera.ScreenToViewportPoint(MouseInputs.Instance.TheInputTrajectory[i].point);
+			projectedPoint   								= inputProjectionPlane.TransformPoint(projectedPoint) - cameraForTrailInput.camera.transform.forward * 10.0f;
 			
-			InputNode bla						= new InputNode();
-			bla.point							= ppp;
-			bla.time							= ((InputNode)MouseInputs.Instance.TheInputTrajectory[i]).time;
+			InputNode projectedNode						= new InputNode();
+			projectedNode.point							= projectedPoint;
+			projectedNode.time							= MouseInputs.Instance.TheInputTrajectory[i].time;
 
-			projectedPointList[i]				= bla;
+			projectedPointList[i]				= projectedNode;
 		}
 	}
     
@@ -91,7 +91,7 @@ public class InputTrail : SingletonBehaviour<InputTrail>
     /// </summary>
     public void CreateLineOutputData()
     {
-		Vector3 ppp											= Vector3.zero;
+		Vector3 projectedPoint											= Vector3.zero;
 		
 		if(MouseInputs.Instance.TheInputTrajectory == null || MouseInputs.Instance.TheInputTrajectory.Count == 0)
 		{
@@ -102,11 +102,11 @@ public class InputTrail : SingletonBehaviour<InputTrail>
 		projectedDirectionPointList							= new Vector3[Mathf.Min(MouseInputs.Instance.TheInputTrajectory.Count, 4) + 1];
 		for(int i = 0; i < projectedDirectionPointList.Length - 1; i++)
 		{
-			Vector3 orPoint									= ((InputNode)MouseInputs.Instance.TheInputTrajectory[i]).point;
-			ppp 											= cameraForTrailInput.camera.ScreenToViewportPoint(orPoint);
-			ppp   											= inputProjectionPlane.TransformPoint(ppp) * 1.0f  +  (-1.0f * cameraForTrailInput.camera.transform.forward * 10.0f);
+			Vector3 originalPoint									= MouseInputs.Instance.TheInputTrajectory[i].point;
+			projectedPoint 											= cameraForTrailInput.camera.ScreenToViewportPoint(originalPoint);
+			projectedPoint   											= inputProjectionPlane.TransformPoint(projectedPoint) - cameraForTrailInput.camera.transform.forward * 10.0f;
 			
-			projectedDirectionPointList[i]					= ppp;
+			projectedDirectionPointList[i]					= projectedPoint;
 		}
 		projectedDirectionPointList[projectedDirectionPointList.Length - 1]				= projectedDirectionPointList[0];
 		
@@ -114,7 +114,7 @@ public class InputTrail : SingletonBehaviour<InputTrail>
 		// Second, Update the trajectory fo the player strength
 		if(MouseInputs.Instance.TheInputTrajectory.Count <= 4)
 		{
-			endingStrengthPoint				= ((InputNode)MouseInputs.Instance.TheInputTrajectory[MouseInputs.Instance.TheInputTrajectory.Count - 1]).point;
+			endingStrengthPoint				= MouseInputs.Instance.TheInputTrajectory[MouseInputs.Instance.TheInputTrajectory.Count - 1].point;
 			return;
 		}
 		
@@ -123,49 +123,49 @@ public class InputTrail : SingletonBehaviour<InputTrail>
 		
 		List<Vector3> strengthPointList						= new List<Vector3>();
 		
-		InputNode lastNode									= (InputNode)MouseInputs.Instance.TheInputTrajectory[MouseInputs.Instance.TheInputTrajectory.Count - 1];
-		if(lastNode.time < 0.16f)
+		InputNode lastNode									= MouseInputs.Instance.TheInputTrajectory[MouseInputs.Instance.TheInputTrajectory.Count - 1];
+		if(lastNode.time < InputTrajectory.TIME_LIMIT_FOR_KICK_STRENGTH)
 		{
 			for(int i = 3; i < MouseInputs.Instance.TheInputTrajectory.Count; i++)
 			{
-				Vector3 orPoint								= ((InputNode)MouseInputs.Instance.TheInputTrajectory[i]).point;
-				ppp 										= cameraForTrailInput.camera.ScreenToViewportPoint(orPoint);
-				ppp   										= inputProjectionPlane.TransformPoint(ppp) * 1.0f  +  (-1.0f * cameraForTrailInput.camera.transform.forward * 10.0f);
+				Vector3 originalPoint								= MouseInputs.Instance.TheInputTrajectory[i].point;
+				projectedPoint 										= cameraForTrailInput.camera.ScreenToViewportPoint(originalPoint);
+				projectedPoint   										= inputProjectionPlane.TransformPoint(projectedPoint) - cameraForTrailInput.camera.transform.forward * 10.0f;
 				
-				strengthPointList.Add(ppp);
+				strengthPointList.Add(projectedPoint);
 			}
 			projectedStrengthPointList					= strengthPointList.ToArray();
-			endingStrengthPoint							= ((InputNode)MouseInputs.Instance.TheInputTrajectory[MouseInputs.Instance.TheInputTrajectory.Count - 1]).point;
+			endingStrengthPoint							= MouseInputs.Instance.TheInputTrajectory[MouseInputs.Instance.TheInputTrajectory.Count - 1].point;
 			return;
 		}
 		
 		for(int i = 3; i < MouseInputs.Instance.TheInputTrajectory.Count; i++)
 		{
-			InputNode inputNode								= ((InputNode)MouseInputs.Instance.TheInputTrajectory[i]);
-			if(inputNode.time >= 0.16f)
+			InputNode inputNode								= MouseInputs.Instance.TheInputTrajectory[i];
+			if(inputNode.time >= InputTrajectory.TIME_LIMIT_FOR_KICK_STRENGTH)
 			{
-				float lerpingFactor							= inputNode.time - 0.16f;
-				InputNode prevNode							= (InputNode)MouseInputs.Instance.TheInputTrajectory[i - 1];
-				Vector3 orPoint								= inputNode.point - (inputNode.point - prevNode.point) * (lerpingFactor / (inputNode.time - prevNode.time));
+				float lerpingFactor							= inputNode.time - InputTrajectory.TIME_LIMIT_FOR_KICK_STRENGTH;
+				InputNode prevNode							= MouseInputs.Instance.TheInputTrajectory[i - 1];
+				Vector3 strengthEndPoint								= inputNode.point - (inputNode.point - prevNode.point) * (lerpingFactor / (inputNode.time - prevNode.time));
 				
-				endingStrengthPoint							= orPoint;
+				endingStrengthPoint							= strengthEndPoint;
 
-				ppp 										= cameraForTrailInput.camera.ScreenToViewportPoint(orPoint);
-				ppp   										= inputProjectionPlane.TransformPoint(ppp) * 1.0f  +  (-1.0f * cameraForTrailInput.camera.transform.forward * 10.0f);
+				projectedPoint 										= cameraForTrailInput.camera.ScreenToViewportPoint(strengthEndPoint);
+				projectedPoint   										= inputProjectionPlane.TransformPoint(projectedPoint) - cameraForTrailInput.camera.transform.forward * 10.0f;
 				
 				endTrajectoryCurvePoint						= i;
-				endTrajPoint								= ppp;
+				endTrajPoint								= projectedPoint;
 				
-				strengthPointList.Add(ppp);
+				strengthPointList.Add(projectedPoint);
 				
 				break;
 			}
 					
-			Vector3 orPoint1								= ((InputNode)MouseInputs.Instance.TheInputTrajectory[i]).point;
-			ppp 											= cameraForTrailInput.camera.ScreenToViewportPoint(orPoint1);
-			ppp   											= inputProjectionPlane.TransformPoint(ppp) * 1.0f  +  (-1.0f * cameraForTrailInput.camera.transform.forward * 10.0f);
+			Vector3 originalPoint								= MouseInputs.Instance.TheInputTrajectory[i].point;
+			projectedPoint 											= cameraForTrailInput.camera.ScreenToViewportPoint(originalPoint);
+			projectedPoint   											= inputProjectionPlane.TransformPoint(projectedPoint) - cameraForTrailInput.camera.transform.forward * 10.0f;
 			
-			strengthPointList.Add(ppp);
+			strengthPointList.Add(projectedPoint);
 		}
 		projectedStrengthPointList						= strengthPointList.ToArray();
 
@@ -179,28 +179,28 @@ public class InputTrail : SingletonBehaviour<InputTrail>
 		
 		for(int i = endTrajectoryCurvePoint; i < MouseInputs.Instance.TheInputTrajectory.Count; i++)
 		{
-			Vector3 orPoint1							= ((InputNode)MouseInputs.Instance.TheInputTrajectory[i]).point;
-			ppp 										= cameraForTrailInput.camera.ScreenToViewportPoint(orPoint1);
-			ppp   										= inputProjectionPlane.TransformPoint(ppp) * 1.0f  +  (-1.0f * cameraForTrailInput.camera.transform.forward * 10.0f);
+			Vector3 originalPoint							= MouseInputs.Instance.TheInputTrajectory[i].point;
+			projectedPoint 										= cameraForTrailInput.camera.ScreenToViewportPoint(originalPoint);
+			projectedPoint   										= inputProjectionPlane.TransformPoint(projectedPoint) - cameraForTrailInput.camera.transform.forward * 10.0f;
 									
-			strengthPointList.Add(ppp);
+			strengthPointList.Add(projectedPoint);
 		}
 		projectedRemainingPointList						= strengthPointList.ToArray();
 		
 		// Third, Update the GL bezier curve
 		curvePointList									= new Vector3[2];
-		Vector3 orPointBeg								= (MouseInputs.Instance.TheInputTrajectory as InputTrajectory).FarthestProjection;
-		ppp 											= cameraForTrailInput.camera.ScreenToViewportPoint(orPointBeg);
-		ppp   											= inputProjectionPlane.TransformPoint(ppp) * 1.0f  +  (-1.0f * cameraForTrailInput.camera.transform.forward * 10.0f);
+		Vector3 orPointBeg								= MouseInputs.Instance.TheInputTrajectory.FarthestProjection;
+		projectedPoint 											= cameraForTrailInput.camera.ScreenToViewportPoint(orPointBeg);
+		projectedPoint   											= inputProjectionPlane.TransformPoint(projectedPoint) - cameraForTrailInput.camera.transform.forward * 10.0f;
 		
-		curvePointList[0]								= ppp;
+		curvePointList[0]								= projectedPoint;
 		
-		Vector3 orPointEnd								= ((InputNode)MouseInputs.Instance.TheInputTrajectory[(MouseInputs.Instance.TheInputTrajectory as InputTrajectory).FarthestInputIndex]).point;
+		Vector3 orPointEnd								= MouseInputs.Instance.TheInputTrajectory[MouseInputs.Instance.TheInputTrajectory.FarthestInputIndex].point;
 		orPointBeg										= orPointEnd;
-		ppp 											= cameraForTrailInput.camera.ScreenToViewportPoint(orPointBeg);
-		ppp   											= inputProjectionPlane.TransformPoint(ppp) * 1.0f  +  (-1.0f * cameraForTrailInput.camera.transform.forward * 10.0f);
+		projectedPoint 											= cameraForTrailInput.camera.ScreenToViewportPoint(orPointBeg);
+		projectedPoint   											= inputProjectionPlane.TransformPoint(projectedPoint) - cameraForTrailInput.camera.transform.forward * 10.0f;
 		
-		curvePointList[1]								= ppp;
+		curvePointList[1]								= projectedPoint;
     }
     #endregion
     
