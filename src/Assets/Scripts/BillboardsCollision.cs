@@ -45,7 +45,7 @@ public class BillboardsCollision : Base.SingletonBehaviour<BillboardsCollision>
             BallPhysics.Instance.Velocity = reflectStrengthCoefficient * (BallPhysics.Instance.Velocity + (-(1f + REFLECT_VELOCITY_COEFFICIENT) * Vector3.Dot(BallPhysics.Instance.Velocity, theColliderThatIsHit.transform.up) * theColliderThatIsHit.transform.up));
             BallPhysics.Instance.Swerve = 0f; // no swerve afterwards
             BallPhysics.Instance.EnableBallTrail (false);
-            BallPhysics.Instance.TimePassedAfterShot = 2.2f;
+            BallPhysics.Instance.TimePassedAfterShot = BallPhysics.DOWN_ACCELERATION_TIME_LIMIT;
             AlreadyCollidedAtThisStage = true;
         }
     }

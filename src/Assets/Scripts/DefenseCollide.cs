@@ -13,12 +13,12 @@ public class DefenseCollide : MonoBehaviour
 
     public void OnMyTriggerEnter (Collider other, RaycastHit hit)
     {
-        Vector3 temp = BallPhysics.Instance.Velocity;
-        temp *= -0.5f;
-        temp.y = BallPhysics.Instance.Velocity.y;
-        BallPhysics.Instance.Velocity = temp.magnitude * transform.forward;
+        Vector3 bouncedVelocity = BallPhysics.Instance.Velocity;
+        bouncedVelocity *= -0.5f;
+        bouncedVelocity.y = BallPhysics.Instance.Velocity.y;
+        BallPhysics.Instance.Velocity = bouncedVelocity.magnitude * transform.forward;
         BallPhysics.Instance.Swerve = 0f; // no swerve afterwards
-        BallPhysics.Instance.TimePassedAfterShot = 2.2f; // preventing down acceleration
+        BallPhysics.Instance.TimePassedAfterShot = BallPhysics.DOWN_ACCELERATION_TIME_LIMIT; // preventing down acceleration
         GoalKeeperBehaviour.Instance.PreventKeeperDoingAnything ();
         BallPhysics.Instance.EnableBallTrail (false);
         AudioManager.Instance.PlayAudioClip ("HitDefense");

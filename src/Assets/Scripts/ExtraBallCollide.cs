@@ -91,7 +91,7 @@ public class ExtraBallCollide : MonoBehaviour
         float ballRadius = 1f * transform.localScale.x;
         float distance = (hit.point - transform.position).magnitude;
         float percentage = distance / ballRadius;
-        float tolerance = 0.09090909f / transform.localScale.x;
+        float tolerance = TargetCollide.BALL_TO_TARGET_SIZE_RATION / transform.localScale.x;
 
         if (percentage < 1f + tolerance)
         {
@@ -108,7 +108,7 @@ public class ExtraBallCollide : MonoBehaviour
 
     public void UpdateColliderScale ()
     {
-        float tolerance = 0.09090909f / transform.localScale.x;
+        float tolerance = TargetCollide.BALL_TO_TARGET_SIZE_RATION / transform.localScale.x;
         BoxCollider boxCollider = (BoxCollider)collider;
         boxCollider.size = boxCollider.size * (1f + tolerance);
     }

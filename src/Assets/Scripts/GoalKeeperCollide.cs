@@ -74,7 +74,7 @@ public class GoalKeeperCollide : MonoBehaviour
             Vector3 velocity = BallPhysics.Instance.Velocity;
             velocity = new Vector3 (-velocity.x * 0.15f, velocity.y * 0.3f, -velocity.z * 0.15f);
             BallPhysics.Instance.Velocity = velocity;
-            BallPhysics.Instance.TimePassedAfterShot = 2.2f; // preventing down acceleration
+            BallPhysics.Instance.TimePassedAfterShot = BallPhysics.DOWN_ACCELERATION_TIME_LIMIT; // preventing down acceleration
             BallPhysics.Instance.EnableBallTrail (false);
             AlreadyCollidedAtThisStage = true;
         }

@@ -6,9 +6,9 @@ public class KickerCollision : Base.SingletonBehaviour<KickerCollision>
 
     public void OnMyTriggerEnter (Collider other, RaycastHit hit)
     {
-        float dot1 = Vector3.Dot (BallPhysics.Instance.Velocity, colliderNormal);
+        float approachDot = Vector3.Dot (BallPhysics.Instance.Velocity, colliderNormal);
 
-        if (dot1 > 0f)
+        if (approachDot > 0f)
             return;
 
         Debug.LogWarning ("OnMyTriggerEnter");

@@ -20,9 +20,9 @@ public class Player {
 	public Player() : this(Color.white, null){
 	}	
 	
-	public Player(Color playerColor, string Id){		
+	public Player(Color playerColor, string id){		
 		color = playerColor;
-		playerId = Id;
+		playerId = id;
 		
 		index = -1;
 			

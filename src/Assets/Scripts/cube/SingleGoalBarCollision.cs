@@ -23,8 +23,8 @@ public class SingleGoalBarCollision : MonoBehaviour
         BallPhysics.Instance.Velocity += (-1f - REFLECT_VELOCITY_COEFFICIENT) * (Vector3.Dot(BallPhysics.Instance.Velocity, normalVector) * normalVector);
         BallPhysics.Instance.Swerve = 0f;
 
-        Vector3 y_invisible_forward = new Vector3(CameraAnimation.Instance.transform.forward.x, 0f, CameraAnimation.Instance.transform.forward.z);
-        if (Vector3.Dot(BallPhysics.Instance.Velocity, y_invisible_forward) < 0f)
+        Vector3 horizontalForward = new Vector3(CameraAnimation.Instance.transform.forward.x, 0f, CameraAnimation.Instance.transform.forward.z);
+        if (Vector3.Dot(BallPhysics.Instance.Velocity, horizontalForward) < 0f)
         {
             bool isNecessityMet = !GameManager.Instance.HitGoalMissedPrecisionAreaAlreadyForThisStage
                 && !GameManager.Instance.EnteredToGoalAlreadyForThisStage

@@ -34,9 +34,9 @@ public class BallPathPrecalculator {
 
 			velocity += gravity * TIME_STEP;			
 			if(!doesCollideToPhantomWall){
-				if(velocity.y != 0 && position.y < -5.83163f && Vector3.Dot(Vector3.down, velocity) > 0){
-					velocity.y *= -0.7f;
-					if(velocity.y < 1.5f){
+				if(velocity.y != 0 && position.y < BallKickGroupPoint.BALL_RESTING_HEIGHT && Vector3.Dot(Vector3.down, velocity) > 0){
+					velocity.y *= BallPhysics.BOUNCE_COEFFICIENT;
+					if(velocity.y < BallPhysics.MIN_BOUNCE_VELOCITY){
 						velocity.y = 0;
 					}
 				}
@@ -61,10 +61,10 @@ public class BallPathPrecalculator {
 	}	
 	
 	public static void CalculateBallMovementAtTimeStep(ref Vector3 currentPosition, ref Vector3 currentVelocity, ref float initialSwerve, Vector3 gravity, float deltaTime){
-		Vector3 tempCurrentVelocity = currentVelocity;
+		Vector3 horizontalVelocity = currentVelocity;
 		
-		tempCurrentVelocity.y = 0;
-		Vector3 right = Vector3.Cross(tempCurrentVelocity.normalized, Vector3.down).normalized;
+		horizontalVelocity.y = 0;
+		Vector3 right = Vector3.Cross(horizontalVelocity.normalized, Vector3.down).normalized;
 		
 		initialSwerve = initialSwerve * 0.99f;
 		
@@ -119,14 +119,14 @@ public class BallPathPrecalculator {
 		float deltaKickStrength = (InputTrajectory.END_KICK_STRENGTH - InputTrajectory.START_KICK_STRENGTH) / (acceptableAnglesSet.Count - 1);
 		float kickStrength = InputTrajectory.START_KICK_STRENGTH;
 		
-		bool i_am_the_goal_line_angle_done_yet = true;
+		bool isFirstAcceptableAngle = true;
 		foreach (float angle in acceptableAnglesSet) {
 
 			float angleInDegree = angle * Mathf.Rad2Deg;
 			kickStrength += deltaKickStrength;
 			
-			if(i_am_the_goal_line_angle_done_yet){
-				i_am_the_goal_line_angle_done_yet = false;
+			if(isFirstAcceptableAngle){
+				isFirstAcceptableAngle = false;
 				GOAL_LINE_ANGLE_FOR_CURRENT_DISTANCE = angle * Mathf.Rad2Deg;
 			}
 			
