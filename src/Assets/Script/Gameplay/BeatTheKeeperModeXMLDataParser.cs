@@ -66,10 +66,10 @@ public class BeatTheKeeperModeXMLDataParser : Singleton<BeatTheKeeperModeXMLData
 	
 	public static void TryParseIntRootElementsAttribute(XmlDocument doc , ref int value , string rootName , string attributeName ,string exceptionMessage)
 	{	
-		XmlAttribute minRange = doc.SelectSingleNode(rootName).Attributes[attributeName];
-		if(minRange != null)
+		XmlAttribute attribute = doc.SelectSingleNode(rootName).Attributes[attributeName];
+		if(attribute != null)
 		{
-			string strValue = minRange.Value;
+			string strValue = attribute.Value;
 			exceptionMessage = string.Format(exceptionMessage , strValue);
 			BeatTheKeeperModeXMLDataParser.TryParseInt(ref value , strValue , exceptionMessage);
 		}
@@ -77,10 +77,10 @@ public class BeatTheKeeperModeXMLDataParser : Singleton<BeatTheKeeperModeXMLData
 	
 	public static void TryParseFloatRootElementsAttribute(XmlDocument doc , ref float value , string rootName , string attributeName ,string exceptionMessage)
 	{	
-		XmlAttribute minRange = doc.SelectSingleNode(rootName).Attributes[attributeName];
-		if(minRange != null)
+		XmlAttribute attribute = doc.SelectSingleNode(rootName).Attributes[attributeName];
+		if(attribute != null)
 		{
-			string strValue = minRange.Value;
+			string strValue = attribute.Value;
 			exceptionMessage = string.Format(exceptionMessage , strValue);
 			BeatTheKeeperModeXMLDataParser.TryParseFloat(ref value , strValue , exceptionMessage);
 		}

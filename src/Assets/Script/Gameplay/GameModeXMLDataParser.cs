@@ -53,11 +53,9 @@ public class GameModeXMLDataParser : Singleton<GameModeXMLDataParser>
 			string distancePerLevelStr = ruleElement.GetAttribute("distanceIncrement");
 			if(!distancePerLevelStr.Equals(string.Empty))
 			{
-				float tempValue = -1;
 				try
 				{
-					tempValue = float.Parse(distancePerLevelStr, CultureInfo.InvariantCulture);
-					distance = tempValue;
+					distance = float.Parse(distancePerLevelStr, CultureInfo.InvariantCulture);
 				}
 				catch(Exception)
 				{
@@ -69,11 +67,9 @@ public class GameModeXMLDataParser : Singleton<GameModeXMLDataParser>
 			string distanceRandomizationDesignValueStr = ruleElement.GetAttribute("distanceRandomization");
 			if(!distanceRandomizationDesignValueStr.Equals(string.Empty))
 			{
-				float tempValue = 0.0f;
 				try
 				{
-					tempValue = float.Parse(distanceRandomizationDesignValueStr, CultureInfo.InvariantCulture);
-					distanceRandomization = tempValue;
+					distanceRandomization = float.Parse(distanceRandomizationDesignValueStr, CultureInfo.InvariantCulture);
 				}
 				catch(Exception)
 				{
@@ -113,7 +109,7 @@ public class GameModeXMLDataParser : Singleton<GameModeXMLDataParser>
 		{
 			string targetId = patrolRule.GetAttribute("targetId");
 			int targetInt = -1;
-			float speedInt = -1.0f;
+			float speedValue = -1.0f;
 			try
 			{
 				targetInt = int.Parse(targetId);
@@ -126,13 +122,13 @@ public class GameModeXMLDataParser : Singleton<GameModeXMLDataParser>
 			string speed = patrolRule.GetAttribute("speed");
 			try
 			{
-				speedInt = float.Parse(speed, CultureInfo.InvariantCulture);
+				speedValue = float.Parse(speed, CultureInfo.InvariantCulture);
 			}
 			catch(Exception)
 			{
 				throw new LevelsParseException("The speed \"" + speed + "\" of levels \"" + levels + "\" patrol list is an invalid format");
 			}
-			patrolMap.Add(targetInt,speedInt);
+			patrolMap.Add(targetInt,speedValue);
 		}
 		
 		return patrolMap;
@@ -160,7 +156,7 @@ public class GameModeXMLDataParser : Singleton<GameModeXMLDataParser>
 		{
 			string targetId = fadeRule.GetAttribute("targetId");
 			int targetInt = -1;
-			float speedInt = -1.0f;
+			float intervalValue = -1.0f;
 			try
 			{
 				targetInt = int.Parse(targetId);
@@ -170,16 +166,16 @@ public class GameModeXMLDataParser : Singleton<GameModeXMLDataParser>
 				throw new LevelsParseException("The target id \"" + targetId + "\" of levels \"" + levels + "\" patrol list is an invalid format");	
 			}
 			
-			string speed = fadeRule.GetAttribute("interval");
+			string interval = fadeRule.GetAttribute("interval");
 			try
 			{
-				speedInt = float.Parse(speed, CultureInfo.InvariantCulture);
+				intervalValue = float.Parse(interval, CultureInfo.InvariantCulture);
 			}
 			catch(Exception)
 			{
-				throw new LevelsParseException("The interval \"" + speed + "\" of levels \"" + levels + "\" patrol list is an invalid format");
+				throw new LevelsParseException("The interval \"" + interval + "\" of levels \"" + levels + "\" patrol list is an invalid format");
 			}
-			fadeMap.Add(targetInt,speedInt);
+			fadeMap.Add(targetInt,intervalValue);
 		}
 		
 		return fadeMap;

@@ -45,14 +45,14 @@ public class GoalKeeperPlacer : SingletonBehaviour<GoalKeeperPlacer>
 		
 		
 		RaycastHit leftRaycastHit;	
-		float goalkeeperZPosition = GameManager.Instance.CameraDistance * 2.0f;
-		bool hitInLeftSide = goalKeeperPlane.collider.Raycast(raycastShootRayLeftSide, out leftRaycastHit, goalkeeperZPosition);
+		float rayLength = GameManager.Instance.CameraDistance * 2.0f;
+		bool hitInLeftSide = goalKeeperPlane.collider.Raycast(raycastShootRayLeftSide, out leftRaycastHit, rayLength);
 		
 		rayDirection = (DefenseGenerator.Instance.PointAtRightSideOfDefense - BallKickGroupPoint.Instance.BallPosition).normalized;
 		Ray raycastShootRayRightSide = new Ray(BallKickGroupPoint.Instance.BallPosition, rayDirection);
 		
 		RaycastHit rightRaycastHit;
-		bool hitInRightSide = goalKeeperPlane.collider.Raycast(raycastShootRayRightSide, out rightRaycastHit, goalkeeperZPosition);
+		bool hitInRightSide = goalKeeperPlane.collider.Raycast(raycastShootRayRightSide, out rightRaycastHit, rayLength);
 		
 		
 		bool moveToRight = true;
@@ -83,19 +83,19 @@ public class GoalKeeperPlacer : SingletonBehaviour<GoalKeeperPlacer>
 		}
 		
 		Vector3 nearestGoalPost;
-		Vector3 hitnGoalPost;
+		Vector3 sideHitPoint;
 		
 		//If move to right is true, then nearestVector of right 
 		//side meets goalpost nearly at place.
 		nearestGoalPost = (moveToRight) ? BallKickGroupPoint.Instance.RightPostPosition : BallKickGroupPoint.Instance.LeftPostPosition;
-		hitnGoalPost = (moveToRight) ? rightRaycastHit.point : leftRaycastHit.point;
+		sideHitPoint = (moveToRight) ? rightRaycastHit.point : leftRaycastHit.point;
 		
 		// If path open is between, align goalkeeper to middle of two.
 		//concept is that, if two points are far, then the goalkeeper, 
 		//wall would be weaker due to less protection 
-		if (Mathf.Abs(nearestGoalPost.x - hitnGoalPost.x) > 0.6f)
+		if (Mathf.Abs(nearestGoalPost.x - sideHitPoint.x) > 0.6f)
 		{
-			GoalKeeperBehaviour.Instance.transform.position = (nearestGoalPost + hitnGoalPost) * 0.5f;
+			GoalKeeperBehaviour.Instance.transform.position = (nearestGoalPost + sideHitPoint) * 0.5f;
 			GoalKeeperBehaviour.Instance.StoreInitialPositions();
 		}
 		else
@@ -123,11 +123,11 @@ public class GoalKeeperPlacer : SingletonBehaviour<GoalKeeperPlacer>
 		Vector3 rayDirection = (DefenseGenerator.Instance.PointAtOtherSideOfDefense - BallKickGroupPoint.Instance.BallPosition).normalized;
 		Ray raycastShootRay = new Ray(BallKickGroupPoint.Instance.BallPosition, rayDirection);
 		
-		float goalkeeperZPosition = GameManager.Instance.CameraDistance * 2.0f;
+		float rayLength = GameManager.Instance.CameraDistance * 2.0f;
 		
 		RaycastHit hit;
 		
-		bool hitFound = goalKeeperPlane.collider.Raycast(raycastShootRay, out hit, goalkeeperZPosition);
+		bool hitFound = goalKeeperPlane.collider.Raycast(raycastShootRay, out hit, rayLength);
 		
 		// If raycast hit found in goal post/goalkeeper, set the goalkeeper X position towards
 		// the other side of defense
@@ -138,18 +138,18 @@ public class GoalKeeperPlacer : SingletonBehaviour<GoalKeeperPlacer>
 			float diffAngleInDegress = GameManager.Instance.CameraAngle * Mathf.Rad2Deg - 180.0f;
 			bool moveToRight = (diffAngleInDegress > 0);
 			
-			Vector3 positionOfLeftGoalPost = BallKickGroupPoint.Instance.GoalPosition +
+			Vector3 keeperPosition = BallKickGroupPoint.Instance.GoalPosition +
 				((moveToRight) ? Vector3.right : Vector3.left) * 3.662075f;
 			
 			//We set the tolerance towards hit point
-			positionOfLeftGoalPost.x = (positionOfLeftGoalPost.x + hit.point.x) * 0.5f;
+			keeperPosition.x = (keeperPosition.x + hit.point.x) * 0.5f;
 			
-			if (Mathf.Abs(positionOfLeftGoalPost.x) > 3.0f)
+			if (Mathf.Abs(keeperPosition.x) > 3.0f)
 			{
-				positionOfLeftGoalPost.x = 0.0f;
+				keeperPosition.x = 0.0f;
 			}
 			
-			GoalKeeperBehaviour.Instance.transform.position = positionOfLeftGoalPost;
+			GoalKeeperBehaviour.Instance.transform.position = keeperPosition;
 			GoalKeeperBehaviour.Instance.StoreInitialPositions();
 		}
 		//If not, then place the goalkeeper independent of defenses

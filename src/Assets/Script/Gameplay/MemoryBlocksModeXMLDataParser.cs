@@ -54,30 +54,30 @@ public class MemoryBlocksModeXMLDataParser : Singleton<MemoryBlocksModeXMLDataPa
 		//We traverse through the rules
 		foreach(XmlElement ruleElement in ruleList)
 		{
-			RulesForMemoryBlocks MemoryBlocksMode = new RulesForMemoryBlocks(); 
+			RulesForMemoryBlocks memoryBlocksMode = new RulesForMemoryBlocks(); 
 			
 			//Get first the levels from xml the inside rule element
 			string levelsStr = ruleElement.GetAttribute("levels"); 
-			MemoryBlocksMode.levels = Levels.Parse(levelsStr);
+			memoryBlocksMode.levels = Levels.Parse(levelsStr);
 			
 			//Get the distance per levels from xml inside rule element
 			string distancePerLevelStr = ruleElement.GetAttribute("distanceIncrement");
 			BeatTheKeeperModeXMLDataParser.TryParseFloat(ref distance , distancePerLevelStr, "The distance \"" + distancePerLevelStr + "\" of levels \"" + levelsStr + "\" is an invalid format");
-			MemoryBlocksMode.distanceIncrement = distance;
+			memoryBlocksMode.distanceIncrement = distance;
 			
 			string distanceRandomizationDesignValueStr = ruleElement.GetAttribute("distanceRandomization");
 			BeatTheKeeperModeXMLDataParser.TryParseFloat(ref distanceRandomization , distanceRandomizationDesignValueStr, "The distance randomization \"" + distanceRandomizationDesignValueStr + "\" of levels \"" + levelsStr + "\" is an invalid format");
-			MemoryBlocksMode.distanceRandomization = distanceRandomization;
+			memoryBlocksMode.distanceRandomization = distanceRandomization;
 			
 			string angleLimitDesignValueStr = ruleElement.GetAttribute("AngleLimit");
 			BeatTheKeeperModeXMLDataParser.TryParseFloat(ref angle , angleLimitDesignValueStr, "The count of gold balls \"" + angleLimitDesignValueStr + "\" of levels \"" + levelsStr + "\" is an invalid format");
-			MemoryBlocksMode.angleLimit = angle;
+			memoryBlocksMode.angleLimit = angle;
 			
-			string defenseNoDesignValueStr = ruleElement.GetAttribute("ColumnCount");
-			BeatTheKeeperModeXMLDataParser.TryParseInt(ref columnCount , defenseNoDesignValueStr, "The defense number \"" + defenseNoDesignValueStr + "\" of levels \"" + levelsStr + "\" is an invalid format");
-			MemoryBlocksMode.columnCount = columnCount;
+			string columnCountDesignValueStr = ruleElement.GetAttribute("ColumnCount");
+			BeatTheKeeperModeXMLDataParser.TryParseInt(ref columnCount , columnCountDesignValueStr, "The defense number \"" + columnCountDesignValueStr + "\" of levels \"" + levelsStr + "\" is an invalid format");
+			memoryBlocksMode.columnCount = columnCount;
 			
-			memoryBlocksModeData.memoryBlocksModeRuleList.Add(MemoryBlocksMode);
+			memoryBlocksModeData.memoryBlocksModeRuleList.Add(memoryBlocksMode);
 		}
 		
 		return memoryBlocksModeData;

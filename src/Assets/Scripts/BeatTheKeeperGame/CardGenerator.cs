@@ -108,18 +108,18 @@ public class CardGenerator : SingletonBehaviour<CardGenerator> {
             positionMap = new Dictionary<int, CardPredefinedPositionAndScale>();
 
         Vector3 diff = Singleton<GoalArea>.Instance.rightBottom - Singleton<GoalArea>.Instance.leftTop;
-        float col_3_x2_width = Mathf.Abs(diff.x);
-        float col_3_x2_height = Mathf.Abs(diff.y);
+        float goalWidth = Mathf.Abs(diff.x);
+        float goalHeight = Mathf.Abs(diff.y);
 
         for (int colIndex = 0; colIndex < cardColumnCount; colIndex++)
         {
             for (int rowIndex = 0; rowIndex < CARD_ROW_COUNT; rowIndex++)
             {
-                float cardX = col_3_x2_width / cardColumnCount * 0.5f +
-                        col_3_x2_width / cardColumnCount * 1f * colIndex +
+                float cardX = goalWidth / cardColumnCount * 0.5f +
+                        goalWidth / cardColumnCount * 1f * colIndex +
                         Singleton<GoalArea>.Instance.leftTop.x;
-                float cardY = col_3_x2_height / 2f * 0.5f +
-                    col_3_x2_height / 2f * 1f * rowIndex +
+                float cardY = goalHeight / 2f * 0.5f +
+                    goalHeight / 2f * 1f * rowIndex +
                     Singleton<GoalArea>.Instance.leftBottom.y;
                 Vector3 cardPosition = new Vector3(
                     cardX,
@@ -127,19 +127,19 @@ public class CardGenerator : SingletonBehaviour<CardGenerator> {
                     Singleton<GoalArea>.Instance.leftTop.z + 0.3f
                 );
                 
-                Vector3 scaleForCard_3x2 = new Vector3(
+                Vector3 cardScale = new Vector3(
                     1f,
                     1f, 
                     widthHeightRatioMap[cardColumnCount] + 0.0025f
                 );
 
-                CardPredefinedPositionAndScale newObj = new CardPredefinedPositionAndScale();
-                newObj.position = cardPosition;
-                newObj.scale = scaleForCard_3x2 * CARD_SCALE_DUE_TO_WIDTH * (CARD__BASE_COLUMN_COUNT / cardColumnCount);
-                newObj.column = colIndex;
-                newObj.row = rowIndex;
+                CardPredefinedPositionAndScale cardSpot = new CardPredefinedPositionAndScale();
+                cardSpot.position = cardPosition;
+                cardSpot.scale = cardScale * CARD_SCALE_DUE_TO_WIDTH * (CARD__BASE_COLUMN_COUNT / cardColumnCount);
+                cardSpot.column = colIndex;
+                cardSpot.row = rowIndex;
 
-                positionMap.Add(colIndex * 2 + rowIndex, newObj);
+                positionMap.Add(colIndex * 2 + rowIndex, cardSpot);
             }           
         }
 

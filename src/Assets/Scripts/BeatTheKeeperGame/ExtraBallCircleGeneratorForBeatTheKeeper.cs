@@ -57,16 +57,16 @@ public class ExtraBallCircleGeneratorForBeatTheKeeper : SingletonBehaviour<Extra
     {
         get
         {
-            string re = string.Empty;
+            string mapString = string.Empty;
             bool first = true;
             foreach (int key in resultRandomizationMap.Keys)
             {
                 string isGold = this.resultRandomizationMap[key] ? "1" : "0";
-                re += first ? key + "," + isGold : "," + key + "," + isGold;
+                mapString += first ? key + "," + isGold : "," + key + "," + isGold;
                 first = false;
             }
 
-            return re;
+            return mapString;
         }
     }
 
@@ -100,8 +100,8 @@ public class ExtraBallCircleGeneratorForBeatTheKeeper : SingletonBehaviour<Extra
         CountOfActiveExtraGoldBalls = 0;
 
         Vector3 diff                = Singleton<GoalArea>.Instance.rightBottom - Singleton<GoalArea>.Instance.leftTop;
-        float col_3_x2_width        = Mathf.Abs(diff.x);
-        float col_3_x2_height       = Mathf.Abs(diff.y);
+        float goalWidth             = Mathf.Abs(diff.x);
+        float goalHeight            = Mathf.Abs(diff.y);
 
         float gapBetweenOriginalSprites = CIRCLE_RADIUS;
 
@@ -112,8 +112,8 @@ public class ExtraBallCircleGeneratorForBeatTheKeeper : SingletonBehaviour<Extra
         Dictionary<int, float> horizontalPairs = new Dictionary<int, float>();
         horizontalPairs.Add ( 0, 0f + ( 0f )  );
         horizontalPairs.Add ( 1, 0f + ( 2f * gapBetweenOriginalSprites )  );
-        horizontalPairs.Add ( 2, col_3_x2_width - ( 0f + ( 4f * gapBetweenOriginalSprites ) ) );
-        horizontalPairs.Add ( 3, col_3_x2_width - ( 0f + ( 2f * gapBetweenOriginalSprites ) ) );
+        horizontalPairs.Add ( 2, goalWidth - ( 0f + ( 4f * gapBetweenOriginalSprites ) ) );
+        horizontalPairs.Add ( 3, goalWidth - ( 0f + ( 2f * gapBetweenOriginalSprites ) ) );
 
         int spotIndex = 0;
 
@@ -122,7 +122,7 @@ public class ExtraBallCircleGeneratorForBeatTheKeeper : SingletonBehaviour<Extra
 
             for ( int j = 0; j < horizontalCountOfExtraBalls; j++ ) {
                 float ballX = x +  ( gapBetweenOriginalSprites );
-                float ballY = ( ( 2f * gapBetweenOriginalSprites ) + ( col_3_x2_height * 0f ) ) * j + ( col_3_x2_height * 0.19f );
+                float ballY = ( ( 2f * gapBetweenOriginalSprites ) + ( goalHeight * 0f ) ) * j + ( goalHeight * 0.19f );
                 float ballZ = gapBetweenOriginalSprites * 0.1f;
 
                 Vector3 pos = new Vector3 (
@@ -224,15 +224,15 @@ public class ExtraBallCircleGeneratorForBeatTheKeeper : SingletonBehaviour<Extra
 
             Vector3 pos = pool[key];
             
-            GameObject plane_big = Instantiate(this.extraBallCirclePrefab) as GameObject;
-            plane_big.name = "ExtraLifeCircle" + key;
-            plane_big.transform.parent = parentObj.transform;
-            plane_big.transform.position = pos;
-            plane_big.transform.localScale = plane_big.transform.localScale * gapBetweenOriginalSprites;
+            GameObject extraBallCircle = Instantiate(this.extraBallCirclePrefab) as GameObject;
+            extraBallCircle.name = "ExtraLifeCircle" + key;
+            extraBallCircle.transform.parent = parentObj.transform;
+            extraBallCircle.transform.position = pos;
+            extraBallCircle.transform.localScale = extraBallCircle.transform.localScale * gapBetweenOriginalSprites;
 
-            plane_big.renderer.material = isGold ? this.goldenBallMaterial : plane_big.renderer.material;
+            extraBallCircle.renderer.material = isGold ? this.goldenBallMaterial : extraBallCircle.renderer.material;
             
-            ExtraBallCollide collider = plane_big.GetComponent<ExtraBallCollide>();
+            ExtraBallCollide collider = extraBallCircle.GetComponent<ExtraBallCollide>();
             collider.ExtraLifeCount = isGold ? 2 : 1;
             generatedExtraBallCircles.Add(collider);
         }

@@ -57,7 +57,7 @@ public class BonusCircleGenerator : Base.SingletonBehaviour<BonusCircleGenerator
         ballPosition.y = goalPosition.y;
         Vector3 ballToGoalDirection = goalPosition - ballPosition;
         float ballToGoalDistance = ballToGoalDirection.magnitude;
-        Vector3 ballParachuteEndPosition = BallKickGroupPoint.Instance.BallPosition + (ballToGoalDirection.normalized * 9.11f);
+        Vector3 ballParachuteEndPosition = BallKickGroupPoint.Instance.BallPosition + (ballToGoalDirection.normalized * DefenseGenerator.DEFENSE_FREE_KICK_DISTANCE);
         ballParachuteEndPosition = ballParachuteEndPosition + new Vector3(0f, 0.8f + ballToGoalDistance * 0.02f, 0f);
         Vector3 cross = Vector3.Cross(ballToGoalDirection, Vector3.up);
         float cameraAngle = GameManager.Instance.CameraAngle * Mathf.Rad2Deg;
@@ -76,7 +76,7 @@ public class BonusCircleGenerator : Base.SingletonBehaviour<BonusCircleGenerator
             quaternion = Quaternion.Euler(0,angleOfGoalInScreen,0);
             bonusProgressCircle.transform.rotation = quaternion * bonusProgressCircle.transform.rotation;
             
-            bonusProgressCircle.transform.position = ballParachuteEndPosition + cross.normalized * (((float) sizeOfDefense + 1f) * 0.5f * 0.7f);
+            bonusProgressCircle.transform.position = ballParachuteEndPosition + cross.normalized * ((sizeOfDefense + 1f) * 0.5f * DefenseGenerator.SPACE_BETWEEN_DEFENSE_PLAYERS);
             bonusProgressCircle.transform.localScale *= 0.7f;
             
             bonusCollide = bonusProgressCircle.GetComponent<BonusCollide>();
@@ -92,7 +92,7 @@ public class BonusCircleGenerator : Base.SingletonBehaviour<BonusCircleGenerator
             quaternion = Quaternion.Euler(0,angleOfGoalInScreen,0);
             bonusProgressCircle.transform.rotation = quaternion * bonusProgressCircle.transform.rotation;
             
-            bonusProgressCircle.transform.position = ballParachuteEndPosition - cross.normalized * (((float) sizeOfDefense + 3f) * 0.5f * 0.7f);
+            bonusProgressCircle.transform.position = ballParachuteEndPosition - cross.normalized * ((sizeOfDefense + 3f) * 0.5f * DefenseGenerator.SPACE_BETWEEN_DEFENSE_PLAYERS);
             bonusProgressCircle.transform.localScale *= 0.7f;
             
             bonusCollide = bonusProgressCircle.GetComponent<BonusCollide>();

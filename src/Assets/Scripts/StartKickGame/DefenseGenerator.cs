@@ -95,21 +95,21 @@ public class DefenseGenerator : SingletonBehaviour<DefenseGenerator>
         firstPoint.y = goalPoint.y;
         
         Vector3 diff = goalPoint - firstPoint;
-        Vector3 about91MeterColliderPoint = BallKickGroupPoint.Instance.BallPosition + diff.normalized * DEFENSE_FREE_KICK_DISTANCE;
+        Vector3 defenseLinePoint = BallKickGroupPoint.Instance.BallPosition + diff.normalized * DEFENSE_FREE_KICK_DISTANCE;
         Vector3 vertical = Vector3.Cross(diff, Vector3.up);
 
         float angle = GameManager.Instance.CameraAngle * Mathf.Rad2Deg;
         float addAngle = angle - 90.0f;
         
-        for (int i = Mathf.Min(4, NumberOfDefenses), j = 0; j < i; j++)
+        for (int defenseCount = Mathf.Min(NUMBER_OF_DEFENSE_POOL, NumberOfDefenses), j = 0; j < defenseCount; j++)
         {
             GameObject defenseClone = this.defensePool[j].gameObject;
 
             Quaternion q = Quaternion.Euler(0.0f, addAngle, 0.0f);
             defenseClone.transform.rotation = q * defenseClone.transform.rotation ;
             
-            about91MeterColliderPoint.y = -5.966041f;
-            defenseClone.transform.position = about91MeterColliderPoint + vertical.normalized * (((float)j + 0.5f - NumberOfDefenses * 0.5f) * SPACE_BETWEEN_DEFENSE_PLAYERS);
+            defenseLinePoint.y = -5.966041f;
+            defenseClone.transform.position = defenseLinePoint + vertical.normalized * ((j + 0.5f - NumberOfDefenses * 0.5f) * SPACE_BETWEEN_DEFENSE_PLAYERS);
             DefenseCollide clone = defenseClone.GetComponent<DefenseCollide>();
             generatedDefenses.Add(clone);
             
@@ -131,21 +131,21 @@ public class DefenseGenerator : SingletonBehaviour<DefenseGenerator>
         
         Vector3 diff = goalPoint - secondPoint;
 
-        Vector3 about91MeterColliderPoint = BallKickGroupPoint.Instance.BallPosition + diff.normalized * DEFENSE_FREE_KICK_DISTANCE;
+        Vector3 defenseLinePoint = BallKickGroupPoint.Instance.BallPosition + diff.normalized * DEFENSE_FREE_KICK_DISTANCE;
         Vector3 vertical = Vector3.Cross(diff, Vector3.up);
 
         float angle = GameManager.Instance.CameraAngle * Mathf.Rad2Deg;
         float addAngle = angle - 90.0f;
         
-        for (int i = Mathf.Min(4, NumberOfDefenses), j = 0; j < i; j++)
+        for (int defenseCount = Mathf.Min(NUMBER_OF_DEFENSE_POOL, NumberOfDefenses), j = 0; j < defenseCount; j++)
         {
             GameObject defenseClone = this.defensePool[j].gameObject;
             
             Quaternion q = Quaternion.Euler(0.0f, addAngle, 0.0f);
             defenseClone.transform.rotation = q * defenseClone.transform.rotation ;
             
-            about91MeterColliderPoint.y = -5.966041f;
-            defenseClone.transform.position = about91MeterColliderPoint + vertical.normalized * (((float)j + 0.5f - NumberOfDefenses * 0.5f) * DefenseGenerator.SPACE_BETWEEN_DEFENSE_PLAYERS);
+            defenseLinePoint.y = -5.966041f;
+            defenseClone.transform.position = defenseLinePoint + vertical.normalized * ((j + 0.5f - NumberOfDefenses * 0.5f) * DefenseGenerator.SPACE_BETWEEN_DEFENSE_PLAYERS);
             DefenseCollide clone = defenseClone.GetComponent<DefenseCollide>();
             generatedDefenses.Add(clone);
             
@@ -153,12 +153,12 @@ public class DefenseGenerator : SingletonBehaviour<DefenseGenerator>
             defenseAnimatorList.Add(playerAnimator);
         }
 
-        Vector3 pointAtOtherSide = about91MeterColliderPoint + vertical.normalized * (((float)NumberOfDefenses - 0.5f) * DefenseGenerator.SPACE_BETWEEN_DEFENSE_PLAYERS * 0.6f);
+        Vector3 pointAtOtherSide = defenseLinePoint + vertical.normalized * ((NumberOfDefenses - 0.5f) * DefenseGenerator.SPACE_BETWEEN_DEFENSE_PLAYERS * 0.6f);
         pointAtOtherSide.y = BallKickGroupPoint.Instance.BallPosition.y;
         PointAtOtherSideOfDefense = pointAtOtherSide;
 
         PointAtLeftSideOfDefense = PointAtOtherSideOfDefense;
-        PointAtRightSideOfDefense = pointAtOtherSide - 2f * (vertical.normalized * (((float)NumberOfDefenses - 0.5f) * DefenseGenerator.SPACE_BETWEEN_DEFENSE_PLAYERS * 0.6f));
+        PointAtRightSideOfDefense = pointAtOtherSide - 2f * (vertical.normalized * ((NumberOfDefenses - 0.5f) * DefenseGenerator.SPACE_BETWEEN_DEFENSE_PLAYERS * 0.6f));
     }
 
     public void SwitchAllPlayersToIdlePose()

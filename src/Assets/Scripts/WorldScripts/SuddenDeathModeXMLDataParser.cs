@@ -31,8 +31,8 @@ public class SuddenDeathModeXMLDataParser : Base.Singleton<SuddenDeathModeXMLDat
 			BeatTheKeeperModeXMLDataParser.TryParseFloat(ref distanceRandomization, distanceRandomizationAttribute, "The distance randomization \"" + distanceRandomizationAttribute + "\" of levels \"" + levelsStr + "\" is an invalid format");
 			rule.distanceRandomization = distanceRandomization;
 
-			string angleLimtAttribute = ruleNode.GetAttribute("AngleLimit");
-			BeatTheKeeperModeXMLDataParser.TryParseFloat(ref angleLimit, angleLimtAttribute, "The count of gold balls \"" + angleLimtAttribute + "\" of levels \"" + levelsStr + "\" is an invalid format");
+			string angleLimitAttribute = ruleNode.GetAttribute("AngleLimit");
+			BeatTheKeeperModeXMLDataParser.TryParseFloat(ref angleLimit, angleLimitAttribute, "The count of gold balls \"" + angleLimitAttribute + "\" of levels \"" + levelsStr + "\" is an invalid format");
 			rule.angleLimit = angleLimit;
 
 			string numberOfDefensesAttribute = ruleNode.GetAttribute("NumberOfDefenses");

@@ -163,9 +163,9 @@ public class TargetGenerator : Base.SingletonBehaviour<TargetGenerator> {
 			targetInfoMap = targetInfoMapForBendItLikeMode;
 		}
 		
-		Vector3 goalAreaDimestions = GoalArea.Instance.rightBottom - GoalArea.Instance.leftTop;
-		float width  = Mathf.Abs(goalAreaDimestions.x);
-		float height = Mathf.Abs(goalAreaDimestions.y);
+		Vector3 goalAreaDimensions = GoalArea.Instance.rightBottom - GoalArea.Instance.leftTop;
+		float width  = Mathf.Abs(goalAreaDimensions.x);
+		float height = Mathf.Abs(goalAreaDimensions.y);
 
 		// Find the folder object
 		GameObject targets = GameObject.Find("Targets");
