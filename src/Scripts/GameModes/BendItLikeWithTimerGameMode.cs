@@ -63,11 +63,11 @@ public class BendItLikeWithTimerGameMode : GameMode
         if( bendItLikeModeDesignData != null )
         {
             minRange = bendItLikeModeDesignData.minRange;
-            List<RulesForBendItLikeMode> lastRules = bendItLikeModeDesignData.bendItLikeModeRuleList.Count <= 3 ?
+            List<RulesForBendItLikeMode> Last3Rules = bendItLikeModeDesignData.bendItLikeModeRuleList.Count <= 3 ?
                                                 bendItLikeModeDesignData.bendItLikeModeRuleList :
                                                 bendItLikeModeDesignData.bendItLikeModeRuleList.GetRange(bendItLikeModeDesignData.bendItLikeModeRuleList.Count - 3, 3);
 
-            recurringLastRules = lastRules.ToArray();
+            recurringLastRules = Last3Rules.ToArray();
         }
 	}
 

@@ -189,13 +189,13 @@ public class AudioManager : SingletonBehaviour<AudioManager> {
 
     public void PlayBackgroundAudioClip(string clipName) {
         Debug.LogWarning(backgroundAudioWithCrossFading.ActiveStadiumVolume);
-        activeBackgroundMusic = PlayAudioClip____(audioClipMap[clipName], Vector2.zero, backgroundAudioWithCrossFading.ActiveStadiumVolume);
+        activeBackgroundMusic = PlayClipAtPoint(audioClipMap[clipName], Vector2.zero, backgroundAudioWithCrossFading.ActiveStadiumVolume);
     }
 
     /// Function that plays a clip at a given position, but returning a 
     /// reference to the AudioSource and adding it at the specified position.
     /// This code is from AudioSource.PlayClipAtPoint modified to return
-    public static AudioSource PlayAudioClip____(AudioClip clip, Vector3 position, float volume) {
+    public static AudioSource PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) {
 		GameObject go = new GameObject("One shot audio:"+clip.name);
 		go.transform.position = position;
 

@@ -44,18 +44,18 @@ public class AnimatedAds : MonoBehaviour {
 
     void ChangeSpectatorFrame() {
         currentSegmentShiftTime += Time.deltaTime;
-        float fraction = currentSegmentShiftTime / segmentShiftTime;
+        float f = currentSegmentShiftTime / segmentShiftTime;
 
         // From shift to wait.
         if (currentSegmentShiftTime > segmentShiftTime) {
             currentSegmentShiftTime = 0;
-            fraction = 0;
+            f = 0;
             currentSegmentIndex++;
             isShiftingToOtherSegment = false;
         }
 
         // Update texture offset.
-        textureOffsetY = (currentSegmentIndex + fraction)/verticalSegmentCount;
+        textureOffsetY = (currentSegmentIndex + f)/verticalSegmentCount;
         Vector2 offset = new Vector2(0, textureOffsetY);
         renderer.material.mainTextureOffset = offset;
     }

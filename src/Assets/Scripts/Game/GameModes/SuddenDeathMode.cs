@@ -4,8 +4,8 @@ using UnityEngine;
 public class SuddenDeathMode : GameMode
 {
 	#region CONSTATNTS
-	public const float MIN_RANGE_FOR_BEND_IT_LIKE_MODE	= 25.0f;
-	public const float MAX_RANGE_FOR_BEND_IT_LIKE_MODE	= 45.0f;
+	public const float MIN_RANGE_FOR_SUDDEN_DEATH_MODE	= 25.0f;
+	public const float MAX_RANGE_FOR_SUDDEN_DEATH_MODE	= 45.0f;
 	#endregion
 	
 	#region CONSTATNTS
@@ -46,8 +46,8 @@ public class SuddenDeathMode : GameMode
 
 	#region Properties
 	public override float DistanceIncrement { get { return distanceIncrement; } }
-	public override float MinRange { get { if (minRange > 0.0f) { return minRange; } return MIN_RANGE_FOR_BEND_IT_LIKE_MODE; } }										// Get the minimum range for the camera
-	public override float MaxRange { get { return MAX_RANGE_FOR_BEND_IT_LIKE_MODE; } }												// Get the maximum range for the camera
+	public override float MinRange { get { if (minRange > 0.0f) { return minRange; } return MIN_RANGE_FOR_SUDDEN_DEATH_MODE; } }										// Get the minimum range for the camera
+	public override float MaxRange { get { return MAX_RANGE_FOR_SUDDEN_DEATH_MODE; } }												// Get the maximum range for the camera
 	
 	public override float AngleLimit { get { return angleLimit; } protected set { angleLimit = value; } }															// angle limit for the kick
 	public int ExtraBallCirclesHit { get { return extraBallCirclesHit; } }															// get the number of extra ball circles that has been hit

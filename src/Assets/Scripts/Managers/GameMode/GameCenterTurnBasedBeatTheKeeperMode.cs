@@ -5,8 +5,8 @@ using UnityEngine;
 
 public class GameCenterTurnBasedBeatTheKeeperMode : GameMode
 {
-	public  const float 			MIN_RANGE_FOR_BEND_IT_LIKE_MODE 		= 25f;
-	public  const float 			MAX_RANGE_FOR_BEND_IT_LIKE_MODE 		= 45f;
+	public  const float 			MIN_RANGE_FOR_BEAT_THE_KEEPER_MODE 		= 25f;
+	public  const float 			MAX_RANGE_FOR_BEAT_THE_KEEPER_MODE 		= 45f;
 	public  const int   			MAX_NUMBER_OF_LIVES 					= 5;
 	private Player  				winner;
 	
@@ -120,7 +120,7 @@ public class GameCenterTurnBasedBeatTheKeeperMode : GameMode
 			{
 				return minRange;
 			}                   
-			return MIN_RANGE_FOR_BEND_IT_LIKE_MODE;
+			return MIN_RANGE_FOR_BEAT_THE_KEEPER_MODE;
 		}
 	}
 	
@@ -128,7 +128,7 @@ public class GameCenterTurnBasedBeatTheKeeperMode : GameMode
 	{
 		get
 		{
-			return MAX_RANGE_FOR_BEND_IT_LIKE_MODE;
+			return MAX_RANGE_FOR_BEAT_THE_KEEPER_MODE;
 		} 
 	}
 	

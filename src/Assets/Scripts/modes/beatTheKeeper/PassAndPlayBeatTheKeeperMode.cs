@@ -10,8 +10,8 @@ using Base;
 // ::::::::::::::::::::::::
 public class PassAndPlayBeatTheKeeperMode : GameMode
 {
-	public const float MIN_RANGE_FOR_BEND_IT_LIKE_MODE = 25;
-	public const float MAX_RANGE_FOR_BEND_IT_LIKE_MODE = 45;
+	public const float MIN_RANGE_FOR_BEAT_THE_KEEPER_MODE = 25;
+	public const float MAX_RANGE_FOR_BEAT_THE_KEEPER_MODE = 45;
 	public const int MAX_NUMBER_OF_LIVES = 5;
 
 	private Player winner;
@@ -56,12 +56,12 @@ public class PassAndPlayBeatTheKeeperMode : GameMode
 			if (minRange > 0) {
 				return minRange;
 			} else {
-				return MIN_RANGE_FOR_BEND_IT_LIKE_MODE;
+				return MIN_RANGE_FOR_BEAT_THE_KEEPER_MODE;
 			}
 		}
 	}
 	public override float MaxRange {
-		get { return MAX_RANGE_FOR_BEND_IT_LIKE_MODE; }
+		get { return MAX_RANGE_FOR_BEAT_THE_KEEPER_MODE; }
 	}
 	public override float AngleLimit {
 		get { return angleLimit; }
